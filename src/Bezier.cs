@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// Formulas for quadratic (three point) and cubic (four point) Bezier curves.
+/// </summary>
+public static class Bezier
+{
+    /// <summary>
+    /// The quadratic derivative does not clamp t, unlike the other functions here.
+    /// </summary>
+    public static Vector3 GetFirstDerivative(Vector3 p0, Vector3 p1, Vector3 p2, float t)
+    {
+        return (((2f * (1f - t)) * (p1 - p0)) + ((2f * t) * (p2 - p1)));
+    }
+
+    public static Vector3 GetFirstDerivative(Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float t)
+    {
+        // t is clamped to the range 0 to 1, so values outside it return the endpoint tangents.
+        t = Mathf.Clamp01(t);
+        float num = 1f - t;
+        return ((((3f * num) * num) * (p1 - p0)) + ((((6f * num) * t) * (p2 - p1)) + (((3f * t) * t) * (p3 - p2))));
+    }
+
+    public static Vector3 GetPoint(Vector3 p0, Vector3 p1, Vector3 p2, float t)
+    {
+        t = Mathf.Clamp01(t);
+        float num = 1f - t;
+        return ((((num * num) * p0) + (((2f * num) * t) * p1)) + ((t * t) * p2));
+    }
+
+    public static Vector3 GetPoint(Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float t)
+    {
+        t = Mathf.Clamp01(t);
+        float num = 1f - t;
+        return ((((((num * num) * num) * p0) + ((((3f * num) * num) * t) * p1)) + ((((3f * num) * t) * t) * p2)) + (((t * t) * t) * p3));
+    }
+}

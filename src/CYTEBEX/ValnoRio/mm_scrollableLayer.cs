@@ -1,0 +1,117 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace CYTEBEX.ValnoRio
+{
+    /// <summary>
+    /// A parallax layer of repeating tiles; all live layers share one scroll position that is set
+    /// through UpdateLayers.
+    /// </summary>
+    public class mm_scrollableLayer : MonoBehaviour
+    {
+        private static float _globalScrollPos;
+        private static List<mm_scrollableLayer> _items = new List<mm_scrollableLayer>();
+        private float _currentPos;
+        private float _scrollKoef = 1f;
+        [SerializeField]
+        private mm_scrollableLayer.ShuffleType shuffleMode;
+        [SerializeField]
+        private int tileCount = 4;
+        [SerializeField]
+        private GameObject tileObject;
+        [SerializeField]
+        private float screenWidth = 1024f;
+        private mm_scrollableTile[] _tiles;
+
+        public float CurrentPos
+        {
+            get
+            {
+                return this._currentPos;
+            }
+        }
+
+        public static float GlobalScrollPos
+        {
+            get
+            {
+                return _globalScrollPos;
+            }
+        }
+
+        private void Awake()
+        {
+            mm_scrollableLayer._items.Add(this);
+        }
+
+        private void Init()
+        {
+            // Depth scales the scroll speed: z = 50 gives 0.5, so further layers move more slowly,
+            // and z = 0 scrolls at full speed.
+            this._scrollKoef = 1f - (base.transform.position.z / 100f);
+
+            this._tiles = new mm_scrollableTile[this.tileCount];
+            for (int i = 0; i < this.tileCount; i++)
+            {
+                GameObject obj2 = (GameObject)UnityEngine.Object.Instantiate(this.tileObject);
+                mm_scrollableTile component = obj2.GetComponent<mm_scrollableTile>();
+
+                obj2.transform.SetParent(base.transform, false);
+
+                this._tiles[i] = component;
+            }
+        }
+
+        private void OnDestroy()
+        {
+            mm_scrollableLayer._items.Remove(this);
+            this._tiles = null;
+        }
+
+        private void Start()
+        {
+            this.Init();
+        }
+
+        public static void UpdateLayers(float newScrollPos)
+        {
+            mm_scrollableLayer._globalScrollPos = newScrollPos;
+            // UpdateLayers can run before a layer's Start; _tiles would then still be null there.
+            for (int i = 0; i < mm_scrollableLayer._items.Count; i++)
+            {
+                mm_scrollableLayer._items[i].UpdateLayerPos();
+            }
+        }
+
+        public void UpdateLayerPos()
+        {
+            this._currentPos = mm_scrollableLayer._globalScrollPos * this._scrollKoef;
+            for (int i = 0; i < this._tiles.Length; i++)
+            {
+                mm_scrollableTile tile = this._tiles[i];
+                // Each tile's slot wraps into the range 0 to tileCount; with 4 tiles it sits
+                // between -2 and 2 screen widths.
+                float x = this._currentPos + i;
+                float num3 = Mathf.Floor(x / ((float)this.tileCount));
+                x -= num3 * this.tileCount;
+                Vector3 localPosition = tile.transform.localPosition;
+                float num5 = localPosition.x;
+                localPosition.x = (x - 2f) * this.screenWidth;
+                tile.transform.localPosition = localPosition;
+                // A jump of more than two screen widths means the tile wrapped around to the other
+                // end, so it gets new content.
+                if (Mathf.Abs((float)(num5 - localPosition.x)) > (this.screenWidth * 2f))
+                {
+                    tile.Shuffle();
+                }
+            }
+        }
+
+        private enum ShuffleType
+        {
+            ByProgress,
+            RandomAlways,
+            RandomAtStart
+        }
+    }
+}

@@ -1,0 +1,53 @@
+using UnityEngine;
+
+namespace Project.Behaviours
+{
+	public class MaskedBehaviour : MonoBehaviour
+	{
+		[SerializeField]
+		private GameObject maskPrefab;
+
+		private GameObject _maskInstance;
+
+		void Start()
+		{
+
+		}
+
+		void Update()
+		{
+
+		}
+
+		void OnEnable()
+		{
+			showMask();
+		}
+
+		void OnDisable()
+		{
+			hideMask();
+		}
+
+		/// <summary>
+		/// Creates at most one mask instance per component; enabling again reuses it while the
+		/// instance still exists.
+		/// </summary>
+		private void showMask()
+		{
+			if(maskPrefab == null)
+			{
+				return;
+			}
+			if(_maskInstance == null)
+			{
+				//создаем экземпляр маски
+				_maskInstance = Instantiate(maskPrefab) as GameObject;
+			}
+		}
+
+		private void hideMask()
+		{
+		}
+	}
+}

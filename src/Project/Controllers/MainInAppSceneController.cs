@@ -1,0 +1,40 @@
+using UnityEngine;
+using Project.Controllers;
+using Project.Events;
+
+namespace Project.Controllers
+{
+	/// <summary>
+	/// After a completed purchase waits one second and then goes back to the previous screen.
+	/// </summary>
+	public class MainInAppSceneController : MonoBehaviour, IEventListener<ShopEvent>
+	{
+		void IEventListener<ShopEvent>.HandleEvent (ShopEvent e)
+		{
+			if (e.Special == ShopEvent.PURCHASE_COMPLETE)
+			{
+				Invoke("GoNext", 1);
+			}
+		}
+		
+		// Use this for initialization
+		void Start ()
+		{
+		}
+
+		void OnEnable()
+		{
+			Notification<ShopEvent>.AddListener(this);
+		}
+		
+		void OnDisable()
+		{
+			Notification<ShopEvent>.RemoveListener(this);
+		}
+
+		void GoNext()
+		{
+			App.NavigateBack();
+		}
+	}
+}

@@ -1,0 +1,90 @@
+using UnityEngine;
+
+namespace Project
+{
+	[System.Serializable]
+	public class DifficultyParameters
+	{
+		[Tooltip("Длительность раунда (в секундах), если 0 то бесконечный")]
+		public float time=30;
+		[Tooltip("Инкремент освоения игры в режиме Easy (в процентах за игру)")]
+		public float masteringEasy=2;
+		[Tooltip("Инкремент освоения игры в режиме Normal (в процентах за игру)")]
+		public float masteringNormal=2;
+		[Tooltip("Инкремент освоения игры в режиме Hard (в процентах за игру)")]
+		public float masteringHard=5;
+	}
+	
+	[System.Serializable]
+	public class DifficultySettings
+	{
+		public DifficultyParameters easy=new DifficultyParameters();
+		public DifficultyParameters normal=new DifficultyParameters();
+		public DifficultyParameters hard=new DifficultyParameters();
+		
+		/// <summary>
+		/// Returns null for any value other than Easy, Normal or Hard.
+		/// </summary>
+		public DifficultyParameters GetParameters(GameDifficulty difficulty)
+		{
+			switch(difficulty)
+			{
+				case GameDifficulty.Easy:
+					return easy;
+				case GameDifficulty.Normal:
+					return normal;
+				case GameDifficulty.Hard:
+					return hard;
+			}
+			return null;
+		}
+	}
+	
+	public class Game:ScriptableObject
+	{
+		private const string DEFAULT_PATH="Games/";
+		
+		[Header("Основное")]
+		[Tooltip("Сцена, содержащая игру")]
+		public string sceneName;
+		[Tooltip("Название")]
+		public string title;
+		[Multiline]
+		[Tooltip("Описание игры")]
+		public string description;
+		
+		[Header("Условия")]
+		[Tooltip("Лимит времени")]
+		public float timeLimit=30;
+		
+		[Space(20)]
+		[Tooltip("Коэффициенты сложности игры")]
+		public DifficultySettings difficulty=new DifficultySettings();
+		
+		public string id
+		{
+			// The asset name is the id. Renaming the asset changes the id used by LoadByGameId and
+			// by the synced game order.
+			get { return name; }
+		}
+		
+		public Texture GetPicture()
+		{
+			// Looks for Resources/Games/<name>_img and falls back to Games/unknown_img. It still
+			// returns null if neither exists.
+			var picture=Resources.Load(DEFAULT_PATH+name+"_img",typeof(Texture)) as Texture;
+			if(picture==null)
+			{
+				picture=Resources.Load("Games/unknown_img",typeof(Texture)) as Texture;
+			}
+			return picture;
+		}
+		
+		public static Game LoadByGameId(string gameId)
+		{
+			// Returns null when no Game asset with that id exists under Resources/Games.
+			return Resources.Load<Game>(DEFAULT_PATH+gameId);
+		}
+	}
+	
+}
