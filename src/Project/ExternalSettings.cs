@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using TouchScript.Gestures;
-using Project.Effects.Helpers;
 using Project.Dialogs;
 
 namespace Project

@@ -13,6 +13,40 @@ namespace Project
 		public float masteringNormal=2;
 		[Tooltip("Инкремент освоения игры в режиме Hard (в процентах за игру)")]
 		public float masteringHard=5;
+		[Tooltip("Очки для каждой из пяти звёзд")]
+		public int[] starScores=new int[]{50,100,150,200,250};
+		
+		/// <summary>
+		/// Score needed for the star with this number (1 to 5).
+		/// </summary>
+		public int GetStarScore(int starNum)
+		{
+			return starScores[Mathf.Clamp(starNum,1,starScores.Length)-1];
+		}
+		
+		/// <summary>
+		/// Number of stars whose score the given score reaches.
+		/// </summary>
+		public int GetReachedStars(int score)
+		{
+			int stars=0;
+			for(int i=0;i<starScores.Length;i++)
+			{
+				if(score>=starScores[i])
+				{
+					stars++;
+				}
+			}
+			return stars;
+		}
+		
+		/// <summary>
+		/// Share of the last star's score reached, from 0 to 1.
+		/// </summary>
+		public float GetCompletion(int score)
+		{
+			return Mathf.Clamp01((float)score/GetStarScore(starScores.Length));
+		}
 	}
 	
 	[System.Serializable]

@@ -1,4 +1,5 @@
 using Project.Controllers;
+using Project.Managers;
 
 // Прототипы главных стандартных функций
 

@@ -1,4 +1,3 @@
-using Project.Models;
 
 namespace Project.Services
 {

@@ -1,5 +1,4 @@
 using Soomla.Profile;
-using Soomla.Challenges;
 using UnityEngine;
 
 
@@ -16,7 +15,7 @@ namespace Project.Social
 
 		public static Provider GetProvider(SocialProviderType providerType)
 		{
-			// Any resolves to the provider that is logged in, which may be null. Unknown types
+			// LoggedIn resolves to the provider that is logged in, which may be null. Unknown types
 			// fall back to Facebook.
 			if (providerType == SocialProviderType.Facebook)
 			{
@@ -26,7 +25,7 @@ namespace Project.Social
 			{
 				return Provider.TWITTER;
 			}
-			else if (providerType == SocialProviderType.Any)
+			else if (providerType == SocialProviderType.LoggedIn)
 			{
 				return GetLoggedInProvider();
 			}

@@ -2,7 +2,6 @@ using Project.Parental;
 using Soomla.Profile;
 using Project.Social.Actions;
 using UnityEngine;
-using Soomla.Challenges;
 
 namespace Project.Social.Actions
 {

@@ -1,7 +1,6 @@
 using Project.Parental;
 using Soomla.Profile;
 using UnityEngine;
-using Soomla.Achievements;
 using Project.Views;
 using Project.Social.Actions;
 

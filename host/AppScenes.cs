@@ -1,0 +1,138 @@
+// The app shell's scenes and prefabs, as the project's scene files would hold them.
+using Project;
+using Project.Behaviours;
+using Project.Buttons;
+using Project.Controllers;
+using Project.Core;
+using Project.Dialogs;
+using Project.Parental;
+using Project.Views;
+using UnityEngine;
+using UnityEngine.Internal;
+using static Host.Build;
+
+namespace Host {
+
+	static class AppScenes {
+
+		public static void Register() {
+			DialogPrefab("Dialogs/MessageDialog", ("OkButton", "OK", ModalResultEnum.Ok));
+			DialogPrefab("Dialogs/ConfirmDialog", ("OkButton", "OK", ModalResultEnum.Ok), ("CancelButton", "CANCEL", ModalResultEnum.Cancel));
+			DialogPrefab("Dialogs/ProgressDialog");
+			Prefab("Parental/ParentalGate", root => {
+				var panel = root.Add<UIPanel>();
+				panel.sortingOrder = 10;
+				panel.depth = 20;
+				var content = Obj("Content", root);
+				root.Add<DialogController>().content = content;
+				var view = content.Add<ParentalGateView>();
+				view.question = Label(content, "Question", "", false, 0, 100);
+				view.answers = new[] { Button(content, "Answer1", "", false, -200), Button(content, "Answer2", "", false), Button(content, "Answer3", "", false, 200) };
+				Button(content, "CancelButton", "CANCEL", true, 0, -120).Add<DialogButton>().Set("modalResult", ModalResultEnum.Cancel);
+			});
+
+			Prefab("Views/GameView", root => {
+				root.Add<BoxCollider>().size = new Vector3(300, 300, 1);
+				root.Add<UICenterOnClick>();
+				root.Add<UIDragScrollView>();
+				var stars = Obj("Stars", root, 0, -100);
+				var starObjects = new GameObject[5];
+				var scoreLabels = new GameObject[5];
+				for( int i = 0; i < 5; i++ ) {
+					starObjects[i] = Obj("Star" + (i + 1), stars, i * 40 - 80);
+					starObjects[i].Add<UISprite>().spriteName = "star";
+					scoreLabels[i] = Label(stars, "StarScore" + (i + 1), "", false, i * 40 - 80, -30);
+				}
+				stars.Add<StarsView>().Set("stars", starObjects).Set("scoreLabels", scoreLabels);
+				var opened = Obj("Opened", root);
+				opened.Add<UITexture>();
+				var closed = Obj("Closed", root);
+				closed.Add<UISprite>().spriteName = "lock";
+				root.Add<GameView>()
+					.Set("titleHolder", Label(root, "Title", "", false, 0, 120))
+					.Set("starsHolder", stars)
+					.Set("requiredStarsHolder", Label(closed, "RequiredStars", "", false, 0, -40))
+					.Set("closedView", closed)
+					.Set("openedView", opened);
+			});
+
+			Engine.RegisterScene("Boot", Boot);
+			Engine.RegisterScene("Start", Start);
+			Engine.RegisterScene("Loading", Loading);
+			Engine.RegisterScene("DailyBonus", DailyBonus);
+			Engine.RegisterScene("GameList", GameList);
+			Engine.RegisterScene("Shop", Shop);
+		}
+
+		/// <summary> Every screen's frame: the camera, the UI root, the dialog mask and the dialog-mode shade. </summary>
+		static GameObject Screen( string title ) {
+			Camera();
+			var ui = UIRoot();
+			Label(ui, "Title", title, true, 0, 300);
+			var mask = Obj("Mask", ui);
+			var maskPanel = mask.Add<UIPanel>();
+			maskPanel.sortingOrder = 5;
+			mask.SetActive(false);
+			ui.Add<MaskPanelController>().Set("maskPanel", mask);
+			var shade = Obj("DialogShade", ui);
+			shade.SetActive(false);
+			ui.Add<DialogModeTargetSwitcher>().Set("target", shade);
+			return ui;
+		}
+
+		/// <summary> The first scene: the app controller (kept for the app's life) and the loaders. </summary>
+		static void Boot() {
+			var app = Obj("App");
+			app.Add<CYTEBEXAppController>()
+				.Set("downloadRequestDialog", Dialog("DownloadRequest"))
+				.Set("downloadingDialog", Dialog("Downloading"))
+				.Set("downloadErrorDialog", Dialog("DownloadError"));
+			app.Add<HWButtonsController>().Set("menuNavigation", Nav("Start"));
+			Obj("AppLoader").Add<AppLoader>().Set("scenesToPreload", new[] { "Start" });
+			Obj("Localization").Add<LocalizationController>();
+		}
+
+		static void Start() {
+			var ui = Screen("GAME_NAME");
+			var subtitle = Obj("Subtitle", ui, 0, 240);
+			subtitle.Add<UnityEngine.UI.Text>().text = "SUBTITLE";
+			subtitle.Add<TextUiLocalization>().Set("textField", subtitle);
+			var start = Button(ui, "StartButton", "PLAY", true, 0, 0);
+			Obj("StartScene").Add<StartSceneController>()
+				.Set("startButton", start)
+				.Set("dailyBonusNavigation", Nav("DailyBonus"))
+				.Set("nextNavigation", Nav("GameList"));
+			Button(ui, "LanguageButton", "", false, -300, -250).Add<LocalizationChangeButton>();
+			Button(ui, "ResetButton", "RESET_PROGRESS", true, 0, -250).Add<ResetProgressButton>().Set("dialog", Dialog("ResetProgress"));
+			Button(ui, "ShopButton", "SHOP", true, 300, -250).Add<AppNavigationButton>().Set("navigateTo", Nav("Shop"));
+			Obj("History").Add<ClearNavHistoryBehaviour>();
+		}
+
+		static void Loading() {
+			var ui = Screen("LOADING");
+			var title = Label(ui, "GameTitle", "", false, 0, 0);
+			title.tag = Tags.loadingTitle;
+		}
+
+		static void DailyBonus() {
+			var ui = Screen("DAILY_BONUS");
+			Button(ui, "NextButton", "NEXT", true, 0, -250).Add<AppNavigationButton>().Set("navigateTo", Nav("GameList"));
+		}
+
+		static void GameList() {
+			var ui = Screen("CHOOSE_GAME");
+			var list = Obj("GameList", ui);
+			var container = Obj("Games", list);
+			container.Add<UIGrid>().cellWidth = 400;
+			container.Add<UICenterOnChild>();
+			list.Add<GameListView>().Set("viewPrefab", Asset<GameObject>("Views/GameView")).Set("container", container);
+			Obj("SelectGame").Add<SelectGameController>().Set("listView", list).Set("closedGameDialog", Dialog("ClosedGame"));
+			Button(ui, "BackButton", "BACK", true, -500, 300).Add<GoBackButton>();
+		}
+
+		static void Shop() {
+			var ui = Screen("SHOP");
+			Button(ui, "BackButton", "BACK", true, -500, 300).Add<GoBackButton>();
+		}
+	}
+}

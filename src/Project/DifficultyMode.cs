@@ -1,0 +1,15 @@
+global using GameDifficulty = Project.DifficultyMode;
+
+namespace Project
+{
+	/// <summary>
+	/// Difficulty of a round; the name is also its localization key.
+	/// </summary>
+	public enum DifficultyMode
+	{
+		Unknown,
+		Easy,
+		Normal,
+		Hard
+	}
+}

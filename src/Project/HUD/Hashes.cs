@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Project.HUD
+{
+	/// <summary>
+	/// Animator parameters of the HUD.
+	/// </summary>
+	public static class Hashes
+	{
+		public static readonly int changedBool = Animator.StringToHash("Changed");
+	}
+}

@@ -1,0 +1,9 @@
+namespace Project
+{
+	/// <summary>
+	/// Marks an event that EventManager hands on.
+	/// </summary>
+	public interface IEvent
+	{
+	}
+}
