@@ -35,6 +35,7 @@ namespace Host {
 				root.Add<BoxCollider>().size = new Vector3(300, 300, 1);
 				root.Add<UICenterOnClick>();
 				root.Add<UIDragScrollView>();
+				var title = Label(root, "Title", "", false, 0, 120);
 				var stars = Obj("Stars", root, 0, -100);
 				var starObjects = new GameObject[5];
 				var scoreLabels = new GameObject[5];
@@ -49,14 +50,18 @@ namespace Host {
 				var closed = Obj("Closed", root);
 				closed.Add<UISprite>().spriteName = "lock";
 				root.Add<GameView>()
-					.Set("titleHolder", Label(root, "Title", "", false, 0, 120))
+					.Set("titleHolder", title)
 					.Set("starsHolder", stars)
 					.Set("requiredStarsHolder", Label(closed, "RequiredStars", "", false, 0, -40))
 					.Set("closedView", closed)
 					.Set("openedView", opened);
 			});
 
+			Prefab("Services/Analytics", root => root.Add<Project.Analytics.NerdFlurryAnalyticsService>()
+				.Set("androidApiKey", "ANDROID_KEY").Set("iosApiKey", "IOS_KEY"));
+
 			Engine.RegisterScene("Boot", Boot);
+			Engine.RegisterScene("Splash", Splash);
 			Engine.RegisterScene("Start", Start);
 			Engine.RegisterScene("Loading", Loading);
 			Engine.RegisterScene("DailyBonus", DailyBonus);
@@ -88,8 +93,14 @@ namespace Host {
 				.Set("downloadingDialog", Dialog("Downloading"))
 				.Set("downloadErrorDialog", Dialog("DownloadError"));
 			app.Add<HWButtonsController>().Set("menuNavigation", Nav("Start"));
-			Obj("AppLoader").Add<AppLoader>().Set("scenesToPreload", new[] { "Start" });
+			Obj("AppLoader").Add<AppLoader>().Set("scenesToPreload", new[] { "Splash" });
 			Obj("Localization").Add<LocalizationController>();
+		}
+
+		/// <summary> The logo, then the start screen. </summary>
+		static void Splash() {
+			Screen("GAME_NAME");
+			Obj("Loader").Add<LoadSceneBehaviour>().Set("sceneName", "Start").Set("delay", 1f);
 		}
 
 		static void Start() {

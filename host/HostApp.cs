@@ -257,6 +257,8 @@ namespace Host {
 			var text = TextOf(go);
 			if( !string.IsNullOrEmpty(text) ) parts.Add("\"" + text.Replace("\n", " ") + "\"");
 			if( Touchable(go) ) parts.Add("[tap]");
+			var sprite = go.GetComponent<UISprite>();
+			if( sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName) ) parts.Add("(" + sprite.spriteName + ")");
 			var audio = go.GetComponent<AudioSource>();
 			if( audio != null && audio.isPlaying ) parts.Add("sound " + audio.clip.name);
 			var spine = go.GetComponent<SkeletonAnimation>();

@@ -13,7 +13,7 @@ namespace Tests {
 		[Fact]
 		public void TheAppStartsOnTheStartScreenAndASecondRunSeesTheSavedData() {
 			using( var run = new AppRun() ) {
-				run.Wait(0.5f);
+				run.Wait(1.5f);
 				Assert.Equal("Start", run.Scene);
 				Assert.Contains("StartButton", run.Screen);
 				var controller = App.Controller as CYTEBEXAppController;
@@ -28,7 +28,7 @@ namespace Tests {
 				Assert.Same(controller, App.Controller);
 
 				using( var second = run.Restart() ) {
-					second.Wait(0.5f);
+					second.Wait(1.5f);
 					Assert.False(App.IsFirstRun);
 					Assert.Equal(2, PlayerPrefs.GetInt("app.runCount"));
 					Assert.True(App.Player.Progress.AchievementIsCompleted("first"));
@@ -40,7 +40,7 @@ namespace Tests {
 		[Fact]
 		public void ScreensGoForwardAndBackThroughTheHistoryAndBackOnTheStartScreenQuits() {
 			using( var run = new AppRun() ) {
-				run.Wait(0.5f).Do("tap StartButton", "wait 0.5");
+				run.Wait(1.5f).Do("tap StartButton", "wait 0.5");
 				Assert.Equal("DailyBonus", run.Scene);
 				run.Do("tap NextButton", "wait 0.5");
 				Assert.Equal("GameList", run.Scene);
@@ -57,10 +57,10 @@ namespace Tests {
 		[Fact]
 		public void NavigationIsIgnoredWhileASceneLoads() {
 			using( var run = new AppRun() ) {
-				run.Wait(0.5f);
+				run.Wait(1.5f);
 				App.Navigate(Host.Build.Nav("GameList"));
 				App.Navigate(Host.Build.Nav("DailyBonus"));
-				run.Wait(0.5f);
+				run.Wait(1.5f);
 				Assert.Equal("GameList", run.Scene);
 				run.Do("key Escape", "wait 0.5");
 				Assert.Equal("Start", run.Scene);
@@ -75,7 +75,7 @@ namespace Tests {
 		[Fact]
 		public void TheParentalGateRefusesAWrongAnswerAndPassesARightOne() {
 			using( var run = new AppRun() ) {
-				run.Wait(0.5f).Do("tap ShopButton", "wait 0.5");
+				run.Wait(1.5f).Do("tap ShopButton", "wait 0.5");
 				var right = RightAnswer(run);
 				var answers = new[] { "Answer1", "Answer2", "Answer3" }.Select(run.Text).ToList();
 				Assert.Contains(right, answers);
@@ -93,7 +93,7 @@ namespace Tests {
 		[Fact]
 		public void TheLanguageButtonSwitchesEveryLabelAndTheChoiceSurvivesARestart() {
 			using( var run = new AppRun() ) {
-				run.Wait(0.5f);
+				run.Wait(1.5f);
 				Assert.Equal("Play", run.Text("StartButton"));
 				Assert.Equal("Play and collect stars", run.Text("Subtitle"));
 				run.Do("tap LanguageButton");
@@ -101,7 +101,7 @@ namespace Tests {
 				Assert.Equal("Играй и собирай звёзды", run.Text("Subtitle"));
 				Assert.Equal("English", run.Text("LanguageButton"));
 				using( var second = run.Restart() ) {
-					second.Wait(0.5f);
+					second.Wait(1.5f);
 					Assert.Equal("Играть", second.Text("StartButton"));
 				}
 			}
@@ -110,7 +110,7 @@ namespace Tests {
 		[Fact]
 		public void TheResetDialogResetsProgressOnlyOnOk() {
 			using( var run = new AppRun() ) {
-				run.Wait(0.5f);
+				run.Wait(1.5f);
 				App.Player.Progress.CompleteAchievement("first");
 				run.Do("tap ResetButton", "wait 0.5");
 				Assert.Equal("Reset progress", run.Text("Title"));
