@@ -19,6 +19,24 @@ namespace Host {
 			DialogPrefab("Dialogs/MessageDialog", ("OkButton", "OK", ModalResultEnum.Ok));
 			DialogPrefab("Dialogs/ConfirmDialog", ("OkButton", "OK", ModalResultEnum.Ok), ("CancelButton", "CANCEL", ModalResultEnum.Cancel));
 			DialogPrefab("Dialogs/ProgressDialog");
+			DialogPrefab("Dialogs/BonusDialog", ("OkButton", "OK", ModalResultEnum.Ok));
+			Resources.Load<GameObject>("Dialogs/BonusDialog").transform.Find("Content").gameObject.Add<Project.Bonuses.Views.BonusView>();
+			Prefab("Dialogs/AchievementDialog", root => {
+				var panel = root.Add<UIPanel>();
+				panel.sortingOrder = 10;
+				var content = Obj("Content", root);
+				root.Add<DialogController>().content = content;
+				var done = Obj("Completed", content, 0, 80);
+				done.Add<UISprite>().spriteName = "medal";
+				var picture = Obj("Picture", content, -200, 0);
+				picture.Add<UITexture>();
+				content.Add<AchievementView>()
+					.Set("title", Label(content, "AchievementTitle", "", false, 0, 120))
+					.Set("description", Label(content, "AchievementText", "", false, 0, 40))
+					.Set("picture", picture)
+					.Set("completedElements", new[] { done });
+				Button(content, "OkButton", "OK", true, 0, -120).Add<DialogButton>();
+			});
 			Prefab("Parental/ParentalGate", root => {
 				var panel = root.Add<UIPanel>();
 				panel.sortingOrder = 10;
@@ -57,8 +75,10 @@ namespace Host {
 					.Set("openedView", opened);
 			});
 
-			Prefab("Services/Analytics", root => root.Add<Project.Analytics.NerdFlurryAnalyticsService>()
-				.Set("androidApiKey", "ANDROID_KEY").Set("iosApiKey", "IOS_KEY"));
+			Prefab("Services/Analytics", root => {
+				root.Add<DontDestroyObjectOnLoad>();
+				root.Add<Project.Analytics.NerdFlurryAnalyticsService>().Set("androidApiKey", "ANDROID_KEY").Set("iosApiKey", "IOS_KEY");
+			});
 
 			Engine.RegisterScene("Boot", Boot);
 			Engine.RegisterScene("Splash", Splash);
@@ -67,6 +87,7 @@ namespace Host {
 			Engine.RegisterScene("DailyBonus", DailyBonus);
 			Engine.RegisterScene("GameList", GameList);
 			Engine.RegisterScene("Shop", Shop);
+			Engine.RegisterScene("Results", Results);
 		}
 
 		/// <summary> Every screen's frame: the camera, the UI root, the dialog mask and the dialog-mode shade. </summary>
@@ -93,6 +114,10 @@ namespace Host {
 				.Set("downloadingDialog", Dialog("Downloading"))
 				.Set("downloadErrorDialog", Dialog("DownloadError"));
 			app.Add<HWButtonsController>().Set("menuNavigation", Nav("Start"));
+			app.Add<Project.Checkers.GameOpenChecker>()
+				.Set("unlimitedGood", Asset<Good>("Goods/unlimited_candies"))
+				.Set("allLevelsGood", Asset<Good>("Goods/all_games"))
+				.Set("starsGood", Asset<Good>("Goods/star"));
 			Obj("AppLoader").Add<AppLoader>().Set("scenesToPreload", new[] { "Splash" });
 			Obj("Localization").Add<LocalizationController>();
 		}
@@ -117,6 +142,9 @@ namespace Host {
 			Button(ui, "ResetButton", "RESET_PROGRESS", true, 0, -250).Add<ResetProgressButton>().Set("dialog", Dialog("ResetProgress"));
 			Button(ui, "ShopButton", "SHOP", true, 300, -250).Add<AppNavigationButton>().Set("navigateTo", Nav("Shop"));
 			Obj("History").Add<ClearNavHistoryBehaviour>();
+			Obj("FirstRunBonus").Add<Project.Bonuses.Behaviours.GiveFirstRunBonusBehaviour>();
+			Obj("BonusDialog").Add<Project.Bonuses.BonusMaximumReachedChecker>()
+				.Set("bonus", Asset<Project.Bonuses.BonusInfo>("Bonuses/firstRun")).Set("dialog", Dialog("FirstRunBonus"));
 		}
 
 		static void Loading() {
@@ -139,6 +167,46 @@ namespace Host {
 			list.Add<GameListView>().Set("viewPrefab", Asset<GameObject>("Views/GameView")).Set("container", container);
 			Obj("SelectGame").Add<SelectGameController>().Set("listView", list).Set("closedGameDialog", Dialog("ClosedGame"));
 			Button(ui, "BackButton", "BACK", true, -500, 300).Add<GoBackButton>();
+			Button(ui, "DifficultyButton", "", false, 500, 300).Add<ChangeDifficultyButton>();
+			var stars = Obj("StarsHUD", ui, 0, -300);
+			stars.Add<UILabel>();
+			stars.Add<Project.HUD.StarsHUD>().Set("item", Asset<Good>("Goods/star"));
+			var rank = Obj("Rank", ui, -400, -300);
+			var bar = Obj("RankBar", rank);
+			bar.Add<UISprite>().spriteName = "rank_bar";
+			bar.Add<SpriteFillProgressView>();
+			var dial = Obj("RankDial", rank, 0, 40);
+			dial.Add<UISprite>().spriteName = "rank_dial";
+			dial.Add<RotationProgressView>().Set("minAngle", 90f).Set("maxAngle", -90f);
+			rank.Add<Project.Progresses.PlayerRankProgress>().Set("view", bar);
+			dial.Add<Project.Progresses.PlayerRankProgress>().Set("view", dial);
+		}
+
+		static void Results() {
+			var ui = Screen("RESULTS");
+			var score = Obj("Score", ui, 0, 150);
+			Label(score, "ScoreLabel", "");
+			score.Add<ScoreView>();
+			var record = Label(ui, "NewRecord", "NEW_RECORD", true, 0, 100);
+			var stars = Obj("Stars", ui, 0, 20);
+			var starObjects = new GameObject[5];
+			var scoreLabels = new GameObject[5];
+			for( int i = 0; i < 5; i++ ) {
+				starObjects[i] = Obj("Star" + (i + 1), stars, i * 60 - 120);
+				starObjects[i].Add<UISprite>().spriteName = "star";
+				scoreLabels[i] = Label(stars, "StarScore" + (i + 1), "", false, i * 60 - 120, -40);
+			}
+			stars.Add<StarsView>().Set("stars", starObjects).Set("scoreLabels", scoreLabels);
+			var medal = Obj("Medal", ui, 300, 150);
+			var medals = new[] { Obj("Gold", medal), Obj("Silver", medal), Obj("Bronze", medal) };
+			foreach( var m in medals ) m.Add<UISprite>().spriteName = m.name.ToLowerInvariant() + "_medal";
+			medal.Add<MedalView>().Set("medals", medals).Set("rankLabel", Label(medal, "Rank", ""));
+			Obj("ResultsView", ui).Add<GameResultsView>()
+				.Set("scoreView", score).Set("newRecordLabel", record).Set("starsView", stars).Set("medalView", medal);
+			Button(ui, "PlayAgainButton", "PLAY_AGAIN", true, -300, -250).Add<RunLastGameButton>();
+			Button(ui, "RestartButton", "RESTART", true, -100, -250).Add<RestartGameButton>();
+			Button(ui, "NextGameButton", "NEXT_GAME", true, 100, -250).Add<RunNextGameButton>();
+			Button(ui, "BackButton", "BACK", true, 300, -250).Add<GoBackButton>();
 		}
 
 		static void Shop() {

@@ -26,6 +26,8 @@ namespace Host {
 			if( !_registered ) {
 				_registered = true;
 				AppScenes.Register();
+				GameUI.RegisterPrefabs();
+				HockeyScene.Register();
 			}
 		}
 
@@ -121,7 +123,14 @@ namespace Host {
 			if( c != null && c.enabled ) return true;
 			var c2 = go.GetComponent<Collider2D>();
 			if( c2 != null && c2.enabled ) return true;
-			return go.GetComponent<UIEventListener>() != null || go.GetComponent<IEventSystemHandler>() != null;
+			return Tappable(go);
+		}
+
+		/// <summary> An object that answers a tap: NGUI messages, uGUI pointer handlers, TouchScript gestures. </summary>
+		static bool Tappable( GameObject go ) {
+			if( go.GetComponent<UIEventListener>() != null || go.GetComponent<IEventSystemHandler>() != null ) return true;
+			if( go.GetComponent<TouchScript.Gestures.Gesture>() != null ) return true;
+			return go.GetComponents<Component>().Any(c => Messages.Has(c.GetType(), "OnClick") || Messages.Has(c.GetType(), "OnPress"));
 		}
 
 		/// <summary> The active object with this name, or the one showing this text (then the touchable object that
@@ -138,8 +147,10 @@ namespace Host {
 			return match;
 		}
 
+		/// <summary> Where the object is on screen: through its canvas's camera, else the main camera. </summary>
 		static Vector2 ScreenPointOf( GameObject go ) {
-			var cam = Camera.main;
+			var canvas = go.GetComponentInParent<Canvas>();
+			var cam = canvas != null && canvas.worldCamera != null ? canvas.worldCamera : Camera.main;
 			return cam == null ? new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f) : (Vector2)cam.WorldToScreenPoint(go.transform.position);
 		}
 
@@ -256,7 +267,7 @@ namespace Host {
 			var parts = new List<string>();
 			var text = TextOf(go);
 			if( !string.IsNullOrEmpty(text) ) parts.Add("\"" + text.Replace("\n", " ") + "\"");
-			if( Touchable(go) ) parts.Add("[tap]");
+			if( Tappable(go) ) parts.Add("[tap]");
 			var sprite = go.GetComponent<UISprite>();
 			if( sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName) ) parts.Add("(" + sprite.spriteName + ")");
 			var audio = go.GetComponent<AudioSource>();

@@ -188,8 +188,9 @@ namespace Project
 		private void doFinish()
 		{
 			// The state becomes Finished first, so Finished is already true inside GameFinish and
-			// for FINISHED listeners.
+			// for FINISHED listeners; the round's result is saved into progress before them.
 			ChangeState(GameplayState.Finished);
+			_context.FixResults();
 			foreach (var element in _elements) {
 				element.GameFinish(_context);
 			}

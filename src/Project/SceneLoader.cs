@@ -80,6 +80,8 @@ namespace Project
 					{
 						UIHelper.SetText(GameObject.FindGameObjectWithTag(Tags.loadingTitle), LocalizationController.GetText(request.Title));
 					}
+					// The loader scene is shown for a frame before the scene it waits for starts loading.
+					yield return null;
 				}
 				var operation = Application.LoadLevelAsync(scene);
 				while (!operation.isDone)

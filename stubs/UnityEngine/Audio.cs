@@ -54,7 +54,9 @@ namespace UnityEngine {
 			set { _startTime = Time.time - value; }
 		}
 
+		/// <summary> Plays the clip from its start; a paused source with the same clip goes on where it paused. </summary>
 		public void Play() {
+			if( _paused && _playingClip == clip ) { UnPause(); return; }
 			_playingClip = clip;
 			_playing = clip != null;
 			_paused = false;

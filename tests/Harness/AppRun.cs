@@ -46,6 +46,23 @@ namespace Tests {
 			return text != null ? text.text : go.GetComponentInChildren<TextMesh>()?.text;
 		}
 
+		/// <summary> From the start of the app to the game list (past the splash, the first-run present and the daily
+		/// bonus screen). </summary>
+		public AppRun ToGameList() {
+			Do("wait 4");
+			if( Find("OkButton") != null ) Do("tap OkButton", "wait 0.5");
+			Do("tap StartButton", "wait 0.5");
+			if( Scene == "DailyBonus" ) Do("tap NextButton", "wait 0.5");
+			return Do("wait 0.5");
+		}
+
+		/// <summary> Plays a hockey round from the tutorial on: a shot behind the gate every 1.5 s until the round ends. </summary>
+		public AppRun PlayHockey() {
+			Do("wait 0.5", "tap CloseTutorial", "wait 5");
+			while( !Project.Gameplay.Finished && Time.time < 600 ) Do("tap 1190 360", "wait 1.5");
+			return this;
+		}
+
 		/// <summary> Quits and starts the app again on the same data folder. </summary>
 		public AppRun Restart() {
 			HostApp.Quit();

@@ -39,7 +39,7 @@ namespace Project.Bonuses
 		{
 			_showing = true;
 			bonus.MaximumReached = false;
-			yield return StartCoroutine(Dialog.ShowDialog(dialog));
+			yield return StartCoroutine(Dialog.ShowDialog(dialog, new BonusDialogContext(bonus)));
 			_showing = false;
 		}
 	}

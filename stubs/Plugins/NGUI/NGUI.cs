@@ -61,16 +61,29 @@ public class UIGrid : MonoBehaviour {
 	}
 }
 
-/// <summary> Centres a child of its object on the panel's centre (world x = 0) by moving its object. </summary>
+/// <summary> Centres a child of its object on the panel's centre (world x = 0) by moving its object there with a
+/// spring over a few frames, as NGUI's SpringPanel does. </summary>
 public class UICenterOnChild : MonoBehaviour {
+	public float springStrength = 8f;
 	public GameObject centeredObject { get; private set; }
 	public System.Action onFinished;
+	Transform _target;
+
 	public void CenterOn( Transform target ) {
 		if( target == null ) return;
-		var offset = target.position.x;
-		transform.position = transform.position - new Vector3(offset, 0, 0);
+		_target = target;
 		centeredObject = target.gameObject;
-		onFinished?.Invoke();
+	}
+	void Update() {
+		if( _target == null ) return;
+		var offset = _target.position.x;
+		if( Mathf.Abs(offset) < 0.1f ) {
+			transform.position -= new Vector3(offset, 0, 0);
+			_target = null;
+			onFinished?.Invoke();
+			return;
+		}
+		transform.position -= new Vector3(offset * Mathf.Min(1f, springStrength * Time.deltaTime), 0, 0);
 	}
 	/// <summary> Centres the child nearest to the centre (after a drag). </summary>
 	public void Recenter() {
