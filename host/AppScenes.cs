@@ -80,13 +80,31 @@ namespace Host {
 				root.Add<Project.Analytics.NerdFlurryAnalyticsService>().Set("androidApiKey", "ANDROID_KEY").Set("iosApiKey", "IOS_KEY");
 			});
 
+			Prefab("Services/Shop", root => {
+				root.Add<DontDestroyObjectOnLoad>();
+				root.Add<Project.Shop.BillingGameShop>();
+			});
+			Prefab("Services/Notifications", root => root.Add<Project.Notifications.LocalNotificationService>());
+			Prefab("Services/Push", root => {
+				root.Add<DontDestroyObjectOnLoad>();
+				root.Add<Project.Services.OnesignalService>();
+				root.Add<Project.Services.OnesignalServiceListener>().Set("good", Asset<Good>("Goods/candy")).Set("dialog", Dialog("PushBonus"));
+			});
+			Prefab("Views/ShopItem", root => {
+				root.Add<BoxCollider>().size = new Vector3(200, 200, 1);
+				root.Add<ShopItemView>()
+					.Set("titleLabel", Label(root, "ItemTitle", "", false, 0, 60))
+					.Set("priceLabel", Label(root, "Price", "", false, 0, -60));
+			});
+
 			Engine.RegisterScene("Boot", Boot);
 			Engine.RegisterScene("Splash", Splash);
 			Engine.RegisterScene("Start", Start);
 			Engine.RegisterScene("Loading", Loading);
 			Engine.RegisterScene("DailyBonus", DailyBonus);
 			Engine.RegisterScene("GameList", GameList);
-			Engine.RegisterScene("Shop", Shop);
+			Engine.RegisterScene("Shop", () => Shop(false));
+			Engine.RegisterScene("MainInApp", () => Shop(true));
 			Engine.RegisterScene("Results", Results);
 		}
 
@@ -118,6 +136,9 @@ namespace Host {
 				.Set("unlimitedGood", Asset<Good>("Goods/unlimited_candies"))
 				.Set("allLevelsGood", Asset<Good>("Goods/all_games"))
 				.Set("starsGood", Asset<Good>("Goods/star"));
+			app.Add<Project.Bonuses.Behaviours.BonusChecker>()
+				.Set("bonus", Asset<Project.Bonuses.BonusInfo>("Bonuses/candyRefill"))
+				.Set("notificationInfo", new Project.Notifications.LocalNotificationInfo { title = "NOTIFY_BONUS_TITLE", message = "NOTIFY_BONUS_TEXT" });
 			Obj("AppLoader").Add<AppLoader>().Set("scenesToPreload", new[] { "Splash" });
 			Obj("Localization").Add<LocalizationController>();
 		}
@@ -140,7 +161,7 @@ namespace Host {
 				.Set("nextNavigation", Nav("GameList"));
 			Button(ui, "LanguageButton", "", false, -300, -250).Add<LocalizationChangeButton>();
 			Button(ui, "ResetButton", "RESET_PROGRESS", true, 0, -250).Add<ResetProgressButton>().Set("dialog", Dialog("ResetProgress"));
-			Button(ui, "ShopButton", "SHOP", true, 300, -250).Add<AppNavigationButton>().Set("navigateTo", Nav("Shop"));
+			Button(ui, "ShopButton", "SHOP", true, 300, -250).Add<ShopNavigationButton>().Set("navigateTo", Nav("Shop"));
 			Obj("History").Add<ClearNavHistoryBehaviour>();
 			Obj("FirstRunBonus").Add<Project.Bonuses.Behaviours.GiveFirstRunBonusBehaviour>();
 			Obj("BonusDialog").Add<Project.Bonuses.BonusMaximumReachedChecker>()
@@ -155,7 +176,15 @@ namespace Host {
 
 		static void DailyBonus() {
 			var ui = Screen("DAILY_BONUS");
-			Button(ui, "NextButton", "NEXT", true, 0, -250).Add<AppNavigationButton>().Set("navigateTo", Nav("GameList"));
+			var days = new DailyBonusItemView[5];
+			for( int i = 0; i < 5; i++ ) {
+				var day = Obj("Day" + (i + 1), ui, i * 200 - 400, 50);
+				days[i] = day.Add<DailyBonusItemView>().Set("dayNameLabel", Label(day, "DayName", ""));
+			}
+			Obj("DailyBonus", ui).Add<DailyBonusController>()
+				.Set("days", days)
+				.Set("takeButton", Button(ui, "TakeButton", "TAKE", true, 0, -250))
+				.Set("nextNavigation", Nav("GameList"));
 		}
 
 		static void GameList() {
@@ -179,6 +208,15 @@ namespace Host {
 			dial.Add<UISprite>().spriteName = "rank_dial";
 			dial.Add<RotationProgressView>().Set("minAngle", 90f).Set("maxAngle", -90f);
 			rank.Add<Project.Progresses.PlayerRankProgress>().Set("view", bar);
+			CandyHUD(ui, 400, -300);
+			var refill = Obj("Refill", ui, 400, -340);
+			refill.Add<Project.Bonuses.Views.TimedBonusView>()
+				.Set("bonus", Asset<Project.Bonuses.BonusInfo>("Bonuses/candyRefill"))
+				.Set("timeLabel", Label(refill, "NextCandy", ""));
+			Obj("RefillFull", ui).Add<Project.Bonuses.BonusMaximumReachedChecker>()
+				.Set("bonus", Asset<Project.Bonuses.BonusInfo>("Bonuses/candyRefill")).Set("dialog", Dialog("BonusFull"));
+			Label(ui, "NoCandies", "NO_CANDIES", true, 0, -200).Add<GoodQuantityBehaviour>()
+				.Set("good", Asset<Good>("Goods/candy")).Set("balance", 0).Set("inverse", true);
 			dial.Add<Project.Progresses.PlayerRankProgress>().Set("view", dial);
 		}
 
@@ -209,9 +247,35 @@ namespace Host {
 			Button(ui, "BackButton", "BACK", true, 300, -250).Add<GoBackButton>();
 		}
 
-		static void Shop() {
+		/// <summary> The candies the player has ("999*" when unlimited). </summary>
+		public static GameObject CandyHUD( GameObject parent, float x, float y ) {
+			var hud = Obj("CandyHUD", parent, x, y);
+			hud.Add<Project.HUD.ShopItemHUD>().Set("good", Asset<Good>("Goods/candy")).Set("label", Label(hud, "Candies", ""));
+			return hud;
+		}
+
+		/// <summary> A shop of goods in a centred row; tapping a good buys it. </summary>
+		public static GameObject ShopList( GameObject parent, string name, string type ) {
+			var shop = Obj(name, parent);
+			var grid = Obj("Goods", shop);
+			grid.Add<UIGrid>().cellWidth = 250;
+			grid.Add<UICenterOnChild>();
+			shop.Add<ShopView>().Set("shopType", type).Set("shopItemViewPrefab", Asset<GameObject>("Views/ShopItem")).Set("grid", grid);
+			return shop;
+		}
+
+		/// <summary> The shop from the start screen, or the main in-app shop the app sends the player to for candies. </summary>
+		static void Shop( bool mainInApp ) {
 			var ui = Screen("SHOP");
+			ShopList(ui, "Shop", "Full");
+			CandyHUD(ui, 400, 300);
+			var stars = Obj("StarsHUD", ui, 200, 300);
+			stars.Add<UILabel>();
+			stars.Add<Project.HUD.StarsHUD>().Set("item", Asset<Good>("Goods/star"));
+			Button(ui, "RestoreButton", "RESTORE", true, 0, -250).Add<RestorePurchasesButton>().Set("dialog", Dialog("RestorePurchases"));
 			Button(ui, "BackButton", "BACK", true, -500, 300).Add<GoBackButton>();
+			if( mainInApp ) Obj("MainInApp").Add<MainInAppSceneController>();
+			else Obj("ShopScene").Add<ShopSceneController>().Set("afterPurchaseNavigation", Nav("GameList"));
 		}
 	}
 }

@@ -64,12 +64,33 @@ namespace Host {
 			help.Add<ShowHelpButton>();
 
 			var timeOut = Label(ui, "TimeOut", "TIME_OUT", true, 0, 200);
+			var timeIsOver = Obj("TimeIsOver", ui);
+			var bonusView = Obj("UseBonus", timeIsOver);
+			var useButton = Button(bonusView, "UseButton", "USE", true, -100, -100);
+			bonusView.Add<UseBonusView>()
+				.Set("amountLabel", Label(bonusView, "Amount", "", false, 0, 50))
+				.Set("textLabel", Label(bonusView, "Offer", "", false, 0, 0))
+				.Set("useButton", useButton);
+			var miniShop = AppScenes.ShopList(timeIsOver, "MiniShop", "Mini");
+			miniShop.Add<MiniShopController>().Set("backButton", Button(miniShop, "MiniShopBack", "BACK", true, -500, 250));
+			miniShop.SetActive(false);
+			timeIsOver.Add<UseBonusController>()
+				.Set("useItem", Asset<Good>("Goods/candy"))
+				.Set("bonusView", bonusView)
+				.Set("cancelButton", Button(timeIsOver, "NoThanksButton", "NO_THANKS", true, 100, -100))
+				.Set("timeUnits", "s")
+				.Set("enoughText", "+")
+				.Set("notEnoughText", "?")
+				.Set("useBonusControl", timeIsOver)
+				.Set("miniShopControl", miniShop);
+			timeIsOver.SetActive(false);
 
 			var controller = Obj("GameplayUI", ui);
 			controller.Add<GameplayUIController>()
 				.Set("pauseDialog", Build.Dialog("Pause"))
 				.Set("playingUI", playing)
 				.Set("timeOutUI", timeOut)
+				.Set("timeIsOverUI", timeIsOver)
 				.Set("buttonPause", pause)
 				.Set("buttonShowHelp", help)
 				.Set("timerHUD", timer)

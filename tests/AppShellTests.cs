@@ -1,6 +1,5 @@
 // The app's start, its screens and the way back, the parental gate, the language and dialogs.
 using System.Linq;
-using System.Text.RegularExpressions;
 using Project;
 using Project.Core;
 using UnityEngine;
@@ -42,7 +41,7 @@ namespace Tests {
 			using( var run = new AppRun() ) {
 				run.Wait(1.5f).Do("tap StartButton", "wait 0.5");
 				Assert.Equal("DailyBonus", run.Scene);
-				run.Do("tap NextButton", "wait 0.5");
+				run.Do("tap TakeButton", "wait 0.5");
 				Assert.Equal("GameList", run.Scene);
 				run.Do("tap BackButton", "wait 0.5");
 				Assert.Equal("Start", run.Scene);
@@ -67,16 +66,11 @@ namespace Tests {
 			}
 		}
 
-		static string RightAnswer( AppRun run ) {
-			var m = Regex.Match(run.Text("Question"), @"(\d+) × (\d+)");
-			return (int.Parse(m.Groups[1].Value) * int.Parse(m.Groups[2].Value)).ToString();
-		}
-
 		[Fact]
 		public void TheParentalGateRefusesAWrongAnswerAndPassesARightOne() {
 			using( var run = new AppRun() ) {
 				run.Wait(1.5f).Do("tap ShopButton", "wait 0.5");
-				var right = RightAnswer(run);
+				var right = run.GateAnswer();
 				var answers = new[] { "Answer1", "Answer2", "Answer3" }.Select(run.Text).ToList();
 				Assert.Contains(right, answers);
 				Assert.Equal(3, answers.Distinct().Count());
@@ -85,7 +79,7 @@ namespace Tests {
 				Assert.Null(run.Find("Question"));
 
 				run.Do("tap ShopButton", "wait 0.5");
-				run.Do("tap " + RightAnswer(run), "wait 0.5");
+				run.Do("tap " + run.GateAnswer(), "wait 0.5");
 				Assert.Equal("Shop", run.Scene);
 			}
 		}

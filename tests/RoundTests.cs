@@ -30,7 +30,7 @@ namespace Tests {
 				Assert.Equal("12", bees.transform.Find("Closed/RequiredStars").GetComponent<UILabel>().text);
 				Assert.Equal("0/45", run.Text("StarsHUD"));
 				Assert.True(Focused("hockey"));
-				Assert.Equal(5, StoreService.GetBalance("candy"));
+				Assert.Equal(6, StoreService.GetBalance("candy"));
 
 				run.Do("tap Music", "wait 1");
 				Assert.True(Focused("music"));
@@ -47,7 +47,7 @@ namespace Tests {
 				Assert.Equal("Hockey", run.Scene);
 				Assert.Equal("Hockey", loadingTitle);
 				run.Wait(0.5f);
-				Assert.Equal(4, StoreService.GetBalance("candy"));
+				Assert.Equal(5, StoreService.GetBalance("candy"));
 				Assert.True(Gameplay.IsPlaying);
 				Assert.Equal("hockey", Gameplay.Context.Game.id);
 			}
@@ -145,7 +145,7 @@ namespace Tests {
 				var score = Gameplay.Context.Score;
 				var stars = Gameplay.Context.GetReachedStars();
 				Assert.True(score > 40);
-				run.Wait(3);
+				run.Do("tap NoThanksButton", "wait 3");
 				Assert.Equal("Results", run.Scene);
 				Assert.Equal(score.ToString("000"), run.Text("Score"));
 				Assert.True(run.Find("NewRecord") != null);
@@ -161,7 +161,7 @@ namespace Tests {
 
 				run.Do("tap PlayAgainButton", "wait 1");
 				Assert.Equal("Hockey", run.Scene);
-				Assert.Equal(3, StoreService.GetBalance("candy"));
+				Assert.Equal(4, StoreService.GetBalance("candy"));
 				run.Do("key Escape", "wait 1");
 				Assert.Equal("GameList", run.Scene);
 				Assert.Equal(rankProgress, run.Find("RankBar").GetComponent<UISprite>().fillAmount);
@@ -203,7 +203,7 @@ namespace Tests {
 				run.Do("tap DifficultyButton");
 				Assert.Equal("Hard", run.Text("DifficultyButton"));
 				Assert.Equal(DifficultyMode.Hard, App.CurrentDifficulty);
-				run.Do("tap BackButton", "wait 1", "tap StartButton", "wait 1", "tap NextButton", "wait 1");
+				run.Do("tap BackButton", "wait 1", "tap StartButton", "wait 1", "tap TakeButton", "wait 1");
 				var hockey = Object.FindObjectsOfType<GameView>().First(v => v.Game.id == "hockey");
 				Assert.Equal("40", hockey.transform.Find("Stars/StarScore1").GetComponent<UILabel>().text);
 				Launch(run, "Hockey");

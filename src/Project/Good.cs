@@ -22,5 +22,13 @@ namespace Project
 		public int packAmount;
 		[Tooltip("Товар, делающий этот бесконечным")]
 		public Good unlimitGood;
+
+		/// <summary>
+		/// The good with this id among the goods in Resources/Goods, or null.
+		/// </summary>
+		public static Good FindById(string itemId)
+		{
+			return System.Array.Find(Resources.LoadAll<Good>("Goods"), g => g.itemId == itemId);
+		}
 	}
 }

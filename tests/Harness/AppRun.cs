@@ -52,15 +52,26 @@ namespace Tests {
 			Do("wait 4");
 			if( Find("OkButton") != null ) Do("tap OkButton", "wait 0.5");
 			Do("tap StartButton", "wait 0.5");
-			if( Scene == "DailyBonus" ) Do("tap NextButton", "wait 0.5");
+			if( Scene == "DailyBonus" ) Do("tap TakeButton", "wait 0.5");
 			return Do("wait 0.5");
 		}
 
-		/// <summary> Plays a hockey round from the tutorial on: a shot behind the gate every 1.5 s until the round ends. </summary>
+		/// <summary> Plays a hockey round from the tutorial on: a shot behind the gate every 1.5 s until the time is over. </summary>
 		public AppRun PlayHockey() {
 			Do("wait 0.5", "tap CloseTutorial", "wait 5");
-			while( !Project.Gameplay.Finished && Time.time < 600 ) Do("tap 1190 360", "wait 1.5");
+			while( !Project.Gameplay.Finished && !Project.Gameplay.Context.Time.IsOver ) Do("tap 1190 360", "wait 1.5");
 			return this;
+		}
+
+		/// <summary> The right answer to the parental gate's question on screen. </summary>
+		public string GateAnswer() {
+			var m = System.Text.RegularExpressions.Regex.Match(Text("Question"), @"(\d+) × (\d+)");
+			return (int.Parse(m.Groups[1].Value) * int.Parse(m.Groups[2].Value)).ToString();
+		}
+
+		public AppRun PassGate() {
+			Do("wait 0.5");
+			return Do("tap " + GateAnswer(), "wait 1");
 		}
 
 		/// <summary> Quits and starts the app again on the same data folder. </summary>

@@ -175,14 +175,23 @@ namespace Project.Controllers
 			{
 				Control.ShowControl(timeIsOverUI);
 				// Waits until something else hides the time-is-over screen; only then does the
-				// game finish.
+				// game finish or, with more time, go on.
 				while (timeIsOverUI.activeSelf)
 				{
 					yield return null;
 				}
 			}
 
-			Gameplay.Finish();
+			// Time bought on the time-is-over screen lets the round go on; otherwise it finishes.
+			if (context.Time.IsOver)
+			{
+				Gameplay.Finish();
+			}
+			else
+			{
+				UIHelper.Activate(timeOutUI, false);
+				Gameplay.Resume();
+			}
 		}
 		
 		IEnumerator DoResuming()

@@ -1,4 +1,3 @@
-using System.Linq;
 using Project.Events;
 using UnityEngine;
 
@@ -12,11 +11,6 @@ namespace Project.Services
 	{
 		const string KEY_PREFIX = "store.balance.";
 
-		static Good FindGood(string itemId)
-		{
-			return Resources.LoadAll<Good>("Goods").FirstOrDefault(g => g.itemId == itemId);
-		}
-
 		public int GetBalance(string itemId)
 		{
 			return PlayerPrefs.GetInt(KEY_PREFIX + itemId, 0);
@@ -24,7 +18,7 @@ namespace Project.Services
 
 		public bool IsUnlimited(string itemId)
 		{
-			var good = FindGood(itemId);
+			var good = Good.FindById(itemId);
 			return good != null && good.unlimitGood != null && GetBalance(good.unlimitGood.itemId) > 0;
 		}
 
