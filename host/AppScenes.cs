@@ -36,6 +36,8 @@ namespace Host {
 					.Set("picture", picture)
 					.Set("completedElements", new[] { done });
 				Button(content, "OkButton", "OK", true, 0, -120).Add<DialogButton>();
+				content.Add<Project.Social.Actions.PublishNewAchievement>();
+				Button(content, "ShareAchievementButton", "SHARE", true, 200, -120).Add<Project.Social.Buttons.FacebookButton>();
 			});
 			Prefab("Parental/ParentalGate", root => {
 				var panel = root.Add<UIPanel>();
@@ -90,6 +92,16 @@ namespace Host {
 				root.Add<Project.Services.OnesignalService>();
 				root.Add<Project.Services.OnesignalServiceListener>().Set("good", Asset<Good>("Goods/candy")).Set("dialog", Dialog("PushBonus"));
 			});
+			Prefab("Services/Ads", root => {
+				root.Add<DontDestroyObjectOnLoad>();
+				root.Add<Project.Adv.HeyzapAdsAdvService>().heyzapSdkKey = "HEYZAP_KEY";
+			});
+			Prefab("Services/Social", root => root.Add<Project.Social.SocialConnector>());
+			Prefab("Services/Leaderboard", root => root.Add<Project.Services.ParseLeaderboardService>());
+			Prefab("Services/Sync", root => {
+				root.Add<DontDestroyObjectOnLoad>();
+				root.Add<Project.Sync.PlayerProgressSync>();
+			});
 			Prefab("Views/ShopItem", root => {
 				root.Add<BoxCollider>().size = new Vector3(200, 200, 1);
 				root.Add<ShopItemView>()
@@ -121,6 +133,7 @@ namespace Host {
 			var shade = Obj("DialogShade", ui);
 			shade.SetActive(false);
 			ui.Add<DialogModeTargetSwitcher>().Set("target", shade);
+			ui.Add<Project.Analytics.SceneAnalytics>();
 			return ui;
 		}
 
@@ -136,6 +149,7 @@ namespace Host {
 				.Set("unlimitedGood", Asset<Good>("Goods/unlimited_candies"))
 				.Set("allLevelsGood", Asset<Good>("Goods/all_games"))
 				.Set("starsGood", Asset<Good>("Goods/star"));
+			app.Add<Project.Adv.AdvController>();
 			app.Add<Project.Bonuses.Behaviours.BonusChecker>()
 				.Set("bonus", Asset<Project.Bonuses.BonusInfo>("Bonuses/candyRefill"))
 				.Set("notificationInfo", new Project.Notifications.LocalNotificationInfo { title = "NOTIFY_BONUS_TITLE", message = "NOTIFY_BONUS_TEXT" });
@@ -155,17 +169,43 @@ namespace Host {
 			subtitle.Add<UnityEngine.UI.Text>().text = "SUBTITLE";
 			subtitle.Add<TextUiLocalization>().Set("textField", subtitle);
 			var start = Button(ui, "StartButton", "PLAY", true, 0, 0);
+			start.Add<Project.Analytics.ButtonAnalytics>().Set("useScreenName", true).Set("logName", "Play");
 			Obj("StartScene").Add<StartSceneController>()
 				.Set("startButton", start)
 				.Set("dailyBonusNavigation", Nav("DailyBonus"))
 				.Set("nextNavigation", Nav("GameList"));
 			Button(ui, "LanguageButton", "", false, -300, -250).Add<LocalizationChangeButton>();
 			Button(ui, "ResetButton", "RESET_PROGRESS", true, 0, -250).Add<ResetProgressButton>().Set("dialog", Dialog("ResetProgress"));
-			Button(ui, "ShopButton", "SHOP", true, 300, -250).Add<ShopNavigationButton>().Set("navigateTo", Nav("Shop"));
+			var shop = Button(ui, "ShopButton", "SHOP", true, 300, -250);
+			shop.Add<ShopNavigationButton>().Set("navigateTo", Nav("Shop"));
+			shop.Add<Project.Analytics.ClickAnalytics>().Set("useScreenName", true).Set("logName", "Shop");
+			Social(ui);
 			Obj("History").Add<ClearNavHistoryBehaviour>();
 			Obj("FirstRunBonus").Add<Project.Bonuses.Behaviours.GiveFirstRunBonusBehaviour>();
 			Obj("BonusDialog").Add<Project.Bonuses.BonusMaximumReachedChecker>()
 				.Set("bonus", Asset<Project.Bonuses.BonusInfo>("Bonuses/firstRun")).Set("dialog", Dialog("FirstRunBonus"));
+		}
+
+		/// <summary> Sign-in and out (behind the gate), its state, the player's name, inviting friends. </summary>
+		static void Social( GameObject ui ) {
+			var social = Obj("Social", ui, 500, 100);
+			social.Add<Project.Social.Actions.LoginLogout>().Set("allowLogout", true);
+			Button(social, "FacebookButton", "Facebook", false, 0, 60).Add<Project.Social.Buttons.FacebookButton>();
+			Button(social, "TwitterButton", "Twitter", false, 0, -60).Add<Project.Social.Buttons.TwitterButton>();
+			var connecting = Label(social, "Connecting", "CONNECTING", true, 0, 120);
+			var connected = Label(social, "Connected", "CONNECTED", true, 0, 120);
+			var disconnected = Label(social, "Disconnected", "DISCONNECTED", true, 0, 120);
+			connecting.SetActive(false);
+			social.Add<Project.Social.SocialElement>().Set("providerType", "Facebook")
+				.Set("connectingUI", connecting).Set("connectedUI", connected).Set("disconnectedUI", disconnected);
+			var signedIn = Label(social, "SignedIn", "SIGNED_IN", true, 0, 160);
+			social.Add<Project.Social.SocialUI>().Set("providerType", "LoggedIn")
+				.Set("connectedElements", new[] { signedIn }).Set("connectingElements", new GameObject[0]).Set("disconnectedElements", new GameObject[0]);
+			var friends = Obj("Friends", ui, 500, -120);
+			friends.Add<Project.Social.SocialRequired>();
+			friends.Add<Project.Social.Actions.InviteFriends>();
+			Button(friends, "InviteButton", "INVITE", true).Add<Project.Social.Buttons.FacebookButton>();
+			Button(ui, "FacebookInvite", "INVITE_FB", true, 500, -200).Add<Project.Buttons.FacebookInviteButton>();
 		}
 
 		static void Loading() {
@@ -195,7 +235,9 @@ namespace Host {
 			container.Add<UICenterOnChild>();
 			list.Add<GameListView>().Set("viewPrefab", Asset<GameObject>("Views/GameView")).Set("container", container);
 			Obj("SelectGame").Add<SelectGameController>().Set("listView", list).Set("closedGameDialog", Dialog("ClosedGame"));
-			Button(ui, "BackButton", "BACK", true, -500, 300).Add<GoBackButton>();
+			var back = Button(ui, "BackButton", "BACK", true, -500, 300);
+			back.Add<GoBackButton>();
+			back.Add<Project.Adv.AdvRequestButton>();
 			Button(ui, "DifficultyButton", "", false, 500, 300).Add<ChangeDifficultyButton>();
 			var stars = Obj("StarsHUD", ui, 0, -300);
 			stars.Add<UILabel>();
@@ -209,6 +251,11 @@ namespace Host {
 			dial.Add<RotationProgressView>().Set("minAngle", 90f).Set("maxAngle", -90f);
 			rank.Add<Project.Progresses.PlayerRankProgress>().Set("view", bar);
 			CandyHUD(ui, 400, -300);
+			var medal = Obj("MedalHUD", ui, 500, 200);
+			var medals = new[] { Obj("Gold", medal), Obj("Silver", medal), Obj("Bronze", medal) };
+			foreach( var m in medals ) m.Add<UISprite>().spriteName = m.name.ToLowerInvariant() + "_medal";
+			medal.Add<MedalView>().Set("medals", medals).Set("rankLabel", Label(medal, "PlayerRank", ""));
+			medal.Add<Project.HUD.MedalHUD>().Set("view", medal);
 			var refill = Obj("Refill", ui, 400, -340);
 			refill.Add<Project.Bonuses.Views.TimedBonusView>()
 				.Set("bonus", Asset<Project.Bonuses.BonusInfo>("Bonuses/candyRefill"))
@@ -244,7 +291,15 @@ namespace Host {
 			Button(ui, "PlayAgainButton", "PLAY_AGAIN", true, -300, -250).Add<RunLastGameButton>();
 			Button(ui, "RestartButton", "RESTART", true, -100, -250).Add<RestartGameButton>();
 			Button(ui, "NextGameButton", "NEXT_GAME", true, 100, -250).Add<RunNextGameButton>();
-			Button(ui, "BackButton", "BACK", true, 300, -250).Add<GoBackButton>();
+			var back = Button(ui, "BackButton", "BACK", true, 300, -250);
+			back.Add<GoBackButton>();
+			back.Add<Project.Adv.AdvRequestButton>();
+			var share = Obj("ShareRank", ui, 500, 0);
+			share.Add<Project.Social.Actions.PublishNewRankReached>();
+			Button(share, "ShareRankButton", "SHARE_RANK", true).Add<Project.Social.Buttons.FacebookButton>();
+			var beat = Obj("ShareBeat", ui, 500, -100);
+			beat.Add<Project.Social.Actions.PublishBeatFriend>();
+			Button(beat, "ShareBeatButton", "SHARE_BEAT", true).Add<Project.Social.Buttons.FacebookButton>();
 		}
 
 		/// <summary> The candies the player has ("999*" when unlimited). </summary>

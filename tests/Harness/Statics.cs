@@ -31,6 +31,9 @@ namespace Tests {
 			DailyBonus.Current.continualTakeTimes = 0;
 			((ISyncData)TimerManager.Global).SetSyncData(new Object2JsonSerializer(), "{}");
 			HappenedEvents.Global.Reset();
+			Leaderboard.Current.Clear();
+			Leaderboard.Current.Refresh();
+			Project.Social.SocialData.Current = null;
 		}
 	}
 }

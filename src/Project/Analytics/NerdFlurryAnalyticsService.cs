@@ -15,11 +15,12 @@ public class NerdFlurryAnalyticsService : MonoBehaviour, IAnalyticsService {
 	private NerdFlurry _flurry;
 	private bool _sessionStarted;
 	
+	/// <summary>
+	/// Registers as soon as it is made, so events the app logs right after starting its services
+	/// reach it.
+	/// </summary>
 	private void Awake() {
 		_flurry = new NerdFlurry();
-	}
-	
-	private void Start() {
 		StartSession();
 		AnalyticsService.AddService(this);
 	}

@@ -237,14 +237,14 @@ namespace Project.Core {
 
 			LoadLocalData();
 
-			AppAnalytics.LogAppRun( IsFirstRun, _runCount );
-
 			// Each service prefab is cloned under its own name, without the "(Clone)" suffix
-			// Instantiate adds.
+			// Instantiate adds. The services start first, so the run is logged to them.
 			foreach( var rs in AppSettings.current.runServices ) {
 				var svc = Instantiate(rs) as GameObject;
 				svc.name = rs.name;
 			}
+
+			AppAnalytics.LogAppRun( IsFirstRun, _runCount );
 		}
 
 		private void OnApplicationPause(bool paused) {

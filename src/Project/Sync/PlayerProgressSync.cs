@@ -18,6 +18,8 @@ namespace Project.Sync
 		void IEventListener<PlayerEvent>.HandleEvent (PlayerEvent e) {
 			if (e.Special == PlayerEvent.PROGRESS_UPDATED) {
 				_updateRequired = true;
+				// The player's total score goes to the leaderboard, which is loaded again after.
+				Services.LeaderboardService.UpdateLeaderboard(Leaderboard.Current.Id, App.Player.ProfileId, App.Player.Progress.TotalScore, (error) => Leaderboard.Current.Refresh());
 			}
 		}
 		
@@ -41,6 +43,11 @@ namespace Project.Sync
 		}
 		
 		void Update () {
+			// An expired leaderboard is loaded for the signed-in player and their contacts.
+			if (Social.SocialData.IsAvailable() && Leaderboard.Current.IsExpired() && !Leaderboard.Current.IsUpdating()) {
+				Services.LeaderboardService.LoadLeaderboard(Leaderboard.Current, Social.SocialData.Current.GetProfileIds(true), null);
+			}
+
 			// Only one cloud operation runs at a time; Update starts nothing while one is in
 			// flight.
 			if (_syncing) {
