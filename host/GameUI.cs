@@ -79,8 +79,8 @@ namespace Host {
 				.Set("bonusView", bonusView)
 				.Set("cancelButton", Button(timeIsOver, "NoThanksButton", "NO_THANKS", true, 100, -100))
 				.Set("timeUnits", "s")
-				.Set("enoughText", "+")
-				.Set("notEnoughText", "?")
+				.Set("enoughText", "Use one of your")
+				.Set("notEnoughText", "Buy more")
 				.Set("useBonusControl", timeIsOver)
 				.Set("miniShopControl", miniShop);
 			timeIsOver.SetActive(false);
