@@ -100,7 +100,9 @@ namespace Host {
 			zenvoto.Add<ZenvotoAnimationController>();
 
 			var sounds = Obj("Sounds", canvas);
-			sounds.Add<AudioSource>().playOnAwake = false;
+			var music = sounds.Add<AudioSource>();
+			music.playOnAwake = false;
+			music.loop = true;
 			var names = new[] { "BackgroundMusic", "PuckInGame", "GoldPuckInGame", "PuckMove", "KickThePuck", "HitThePenguin_01", "HitThePenguin_02",
 				"HitThePenguin_03", "Goal", "PuckHitsWall", "SnowballHitsWall", "BonusTime", "BonusStar" };
 			var events = new EventsWithSounds[names.Length];

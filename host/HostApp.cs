@@ -28,6 +28,7 @@ namespace Host {
 				AppScenes.Register();
 				GameUI.RegisterPrefabs();
 				HockeyScene.Register();
+				MusicScene.Register();
 			}
 		}
 
@@ -270,6 +271,10 @@ namespace Host {
 			if( Tappable(go) ) parts.Add("[tap]");
 			var sprite = go.GetComponent<UISprite>();
 			if( sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName) ) parts.Add("(" + sprite.spriteName + ")");
+			var image = go.GetComponent<UnityEngine.UI.Image>();
+			if( image != null && image.enabled && image.sprite != null ) parts.Add("(" + image.sprite.name + ")");
+			var spriteRenderer = go.GetComponent<SpriteRenderer>();
+			if( spriteRenderer != null && spriteRenderer.enabled && spriteRenderer.sprite != null ) parts.Add("(" + spriteRenderer.sprite.name + ")");
 			var audio = go.GetComponent<AudioSource>();
 			if( audio != null && audio.isPlaying ) parts.Add("sound " + audio.clip.name);
 			var spine = go.GetComponent<SkeletonAnimation>();

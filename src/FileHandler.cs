@@ -34,9 +34,9 @@ public static class FileHandler
         List<string> stringList = new List<string>();
         for (int i = 0; i < lineList.Count; i++)
         {
-            // Time uses the current culture's float format; the reader parses with the same
-            // culture.
-            stringList.Add(string.Format("l {0} t {1}", lineList[i], timeList[i]));
+            // Times are written and read with the invariant format ("1.5"), whatever the device's
+            // decimal mark.
+            stringList.Add(string.Format(System.Globalization.CultureInfo.InvariantCulture, "l {0} t {1}", lineList[i], timeList[i]));
         }
 
         File.WriteAllLines(direc + path, stringList.ToArray());
@@ -95,7 +95,7 @@ public static class FileHandler
                             timeStr += line[j];
                         }
                     }
-                    timeList.Add(float.Parse(timeStr));
+                    timeList.Add(float.Parse(timeStr, System.Globalization.CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -160,7 +160,7 @@ public static class FileHandler
                             timeStr += line[j];
                         }
                     }
-                    timeList.Add(float.Parse(timeStr));
+                    timeList.Add(float.Parse(timeStr, System.Globalization.CultureInfo.InvariantCulture));
                 }
             }
         }
