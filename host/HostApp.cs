@@ -29,6 +29,7 @@ namespace Host {
 				GameUI.RegisterPrefabs();
 				HockeyScene.Register();
 				MusicScene.Register();
+				DumplingsScene.Register();
 			}
 		}
 
@@ -275,8 +276,7 @@ namespace Host {
 			if( image != null && image.enabled && image.sprite != null ) parts.Add("(" + image.sprite.name + ")");
 			var spriteRenderer = go.GetComponent<SpriteRenderer>();
 			if( spriteRenderer != null && spriteRenderer.enabled && spriteRenderer.sprite != null ) parts.Add("(" + spriteRenderer.sprite.name + ")");
-			var audio = go.GetComponent<AudioSource>();
-			if( audio != null && audio.isPlaying ) parts.Add("sound " + audio.clip.name);
+			foreach( var audio in go.GetComponents<AudioSource>() ) if( audio.isPlaying ) parts.Add("sound " + audio.clip.name);
 			var spine = go.GetComponent<SkeletonAnimation>();
 			if( spine != null && spine.AnimationName != null ) parts.Add("animation " + spine.AnimationName);
 			if( parts.Count > 0 ) {

@@ -1,5 +1,4 @@
 using Games.ZenvotoDumplings.Core;
-using Games.ZenvotoDumplings.Editor;
 using Games.ZenvotoDumplings.GameEngine.Managers.DumplingsManager;
 using Games.ZenvotoDumplings.GameEngine.Managers.ZenvotoAnimationManager;
 using Games.ZenvotoDumplings.GameEngine.Managers.MusicManager;
@@ -131,7 +130,7 @@ namespace Games.ZenvotoDumplings.GameEngine.Managers.GameManager
             }
 
             // Restores the level time left at pause, so the countdown does not eat level time.
-            changeLevelTimer.Wait(changeLevelLeftTimeInMs);
+            changeLevelTimer.Wait(changeLevelLeftTimeInMs / 1000);
 
             isGameStarted = true;
 

@@ -1,5 +1,4 @@
 using Games.ZenvotoDumplings.Core;
-using Games.ZenvotoDumplings.Editor;
 using Games.ZenvotoDumplings.GameEngine.Managers.MusicManager;
 using Games.ZenvotoDumplings.Managers.ZenvotoAnimationManager.Settings;
 using Games.ZenvotoDumplings.Types;

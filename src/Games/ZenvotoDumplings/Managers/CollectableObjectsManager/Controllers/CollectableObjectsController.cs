@@ -1,5 +1,4 @@
 using Games.ZenvotoDumplings.GameEngine;
-using Games.ZenvotoDumplings.GameEngine.Global.Settings;
 using Games.ZenvotoDumplings.GameEngine.Managers.DumplingsManager;
 using Games.ZenvotoDumplings.GameEngine.Managers.GameManager;
 using Games.ZenvotoDumplings.GameEngine.Managers.ZenvotoAnimationManager;
@@ -12,6 +11,10 @@ using CYTEBEX;
 
 namespace Games.ZenvotoDumplings.Managers.CollectableObjectsManager.Controllers
 {
+    using DumplingsManager = Games.ZenvotoDumplings.GameEngine.Managers.DumplingsManager.DumplingsManager;
+    using GameManager = Games.ZenvotoDumplings.GameEngine.Managers.GameManager.GameManager;
+    using ZenvotoAnimationManager = Games.ZenvotoDumplings.GameEngine.Managers.ZenvotoAnimationManager.ZenvotoAnimationManager;
+
     /// <summary>
     /// Collectable hidden behind a mask in challenge mode. Tapping it while its mask is moved aside
     /// either sends it to its matching cell or triggers the penalty panel.

@@ -1,5 +1,4 @@
 using Games.ZenvotoDumplings.GameEngine;
-using Games.ZenvotoDumplings.GameEngine.Global.Settings;
 using Games.ZenvotoDumplings.GameEngine.Managers.DumplingsManager;
 using Games.ZenvotoDumplings.GameEngine.Managers.GameManager;
 using Games.ZenvotoDumplings.GameEngine.Managers.MusicManager;
@@ -11,6 +10,9 @@ using Games.ZenvotoDumplings.Core;
 
 namespace Games.ZenvotoDumplings.Managers.CollectableObjectsManager.Controllers
 {
+    using DumplingsManager = Games.ZenvotoDumplings.GameEngine.Managers.DumplingsManager.DumplingsManager;
+    using GameManager = Games.ZenvotoDumplings.GameEngine.Managers.GameManager.GameManager;
+
     /// <summary>
     /// Mask that hides a collectable in Challenge_1x1 mode. A tap slides it aside for two seconds,
     /// then it returns to its resting spot.

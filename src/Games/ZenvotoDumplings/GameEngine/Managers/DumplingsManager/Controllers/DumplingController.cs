@@ -1,6 +1,5 @@
 using Games.ZenvotoDumplings.Core;
 using Games.ZenvotoDumplings.GameEngine;
-using Games.ZenvotoDumplings.GameEngine.Global.Settings;
 using Games.ZenvotoDumplings.GameEngine.Managers.DumplingsManager;
 using Games.ZenvotoDumplings.GameEngine.Managers.GameManager;
 using Games.ZenvotoDumplings.GameEngine.Managers.ZenvotoAnimationManager;
