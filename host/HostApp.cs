@@ -30,6 +30,7 @@ namespace Host {
 				HockeyScene.Register();
 				MusicScene.Register();
 				DumplingsScene.Register();
+				ValnoRioScenes.Register();
 			}
 		}
 

@@ -15,6 +15,8 @@ namespace Project
 		public float masteringHard=5;
 		[Tooltip("Очки для каждой из пяти звёзд")]
 		public int[] starScores=new int[]{50,100,150,200,250};
+		[Tooltip("Множитель скорости игры")]
+		public float speedKoef=1;
 		
 		/// <summary>
 		/// Score needed for the star with this number (1 to 5).

@@ -358,11 +358,16 @@ namespace UnityEngine {
 			};
 		}
 
-		/// <summary> Physics messages go to every behaviour of the collider's object, disabled ones included, as in Unity. </summary>
+		/// <summary> Physics messages go to every behaviour of the collider's object, disabled ones included, and of the
+		/// object of the rigidbody it belongs to, as in Unity. </summary>
 		static void Send( Component self, string message, object argument ) {
 			if( self._destroyed || self.gameObject == null || !self.gameObject.activeInHierarchy ) return;
-			foreach( var c in self.gameObject._components.ToArray() ) {
-				if( c is MonoBehaviour && !c._destroyed && Messages.Has(c.GetType(), message) ) Messages.Invoke(c, message, argument);
+			var body = self is Collider2D c2 ? (Component)c2.attachedRigidbody : self is Collider c3 ? c3.attachedRigidbody : null;
+			var objects = body != null && body.gameObject != self.gameObject ? new[] { self.gameObject, body.gameObject } : new[] { self.gameObject };
+			foreach( var go in objects ) {
+				foreach( var c in go._components.ToArray() ) {
+					if( c is MonoBehaviour && !c._destroyed && Messages.Has(c.GetType(), message) ) Messages.Invoke(c, message, argument);
+				}
 			}
 		}
 

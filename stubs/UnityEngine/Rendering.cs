@@ -182,4 +182,10 @@ namespace UnityEngine {
 		public string sortingLayerName = "Default";
 	}
 	public class Light : Behaviour { public Color color = Color.white; public float intensity = 1; }
+	/// <summary> A particle effect: it plays from the start until stopped (nothing is drawn). </summary>
+	public class ParticleSystem : Component {
+		public bool isPlaying { get; private set; } = true;
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+	}
 }

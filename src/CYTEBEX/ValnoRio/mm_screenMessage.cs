@@ -1,0 +1,25 @@
+using UnityEngine;
+
+namespace CYTEBEX.ValnoRio {
+	/// <summary>
+	/// A short popup text ("+10") that rises and fades, then goes.
+	/// </summary>
+	public class mm_screenMessage : MonoBehaviour {
+		public float lifeTime = 1f;
+		public float riseSpeed = 100f;
+		private float timer;
+
+		public string text {
+			get { return GetComponentInChildren<TextMesh>().text; }
+			set { GetComponentInChildren<TextMesh>().text = value; }
+		}
+
+		void Update () {
+			timer += Time.deltaTime;
+			transform.position += Vector3.up * riseSpeed * Time.deltaTime;
+			TextMesh textMesh = GetComponentInChildren<TextMesh>();
+			textMesh.color = new Color(textMesh.color.r, textMesh.color.g, textMesh.color.b, 1f - timer / lifeTime);
+			if (timer >= lifeTime) Destroy(gameObject);
+		}
+	}
+}
