@@ -1,5 +1,6 @@
 // The mini-game scenes, in world units of about a pixel (the camera shows 768 units of height): each has its rules
 // object with the tutorial, the score, time and best-score texts, the mascot's reactions and the app's in-game UI.
+using System.Linq;
 using CYTEBEX.ValnoRio;
 using TouchScript.Gestures;
 using UnityEngine;
@@ -76,6 +77,50 @@ namespace Host {
 				go.Add<mm_scrollableTile>().Set("objects", new[] { hills, town }).Set("backdropElements", new[] { bird });
 			});
 			Engine.RegisterScene("Airplane", Airplane);
+
+			Prefab("Logs/Log", go => {
+				var body = go.Add<Rigidbody2D>();
+				body.gravityScale = 10;
+				Box(go, 160, 60, true);
+				go.Add<TapGesture>();
+				go.Add<MetaGesture>();
+				var log = go.Add<mm_Log>();
+				log.fallSpeed = 120;
+				log.logObjects = new[] { "log", "rotten_log", "time_log", "gold_log" }.Select(n => Sprite(n, go, n)).ToArray();
+			});
+			Engine.RegisterScene("Logs", Logs);
+
+			Prefab("River/Object", go => {
+				Sprite("sprite", go, "laundry1");
+				Box(go, 100, 80, true);
+				var item = go.Add<mm_riverObject>();
+				item.laundry = new[] { Asset<Sprite>("ValnoRio/laundry1"), Asset<Sprite>("ValnoRio/laundry2") };
+				item.honey = new[] { Asset<Sprite>("ValnoRio/honey_pot") };
+				item.time = new[] { Asset<Sprite>("ValnoRio/river_clock") };
+				item.obstacle = new[] { Asset<Sprite>("ValnoRio/snag") };
+				item.speedBonus = new[] { Asset<Sprite>("ValnoRio/fish") };
+			});
+			Prefab("River/Tile", go => {
+				var waves = Sprite("Waves", go, "waves", 0, -340);
+				var reeds = Sprite("Reeds", go, "reeds", 0, 330);
+				go.Add<mm_scrollableTile>().Set("objects", new[] { waves }).Set("backdropElements", new[] { reeds });
+			});
+			Engine.RegisterScene("River", River);
+
+			Prefab("PhotoHunt/Squirrel", go => {
+				Box(go, 120, 120);
+				go.Add<TapGesture>();
+				go.Add<mm_photoHuntSquirrel>()
+					.Set("sprite", Sprite("sprite", go, "squirrel1").GetComponent<SpriteRenderer>())
+					.Set("sprites", new[] { Asset<Sprite>("ValnoRio/squirrel1"), Asset<Sprite>("ValnoRio/squirrel2") })
+					.Set("candyObj", Sprite("Candy", go, "candy", 40, 0)).Set("clockObj", Sprite("Clock", go, "clock", 40, 0))
+					.Set("effectHolder", Obj("Effects", go, 40, 0));
+			});
+			Prefab("PhotoHunt/Deer", go => Animal(go, "deer", -750));
+			Prefab("PhotoHunt/Fox", go => Animal(go, "fox", 750));
+			Engine.RegisterScene("PhotoHunt", PhotoHunt);
+
+			Engine.RegisterScene("MiniGames", MiniGames);
 		}
 
 		/// <summary> What every mini-game scene has, around its rules of type T. </summary>
@@ -87,6 +132,11 @@ namespace Host {
 			rules.prefsScoreString = gameId + ".bestScore";
 			rules.tutorialObject = Text("Tutorial", null, tutorial, 0, 150).gameObject;
 			rules.tutorialObject.SetActive(false);
+			var back = Sprite("Background", null, gameId + "_background");
+			back.transform.localPosition = new Vector3(0, 0, 100);
+			var scaler = back.Add<mm_backScaler>();
+			scaler.initialWidth = 1024;
+			scaler.initialHeight = 768;
 
 			var score = Obj("Score", null, -550, 330);
 			Text("ScoreText", score, "");
@@ -173,7 +223,9 @@ namespace Host {
 			rules.butterflies = new[] { P("Butterflies/Butterfly"), P("Butterflies/BlueButterfly") };
 			rules.goldButt = P("Butterflies/GoldButterfly");
 			rules.timeButt = P("Butterflies/TimeButterfly");
-			Obj("Butterflies", null, 1100, 100).Add<Animator>().runtimeAnimatorController = Asset<RuntimeAnimatorController>("Animators/ButterfliesSquad");
+			var squad = Obj("Butterflies", null, 1100, 100);
+			squad.Add<Animator>().runtimeAnimatorController = Asset<RuntimeAnimatorController>("Animators/ButterfliesSquad");
+			squad.Add<mm_AnimatorPausable>();
 
 			for( int i = 0; i < 3; i++ ) {
 				var go = Sprite("Flower" + (i + 1), null, "flower", -300 + i * 300, -250);
@@ -242,6 +294,111 @@ namespace Host {
 			airPlaneSounds.TimeSound = Sound("time");
 			airPlaneSounds.MoveGold = Sound("move_gold");
 			airPlaneSounds.MoveTime = Sound("move_time");
+		}
+		//---- logs
+
+		static void Logs() {
+			var rules = Common<mm_LogsGameRules>("logs", "Swipe good logs right to the bear and rotten ones left into the fire!");
+			var fire = Sprite("Fire", null, "fire", -450, -150);
+			var fireAnimator = fire.Add<Animator>();
+			fireAnimator.runtimeAnimatorController = Asset<RuntimeAnimatorController>("Animators/Fire");
+			fire.Add<mm_AnimatorPausable>();
+			rules.Set("logs", new[] { P("Logs/Log") }).Set("fireSprite", fire);
+			rules.fireAnimator = fireAnimator;
+			Text("FireLogsCounter", null, "", -450, -300);
+			Text("BearLogsCounter", null, "", 450, -300);
+
+			var bear = Sprite("Bear", null, "logs_bear", 450, -150);
+			var hands = new GameObject[6];
+			for( int i = 0; i < 6; i++ ) hands[i] = Sprite("HandLog" + (i + 1), bear, "log", 0, -40 + i * 20);
+			bear.Add<mm_LogsBear>().handsLogs = hands;
+
+			var sounds = Obj("LogGameSounds");
+			var logSounds = sounds.Add<LogGameSounds>();
+			logSounds.Audio = sounds.Add<AudioSource>();
+			logSounds.Audio.playOnAwake = false;
+			logSounds.TapOnWood = Sound("wood");
+			logSounds.TapOnRottenWood = Sound("rotten_wood");
+			logSounds.GoldenPen = Sound("golden_log");
+			logSounds.BonusTime = Sound("bonus_time");
+		}
+
+		//---- river
+
+		static void River() {
+			var rules = Common<mm_riverGameRules>("river", "Swipe up and down to change lanes and catch the laundry!");
+			rules.gameObject.Add<mm_ran>().weights = new[] { 10, 1, 1, 1, 1 };
+			rules.lanes = new[] { -250f, -50f, 150f };
+			rules.riverObject = P("River/Object");
+			rules.switchLanes = new[] { Sound("switch_lane") };
+			rules.CollectItemSound = Sound("collect");
+			rules.BonusTime = Sound("bonus_time");
+			rules.BonusGold = Sound("bonus_gold");
+			rules.ObstacleSound = Sound("obstacle");
+			rules.NormalToFast = Sound("normal_to_fast");
+
+			var bear = Sprite("Bear", null, "river_bear", -400, -50);
+			Box(bear, 120, 80);
+			bear.Add<Animator>();
+			bear.Add<mm_Bear>();
+			Obj("AnimalCounter").Add<AnimalCounter>();
+			foreach( var up in new[] { true, false } ) {
+				var button = Sprite(up ? "UpButton" : "DownButton", null, "arrow", 560, up ? 100 : -200);
+				Box(button, 100, 100);
+				button.Add<TapGesture>();
+				var riverButton = button.Add<mm_riverButton>();
+				riverButton.up = up;
+				riverButton.norm = Asset<Sprite>("ValnoRio/arrow");
+				riverButton.press = Asset<Sprite>("ValnoRio/arrow_pressed");
+			}
+			var layer = Obj("Water");
+			layer.transform.localPosition = new Vector3(0, 0, 20);
+			layer.Add<mm_scrollableLayer>().Set("tileObject", P("River/Tile"));
+		}
+
+		//---- photo hunt
+
+		static void Animal( GameObject go, string sprite, float x ) {
+			go.transform.localPosition = new Vector3(x, -150, 0);
+			go.Add<SpriteRenderer>().sprite = Asset<Sprite>("ValnoRio/" + sprite);
+			Box(go, 160, 120);
+			go.Add<TapGesture>();
+			go.Add<mm_photoAnimal>();
+		}
+
+		static void PhotoHunt() {
+			var rules = Common<mm_PhotohuntGameRules>("photohunt", "Tap the animal to take its picture, and the squirrels for their presents!");
+			rules.TimeSound = Sound("bonus_time");
+			rules.GoldSound = Sound("bonus_gold");
+			rules.Set("squirrel", P("PhotoHunt/Squirrel")).Set("animals", new[] { P("PhotoHunt/Deer"), P("PhotoHunt/Fox") });
+			var spots = new[] { new Vector2(-350, 200), new Vector2(0, 250), new Vector2(350, 200), new Vector2(200, -50) };
+			for( int i = 0; i < spots.Length; i++ ) Obj("SquirrelSpot" + (i + 1), null, spots[i].x, spots[i].y).Add<mm_squirrelSpot>();
+			var finder = Obj("ViewFinder");
+			Sprite("Frame", finder, "frame");
+			finder.Add<mm_viewFinder>().Set("frame_norm", Asset<Sprite>("ValnoRio/frame"))
+				.Set("frame_good", Asset<Sprite>("ValnoRio/frame_good")).Set("frame_bad", Asset<Sprite>("ValnoRio/frame_bad"));
+			var bubble = Obj("ZenvotoBubble", null, -450, -100);
+			bubble.Add<h_photoHuntZenvoto>().Set("picture", Sprite("SquirrelPicture", bubble, "squirrel_picture"));
+		}
+
+		//---- the mini-games' menu
+
+		static void MiniGames() {
+			Camera(384).Add<mm_camera>();
+			var games = new[] { "Bees", "Butterflies", "Airplane", "Logs", "River", "PhotoHunt" };
+			for( int i = 0; i < games.Length; i++ ) {
+				var button = Sprite(games[i] + "Button", null, "menu_button", -400 + (i % 3) * 400, i < 3 ? 100 : -150);
+				Box(button, 300, 150);
+				button.Add<TapGesture>();
+				Text("Title", button, games[i]);
+				Obj("Animation", button).Add<Animator>();
+				button.Add<mm_LoadGameButton>().nextScene = games[i];
+			}
+			var start = Sprite("StartButton", null, "start_button", 0, -320);
+			Box(start, 200, 100);
+			start.Add<TapGesture>();
+			Obj("Animation", start).Add<Animator>();
+			start.Add<mm_StartButton>().buttonType = mm_StartButton.eMenuButton.startGame;
 		}
 	}
 }

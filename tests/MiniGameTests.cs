@@ -99,5 +99,121 @@ namespace Tests {
 				Assert.True(penguin.position.y > -300);
 			}
 		}
+
+		static string At( Vector3 world ) {
+			var p = Camera.main.WorldToScreenPoint(world);
+			return p.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + p.y.ToString(System.Globalization.CultureInfo.InvariantCulture);
+		}
+
+		/// <summary> The newest log of the type that has not been thrown yet, once one is there. </summary>
+		static mm_Log NextLog( AppRun run, mm_Log.TLogType type ) {
+			for( int i = 0; i < 3000; i++ ) {
+				var log = Object.FindObjectsOfType<mm_Log>().LastOrDefault(l => l.logType == type && l.swipe == Vector2.zero && l.transform.position.y > -300);
+				if( log != null ) return log;
+				run.Wait(Time.deltaTime);
+			}
+			throw new Xunit.Sdk.XunitException("no " + type + " log came " + string.Join(",", UnityEngine.Internal.Engine.Errors) + run.Screen);
+		}
+
+		[Fact]
+		public void LogsScoreOnTheirSideFeedTheFireAndStandStillWhileTheRoundIsPaused() {
+			using( var run = new AppRun() ) {
+				run.ToGameList();
+				StoreService.GiveItem("star", 24);
+				run.Do("tap Logs", "wait 2", "tap Logs", "wait 1.5", "tap 640 650", "wait 1.5");
+				var rules = (mm_LogsGameRules)mm_basicGameRules.inst;
+				var log = NextLog(run, mm_Log.TLogType.good);
+				run.Wait(0.1f);
+				var velocity = log.rigidbody2D.velocity;
+				run.Do("tap PauseButton", "wait 1");
+				Assert.Equal(Vector2.zero, log.rigidbody2D.velocity);
+				Assert.Equal(0, rules.fireAnimator.speed);
+				run.Do("tap ResumeButton", "wait 0.1");
+				Assert.Equal(velocity.x, log.rigidbody2D.velocity.x, 1);
+
+				for( int i = 1; i <= 6; i++ ) {
+					var good = NextLog(run, mm_Log.TLogType.good);
+					int score = Gameplay.Context.Score;
+					run.Do("swipe " + good.name + " 200 0");
+					Assert.Equal(score + (i == 6 ? 60 : 10), Gameplay.Context.Score);
+					run.Wait(0.5f);
+				}
+				Assert.Equal(6, rules.bearLogs);
+
+				var bad = NextLog(run, mm_Log.TLogType.bad);
+				var (before, fire) = (Gameplay.Context.Score, rules.fireState);
+				run.Do("swipe " + bad.name + " -200 0", "wait 0.1");
+				Assert.Equal(before + 10, Gameplay.Context.Score);
+				Assert.Equal(System.Math.Min(fire + 1, 5), rules.fireState);
+				Assert.True(rules.fireAnimator.GetCurrentAnimatorStateInfo(0).IsName("fire_0" + rules.fireState));
+			}
+		}
+
+		[Fact]
+		public void TheRiverBearChangesLanesAndCatchesLaundryTimeAndSpeedUpsAndIsSlowedByObstacles() {
+			using( var run = new AppRun("River") ) {
+				run.Do("wait 0.5", "tap 640 650", "wait 0.5");
+				var rules = (mm_riverGameRules)mm_basicGameRules.inst;
+				var bear = run.Find("Bear").transform;
+				run.Do("swipe Bear 0 100", "wait 0.5");
+				Assert.Equal(2, rules.lane);
+				run.Do("tap DownButton", "tap DownButton", "wait 0.5");
+				Assert.Equal(0, rules.lane);
+
+				var caught = new List<(mm_riverObject.TRiverObjectType type, int points, float time, float speed)>();
+				var seen = new HashSet<mm_riverObject>();
+				while( !Gameplay.Context.Time.IsOver ) {
+					var items = Object.FindObjectsOfType<mm_riverObject>();
+					var next = items.Where(o => !o.touched && o.transform.position.x > bear.position.x - 60).OrderBy(o => o.transform.position.x).FirstOrDefault();
+					int lane = next == null ? rules.lane : System.Array.IndexOf(rules.lanes, next.transform.position.y);
+					var (score, left, speed) = (Gameplay.Context.Score, Gameplay.Context.Time.TimerValue, rules.CurrentSpeed);
+					if( lane > rules.lane ) run.Do("tap UpButton");
+					else if( lane < rules.lane ) run.Do("tap DownButton");
+					else run.Wait(Time.deltaTime);
+					foreach( var o in items.Where(o => o.touched && seen.Add(o)) ) {
+						caught.Add((o.objectType, Gameplay.Context.Score - score, Gameplay.Context.Time.TimerValue - left, rules.CurrentSpeed - speed));
+					}
+				}
+				Assert.All(caught.Where(c => c.type == mm_riverObject.TRiverObjectType.laundry), c => Assert.Equal(5, c.points));
+				Assert.All(caught.Where(c => c.type == mm_riverObject.TRiverObjectType.honey), c => Assert.Equal(50, c.points));
+				Assert.InRange(caught.Single(c => c.type == mm_riverObject.TRiverObjectType.time).time, 4.9f, 5f);
+				Assert.True(caught.First(c => c.type == mm_riverObject.TRiverObjectType.obstacle).speed < 0);
+				Assert.True(caught.First(c => c.type == mm_riverObject.TRiverObjectType.speedBonus).speed > 0);
+			}
+		}
+
+		[Fact]
+		public void PhotoHuntSquirrelsGiveCandyOrTimeAndATapOnTheAnimalTakesItsPicture() {
+			using( var run = new AppRun("PhotoHunt") ) {
+				run.Do("wait 0.5", "tap 640 650", "wait 0.5");
+				var picture = run.Find("ZenvotoBubble").transform.Find("SquirrelPicture").gameObject;
+				var frame = run.Find("Frame").GetComponent<SpriteRenderer>();
+				for( int i = 1; i <= 3; i++ ) {
+					while( Object.FindObjectOfType<mm_photoHuntSquirrel>() == null ) run.Wait(0.1f);
+					Assert.True(picture.activeSelf);
+					var squirrel = Object.FindObjectOfType<mm_photoHuntSquirrel>();
+					var (score, left) = (Gameplay.Context.Score, Gameplay.Context.Time.TimerValue);
+					run.Do("tap Squirrel(Clone)");
+					Assert.False(picture.activeSelf);
+					if( i == 3 ) Assert.InRange(Gameplay.Context.Time.TimerValue - left, 4.9f, 5f);
+					else Assert.Equal(score + 50, Gameplay.Context.Score);
+				}
+				var animal = Object.FindObjectOfType<mm_photoAnimal>();
+				run.Do("tap " + animal.name);
+				Assert.Equal("frame_good", frame.sprite.name);
+				run.Wait(1.2f);
+				Assert.Equal("frame", frame.sprite.name);
+			}
+		}
+
+		[Fact]
+		public void TheMiniGameMenuLoadsTheGameOfTheButtonAndItsStartButtonPlaysItsTap() {
+			using( var run = new AppRun("MiniGames") ) {
+				run.Do("wait 0.5", "tap StartButton");
+				Assert.True(run.Find("StartButton").GetComponentInChildren<Animator>().IsTrigger("tap"));
+				run.Do("tap RiverButton", "wait 0.5");
+				Assert.Equal("River", run.Scene);
+			}
+		}
 	}
 }

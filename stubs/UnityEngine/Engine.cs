@@ -343,8 +343,11 @@ namespace UnityEngine.Internal {
 
 		/// <summary> Ends every object and timer and starts a new session on the given data folder (tests). </summary>
 		public static void Reset( string dataPath ) {
-			foreach( var go in _objects.ToArray() ) {
-				if( !go._isAsset && go._transform._parent == null ) DestroyNow(go);
+			// objects made while the last ones go (an OnDisable asking for a manager) go as well
+			for( int pass = 0; pass < 3 && _objects.Any(g => !g._isAsset && !g._destroyed); pass++ ) {
+				foreach( var go in _objects.ToArray() ) {
+					if( !go._isAsset && go._transform._parent == null ) DestroyNow(go);
+				}
 			}
 			_objects.Clear();
 			_coroutines.Clear();

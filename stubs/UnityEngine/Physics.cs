@@ -128,7 +128,12 @@ namespace UnityEngine {
 		public float gravityScale = 1;
 		public float drag;
 		public float angularDrag = 0.05f;
-		public bool isKinematic;
+		[SerializeField] bool _isKinematic;
+		/// <summary> A body taken out of physics control stops: its velocity is zeroed. </summary>
+		public bool isKinematic {
+			get { return _isKinematic; }
+			set { if( value && !_isKinematic ) { velocity = Vector2.zero; angularVelocity = 0; } _isKinematic = value; }
+		}
 		public bool simulated = true;
 		public bool fixedAngle;
 		public bool freezeRotation;

@@ -146,6 +146,9 @@ namespace TouchScript.Gestures {
 		public Vector2 PreviousScreenPosition { get { return activeTouches.Count > 0 ? activeTouches[0].PreviousPosition : _lastPosition; } }
 		Vector2 _lastPosition;
 
+		/// <summary> A gesture makes sure the touch manager is there to feed it, as TouchScript's do. </summary>
+		void OnEnable() { TouchManager.Instance.ToString(); }
+
 		protected virtual void OnStateChanged( GestureState state ) { }
 		protected virtual void TouchBeganHandler( ITouch touch ) { }
 		protected virtual void TouchMovedHandler( ITouch touch ) { }
