@@ -67,6 +67,7 @@ namespace Host {
 				stars.Add<StarsView>().Set("stars", starObjects).Set("scoreLabels", scoreLabels);
 				var opened = Obj("Opened", root);
 				opened.Add<UITexture>();
+				opened.Add<AutoScaleCentered>().Set("scaleTo", new Vector3(1.3f, 1.3f, 1)).Set("range", 400f).Set("offsetTo", 20f);
 				var closed = Obj("Closed", root);
 				closed.Add<UISprite>().spriteName = "lock";
 				root.Add<GameView>()
@@ -109,9 +110,20 @@ namespace Host {
 					.Set("priceLabel", Label(root, "Price", "", false, 0, -60));
 			});
 
+			Prefab("Views/Mask", root => {
+				var panel = root.Add<UIPanel>();
+				panel.depth = 4;
+				Obj("Shade", root).Add<UISprite>().spriteName = "shade";
+			});
+			Prefab("Avatars/Zenvoto/Zenvoto", root => {
+				Obj("Skeleton", root).Add<SkeletonAnimation>().skeletonDataAsset = Asset<SkeletonDataAsset>("Spine/Zenvoto");
+				root.Add<Project.Avatars.SpineAvatarModel>();
+			});
+
 			Engine.RegisterScene("Boot", Boot);
 			Engine.RegisterScene("Splash", Splash);
 			Engine.RegisterScene("Start", Start);
+			Engine.RegisterScene("Social", () => Social(UIRoot("Social UI")));
 			Engine.RegisterScene("Loading", Loading);
 			Engine.RegisterScene("DailyBonus", DailyBonus);
 			Engine.RegisterScene("GameList", GameList);
@@ -137,6 +149,14 @@ namespace Host {
 			return ui;
 		}
 
+		/// <summary> The mascot of the menus: loaded into its place, it reacts to the player's taps, bonuses and purchases. </summary>
+		static void Avatar( GameObject ui, float x, float y ) {
+			var avatar = Obj("Avatar", ui, x, y);
+			avatar.Add<BoxCollider>().size = new Vector3(200, 300, 1);
+			avatar.Add<Project.Avatars.AvatarLoader>().Set("avatarName", "Zenvoto").Set("placeHolder", Obj("Place", avatar));
+			avatar.Add<Project.Avatars.Zenvoto.ZenvotoAvatarController>().Set("avatarName", "Zenvoto");
+		}
+
 		/// <summary> The first scene: the app controller (kept for the app's life) and the loaders. </summary>
 		static void Boot() {
 			var app = Obj("App");
@@ -159,7 +179,8 @@ namespace Host {
 
 		/// <summary> The logo, then the start screen. </summary>
 		static void Splash() {
-			Screen("GAME_NAME");
+			var ui = Screen("GAME_NAME");
+			Label(ui, "Countdown", "", false, 0, -200).Add<Project.Actions.Countdown>().Set("seconds", 1);
 			Obj("Loader").Add<LoadSceneBehaviour>().Set("sceneName", "Start").Set("delay", 1f);
 		}
 
@@ -174,16 +195,34 @@ namespace Host {
 				.Set("startButton", start)
 				.Set("dailyBonusNavigation", Nav("DailyBonus"))
 				.Set("nextNavigation", Nav("GameList"));
-			Button(ui, "LanguageButton", "", false, -300, -250).Add<LocalizationChangeButton>();
+			var language = Button(ui, "LanguageButton", "", false, -300, -250);
+			language.Add<LocalizationChangeButton>();
+			language.Add<SelectableElement>().Set("selectedState", Obj("Selected", language)).Set("unselectedState", Obj("Unselected", language));
 			Button(ui, "ResetButton", "RESET_PROGRESS", true, 0, -250).Add<ResetProgressButton>().Set("dialog", Dialog("ResetProgress"));
 			var shop = Button(ui, "ShopButton", "SHOP", true, 300, -250);
 			shop.Add<ShopNavigationButton>().Set("navigateTo", Nav("Shop"));
 			shop.Add<Project.Analytics.ClickAnalytics>().Set("useScreenName", true).Set("logName", "Shop");
-			Social(ui);
+			Obj("MoreScenes").Add<Project.Behaviours.LoadAdditionalScenesBehaviour>().Set("scenes", new[] { "Social" });
+			Info(ui);
+			Avatar(ui, -450, 0);
 			Obj("History").Add<ClearNavHistoryBehaviour>();
 			Obj("FirstRunBonus").Add<Project.Bonuses.Behaviours.GiveFirstRunBonusBehaviour>();
 			Obj("BonusDialog").Add<Project.Bonuses.BonusMaximumReachedChecker>()
 				.Set("bonus", Asset<Project.Bonuses.BonusInfo>("Bonuses/firstRun")).Set("dialog", Dialog("FirstRunBonus"));
+		}
+
+		/// <summary> A button that brings up the panel with the app's version over a mask; the button's label stays on top while
+		/// it is open. </summary>
+		static void Info( GameObject ui ) {
+			var button = Button(ui, "InfoButton", "INFO", true, 500, 300);
+			var info = Obj("Info", ui);
+			info.Add<UIPanel>().depth = 5;
+			Label(info, "Version", "").Add<Project.HUD.ProjectVersionHUD>();
+			Button(info, "CloseInfo", "CLOSE", true, 0, -100).Add<CloseControlButton>();
+			info.Add<Project.Behaviours.MaskedBehaviour>().Set("maskPrefab", Asset<GameObject>("Views/Mask"));
+			info.Add<ChangeDepthOnED>().Set("tabObj", button.transform.Find("Label").gameObject);
+			info.SetActive(false);
+			button.Add<Project.Actions.FocusToAction>().Set("target", info);
 		}
 
 		/// <summary> Sign-in and out (behind the gate), its state, the player's name, inviting friends. </summary>
@@ -269,6 +308,7 @@ namespace Host {
 
 		static void Results() {
 			var ui = Screen("RESULTS");
+			Avatar(ui, -450, 0);
 			var score = Obj("Score", ui, 0, 150);
 			Label(score, "ScoreLabel", "");
 			score.Add<ScoreView>();
@@ -306,6 +346,7 @@ namespace Host {
 		public static GameObject CandyHUD( GameObject parent, float x, float y ) {
 			var hud = Obj("CandyHUD", parent, x, y);
 			hud.Add<Project.HUD.ShopItemHUD>().Set("good", Asset<Good>("Goods/candy")).Set("label", Label(hud, "Candies", ""));
+			hud.Add<Project.HUD.HUDEffectsBehaviour>().Set("effectScale", new Vector3(1.3f, 1.3f, 1));
 			return hud;
 		}
 
@@ -322,6 +363,7 @@ namespace Host {
 		/// <summary> The shop from the start screen, or the main in-app shop the app sends the player to for candies. </summary>
 		static void Shop( bool mainInApp ) {
 			var ui = Screen("SHOP");
+			Avatar(ui, -500, -150);
 			ShopList(ui, "Shop", "Full");
 			CandyHUD(ui, 400, 300);
 			var stars = Obj("StarsHUD", ui, 200, 300);

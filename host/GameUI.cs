@@ -64,6 +64,7 @@ namespace Host {
 			help.Add<ShowHelpButton>();
 
 			var timeOut = Label(ui, "TimeOut", "TIME_OUT", true, 0, 200);
+			timeOut.Add<Project.Actions.DisableAfterDelay>().Set("delay", 2f);
 			var timeIsOver = Obj("TimeIsOver", ui);
 			var bonusView = Obj("UseBonus", timeIsOver);
 			var useButton = Button(bonusView, "UseButton", "USE", true, -100, -100);

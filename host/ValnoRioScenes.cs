@@ -237,6 +237,8 @@ namespace Host {
 				flower.goodFlower = Sprite("Good", go, "flower_good").GetComponent<SpriteRenderer>();
 				flower.badFlower = Sprite("Bad", go, "flower_bad").GetComponent<SpriteRenderer>();
 				flower.goodFlower.enabled = flower.badFlower.enabled = false;
+				flower.goodFlower.gameObject.Add<FixSortOrderBehaviour>();
+				flower.badFlower.gameObject.Add<FixSortOrderBehaviour>();
 				flower.tapSound = Sound("flower_tap");
 			}
 
@@ -385,6 +387,7 @@ namespace Host {
 
 		static void MiniGames() {
 			Camera(384).Add<mm_camera>();
+			Obj("QualityTuning").Add<JalbeBex.Tuning.ChangeQuality>();
 			var games = new[] { "Bees", "Butterflies", "Airplane", "Logs", "River", "PhotoHunt" };
 			for( int i = 0; i < games.Length; i++ ) {
 				var button = Sprite(games[i] + "Button", null, "menu_button", -400 + (i % 3) * 400, i < 3 ? 100 : -150);

@@ -145,6 +145,7 @@ namespace Tests {
 				run.Do("swipe " + bad.name + " -200 0", "wait 0.1");
 				Assert.Equal(before + 10, Gameplay.Context.Score);
 				Assert.Equal(System.Math.Min(fire + 1, 5), rules.fireState);
+				while( rules.previousFireState != rules.fireState ) run.Wait(Time.deltaTime);
 				Assert.True(rules.fireAnimator.GetCurrentAnimatorStateInfo(0).IsName("fire_0" + rules.fireState));
 			}
 		}

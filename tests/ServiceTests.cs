@@ -16,12 +16,13 @@ namespace Tests {
 	public class ServiceTests {
 
 		[Fact]
-		public void AnAdShowsOnEveryOtherRequestAndNoneWhileTheNoAdsGoodIsOwned() {
+		public void AnAdShowsOnEveryNthRequestTheServedSettingsNameAndNoneWhileTheNoAdsGoodIsOwned() {
 			using( var run = new AppRun() ) {
 				run.ToGameList();
+				Assert.Equal(3, Project.Adv.AdvSettings.current.showEveryNthRequest);
 				HeyzapAds.Reset();
 				HeyzapAds.Start("key", HeyzapAds.FLAG_NO_OPTIONS);
-				run.Do("tap BackButton", "wait 1");
+				run.Do("tap BackButton", "wait 1", "tap StartButton", "wait 1", "tap BackButton", "wait 1");
 				Assert.Equal(0, HZInterstitialAd.ShownCount);
 				run.Do("tap StartButton", "wait 1", "tap BackButton", "wait 1");
 				Assert.Equal(1, HZInterstitialAd.ShownCount);

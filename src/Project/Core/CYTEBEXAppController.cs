@@ -236,6 +236,7 @@ namespace Project.Core {
 			PlayerPrefs.SetInt( "app.runCount", _runCount );
 
 			LoadLocalData();
+			LoadExternalSettings();
 
 			// Each service prefab is cloned under its own name, without the "(Clone)" suffix
 			// Instantiate adds. The services start first, so the run is logged to them.
@@ -455,6 +456,7 @@ namespace Project.Core {
 				var resultJson = response.text;
 				IObjectSerializer serializer = new Object2JsonSerializer();
 				serializer.PopulateObject(ExternalSettings.current, resultJson);
+				Adv.AdvSettings.current.showEveryNthRequest = ExternalSettings.current.showEveryNthRequest;
 			});
 		}
 
