@@ -122,9 +122,9 @@ public static class Texture2DExtensions
             if (pFilterMode == ImageFilterMode.Nearest)
             {
 
-                //*** Nearest neighbour (testing)
-                vCenter.x = Mathf.Round(vCenter.x);
-                vCenter.y = Mathf.Round(vCenter.y);
+                //*** Nearest neighbour (testing); the last row and column round to the source's edge, not past it
+                vCenter.x = Mathf.Min(Mathf.Round(vCenter.x), vSourceSize.x - 1);
+                vCenter.y = Mathf.Min(Mathf.Round(vCenter.y), vSourceSize.y - 1);
 
                 //*** Calculate source index
                 int xSourceIndex = (int)((vCenter.y * vSourceSize.x) + vCenter.x);
