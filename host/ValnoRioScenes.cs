@@ -297,6 +297,7 @@ namespace Host {
 			airPlaneSounds.MoveGold = Sound("move_gold");
 			airPlaneSounds.MoveTime = Sound("move_time");
 		}
+
 		//---- logs
 
 		static void Logs() {

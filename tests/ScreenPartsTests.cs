@@ -13,7 +13,7 @@ namespace Tests {
 		[Fact]
 		public void TheMenuAvatarPlaysItsMoodWithItsVoiceOnATapIdlesAndIsSadWhenAPurchaseIsCancelled() {
 			using( var run = new AppRun() ) {
-				run.Do("wait 4", "tap OkButton", "wait 3");
+				run.ToStartScreen().Wait(2.5f);
 				var skeleton = run.Find("Skeleton").GetComponent<SkeletonAnimation>();
 				Assert.Null(skeleton.AnimationName);
 				int sounds = AudioSource.OneShots.Count;

@@ -52,10 +52,7 @@ namespace Tests {
 		}
 
 		static AppRun SignIn( string data = null ) {
-			var run = new AppRun(data: data);
-			run.Do("wait 4");
-			if( run.Find("OkButton") != null ) run.Do("tap OkButton", "wait 0.5");
-			return run.Do("tap FacebookButton").PassGate();
+			return new AppRun(data: data).ToStartScreen().Do("tap FacebookButton").PassGate();
 		}
 
 		[Fact]

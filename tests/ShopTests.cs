@@ -21,10 +21,7 @@ namespace Tests {
 		}
 
 		static AppRun ToShop() {
-			var run = new AppRun();
-			run.Do("wait 4");
-			if( run.Find("OkButton") != null ) run.Do("tap OkButton", "wait 0.5");
-			return run.Do("tap ShopButton").PassGate();
+			return new AppRun().ToStartScreen().Do("tap ShopButton").PassGate();
 		}
 
 		[Fact]

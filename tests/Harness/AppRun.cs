@@ -46,12 +46,16 @@ namespace Tests {
 			return text != null ? text.text : go.GetComponentInChildren<TextMesh>()?.text;
 		}
 
+		/// <summary> From the start of the app to the start screen, past the first-run present. </summary>
+		public AppRun ToStartScreen() {
+			Do("wait 4");
+			return Find("OkButton") != null ? Do("tap OkButton", "wait 0.5") : this;
+		}
+
 		/// <summary> From the start of the app to the game list (past the splash, the first-run present and the daily
 		/// bonus screen). </summary>
 		public AppRun ToGameList() {
-			Do("wait 4");
-			if( Find("OkButton") != null ) Do("tap OkButton", "wait 0.5");
-			Do("tap StartButton", "wait 0.5");
+			ToStartScreen().Do("tap StartButton", "wait 0.5");
 			if( Scene == "DailyBonus" ) Do("tap TakeButton", "wait 0.5");
 			return Do("wait 0.5");
 		}
