@@ -8,16 +8,20 @@ namespace CYTEBEX.ValnoRio {
 		public float lifeTime = 1f;
 		public float riseSpeed = 100f;
 		private float timer;
+		private TextMesh textMesh;
 
 		public string text {
-			get { return GetComponentInChildren<TextMesh>().text; }
-			set { GetComponentInChildren<TextMesh>().text = value; }
+			get { return textMesh.text; }
+			set { textMesh.text = value; }
+		}
+
+		void Awake () {
+			textMesh = GetComponentInChildren<TextMesh>();
 		}
 
 		void Update () {
 			timer += Time.deltaTime;
 			transform.position += Vector3.up * riseSpeed * Time.deltaTime;
-			TextMesh textMesh = GetComponentInChildren<TextMesh>();
 			textMesh.color = new Color(textMesh.color.r, textMesh.color.g, textMesh.color.b, 1f - timer / lifeTime);
 			if (timer >= lifeTime) Destroy(gameObject);
 		}

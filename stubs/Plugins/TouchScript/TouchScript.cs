@@ -147,7 +147,7 @@ namespace TouchScript.Gestures {
 		Vector2 _lastPosition;
 
 		/// <summary> A gesture makes sure the touch manager is there to feed it, as TouchScript's do. </summary>
-		void OnEnable() { TouchManager.Instance.ToString(); }
+		void OnEnable() { _ = TouchManager.Instance; }
 
 		protected virtual void OnStateChanged( GestureState state ) { }
 		protected virtual void TouchBeganHandler( ITouch touch ) { }
