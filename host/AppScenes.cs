@@ -330,7 +330,8 @@ namespace Host {
 				.Set("scoreView", score).Set("newRecordLabel", record).Set("starsView", stars).Set("medalView", medal);
 			Button(ui, "PlayAgainButton", "PLAY_AGAIN", true, -300, -250).Add<RunLastGameButton>();
 			Button(ui, "RestartButton", "RESTART", true, -100, -250).Add<RestartGameButton>();
-			Button(ui, "NextGameButton", "NEXT_GAME", true, 100, -250).Add<RunNextGameButton>();
+			var next = Button(ui, "NextGameButton", "NEXT_GAME", true, 100, -250);
+			next.Add<RunNextGameButton>();
 			var back = Button(ui, "BackButton", "BACK", true, 300, -250);
 			back.Add<GoBackButton>();
 			back.Add<Project.Adv.AdvRequestButton>();
@@ -340,6 +341,8 @@ namespace Host {
 			var beat = Obj("ShareBeat", ui, 500, -100);
 			beat.Add<Project.Social.Actions.PublishBeatFriend>();
 			Button(beat, "ShareBeatButton", "SHARE_BEAT", true).Add<Project.Social.Buttons.FacebookButton>();
+			Obj("HappenedEvents", ui).Add<HappenedEventsController>()
+				.Set("achievementDialog", Asset<GameObject>("Dialogs/AchievementDialog")).Set("nextGameButton", next);
 		}
 
 		/// <summary> The candies the player has ("999*" when unlimited). </summary>

@@ -54,8 +54,8 @@ namespace Host {
 			Label(timer, "Time", "");
 			timer.Add<GameTimeHUD>();
 			var score = Obj("ScoreHUD", playing, -500, 320);
-			Label(score, "Score", "");
 			var scoreView = Obj("ScoreView", score);
+			Label(scoreView, "Score", "");
 			scoreView.Add<ScoreView>();
 			score.Add<GameScoreHUD>().Set("view", scoreView);
 			var pause = Button(playing, "PauseButton", "PAUSE", true, 560, 250);

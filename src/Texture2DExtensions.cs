@@ -140,11 +140,13 @@ public static class Texture2DExtensions
                 float xRatioX = vCenter.x - Mathf.Floor(vCenter.x);
                 float xRatioY = vCenter.y - Mathf.Floor(vCenter.y);
 
-                //*** Get Pixel index's
+                //*** Get Pixel index's; the last row and column take the source's edge, not past it
+                float xCeilX = Mathf.Min(Mathf.Ceil(vCenter.x), vSourceSize.x - 1);
+                float xCeilY = Mathf.Min(Mathf.Ceil(vCenter.y), vSourceSize.y - 1);
                 int xIndexTL = (int)((Mathf.Floor(vCenter.y) * vSourceSize.x) + Mathf.Floor(vCenter.x));
-                int xIndexTR = (int)((Mathf.Floor(vCenter.y) * vSourceSize.x) + Mathf.Ceil(vCenter.x));
-                int xIndexBL = (int)((Mathf.Ceil(vCenter.y) * vSourceSize.x) + Mathf.Floor(vCenter.x));
-                int xIndexBR = (int)((Mathf.Ceil(vCenter.y) * vSourceSize.x) + Mathf.Ceil(vCenter.x));
+                int xIndexTR = (int)((Mathf.Floor(vCenter.y) * vSourceSize.x) + xCeilX);
+                int xIndexBL = (int)((xCeilY * vSourceSize.x) + Mathf.Floor(vCenter.x));
+                int xIndexBR = (int)((xCeilY * vSourceSize.x) + xCeilX);
 
                 //*** Calculate Color
                 aColor[i] = Color.Lerp(

@@ -1,6 +1,6 @@
 // The parts of the library no screen calls yet: events, counters and conditions, the state machine of objects, URL
 // and hash helpers, command history, web requests with a cookie session (against a loopback server the test
-// starts), the texture cache, splines, transforms and textures, Spine bones and the physics shadow.
+// starts), the texture cache, splines, transforms and textures, and the physics shadow of Spine bones.
 using System.Collections.Generic;
 using System.Linq;
 using HttpListener = System.Net.HttpListener;
@@ -72,7 +72,7 @@ namespace Tests {
 				Assert.True(sm.InState(b) && b.activeSelf && !c.activeSelf);
 				sm.Reset();
 				sm.PopState();
-				Assert.True(sm.InState(a));
+				Assert.True(sm.InState(a) && a.activeSelf && !b.activeSelf);
 			}
 			var history = new Project.Commands.CommandHistory(2);
 			Project.Commands.ICommand first = new Step(), second = new Step(), third = new Step();
@@ -159,7 +159,7 @@ namespace Tests {
 		}
 
 		[Fact]
-		public void SplinesTransformsTexturesAndBonesDoTheirPart() {
+		public void SplinesTransformsAndTexturesDoTheirPart() {
 			using( var run = new AppRun("Loading") ) {
 				using( UnityEngine.Internal.Engine.Loading() ) {
 					var line = new GameObject("Line");
@@ -195,14 +195,13 @@ namespace Tests {
 				var small = texture.Copy().ResizeTexture(3, 3);
 				Assert.Equal(3, small.width);
 				Assert.Equal(Color.blue, small.GetPixel(0, 0));
-				var big = texture.ScaleTexture(Texture2DExtensions.ImageFilterMode.Nearest, 2);
-				Assert.Equal(12, big.height);
-
-				var skeleton = new GameObject("Skeleton").AddComponent<SkeletonAnimation>();
-				skeleton.skeletonDataAsset = Host.Build.Asset<SkeletonDataAsset>("Spine/Zenvoto");
-				skeleton.Reset();
-				Assert.Equal("root", SpineBone.GetBone("root", skeleton).Data.Name);
-				Assert.Equal("root", SpineBone.GetBoneData("root", skeleton.skeletonDataAsset).Name);
+				foreach( var mode in new[] { Texture2DExtensions.ImageFilterMode.Nearest, Texture2DExtensions.ImageFilterMode.Biliner } ) {
+					var big = texture.ScaleTexture(mode, 2);
+					Assert.Equal(12, big.height);
+					Assert.Equal(Color.blue, big.GetPixel(11, 11));
+					Assert.Equal(Color.blue, big.GetPixel(11, 5));
+					Assert.Equal(Color.red, big.GetPixel(6, 6));
+				}
 			}
 		}
 

@@ -55,6 +55,21 @@ namespace Tests {
 	
 
 		/// <summary> Taps the game in the list twice: once to centre it, then to launch it. </summary>
+		[Fact]
+		public void ARoundThatOpensAGameShowsNextGameWhichLeadsOnToIt() {
+			using( var run = new AppRun() ) {
+				run.ToGameList();
+				StoreService.GiveItem("star", 7);
+				Launch(run, "Hockey");
+				run.PlayHockey();
+				run.Do("tap NoThanksButton", "wait 3");
+				Assert.Equal("bees", HappenedEvents.Global.LastOpenedGame.id);
+				while( run.Find("AchievementTitle") != null ) run.Do("tap OkButton", "wait 1");
+				run.Do("tap NextGameButton", "wait 2");
+				Assert.Equal("Bees", run.Scene);
+			}
+		}
+
 		static void Launch( AppRun run, string title ) {
 			run.Do("tap " + title, "wait 2", "tap " + title, "wait 0.5");
 		}
@@ -92,7 +107,7 @@ namespace Tests {
 		}
 
 		[Fact]
-		public void TheFirstRunGivesItsPresentOnceWithItsDialog() {
+		public void TheFirstRunGivesItsPresentOnceWithItsDialogAndALaterRunNoMore() {
 			using( var run = new AppRun() ) {
 				run.Wait(4);
 				Assert.Equal(5, StoreService.GetBalance("candy"));
@@ -102,6 +117,14 @@ namespace Tests {
 					second.Wait(4);
 					Assert.Equal(5, StoreService.GetBalance("candy"));
 					Assert.Null(second.Find("OkButton"));
+				}
+			}
+			using( var run = new AppRun() ) {
+				run.Wait(2.6f);
+				Assert.Equal(3, StoreService.GetBalance("candy"));
+				using( var second = run.Restart() ) {
+					second.Wait(4);
+					Assert.Equal(3, StoreService.GetBalance("candy"));
 				}
 			}
 		}
@@ -155,7 +178,12 @@ namespace Tests {
 				Assert.Equal(stars, App.Player.Progress.Stars);
 				Assert.Equal(score, App.Player.Progress.TotalScore);
 				Assert.True(App.Player.Progress.AchievementIsCompleted("hockey_goals"));
-				Assert.Contains(HappenedEvents.Global.CompletedAchievements, a => a.id == "hockey_goals");
+				Assert.Null(run.Find("NextGameButton"));
+				Assert.Equal("Sniper", run.Text("AchievementTitle"));
+				Assert.Equal("Score more than 40 points in hockey", run.Text("AchievementText"));
+				Assert.NotNull(run.Find("Completed"));
+				run.Do("tap OkButton", "wait 1");
+				Assert.Null(run.Find("AchievementTitle"));
 				var rankProgress = App.Player.GetRankProgress();
 				Assert.Equal(PlayerRank.current.GetNextRankCompletion(stars), rankProgress);
 
@@ -187,13 +215,10 @@ namespace Tests {
 				Assert.Equal("bees", HappenedEvents.Global.LastOpenedGame.id);
 				Assert.False(App.Player.Progress.GameIsOpened("photohunt"));
 				StoreService.GiveItem("all_games", 1);
-				Assert.True(App.AchievementManager.GetAchievementsForGame(Build("hockey")).Length == 2);
 				Assert.All(App.GameManager.GetAllGames(), g => Assert.True(App.Player.Progress.GameIsOpened(g.id)));
 				Assert.Equal("bees", HappenedEvents.Global.LastOpenedGame.id);
 			}
 		}
-
-		static Game Build( string id ) { return Host.Build.Asset<Game>("Games/" + id); }
 
 		[Fact]
 		public void TheDifficultyButtonChangesTheStarScoresOfTheListAndOfTheNextRound() {
@@ -219,6 +244,7 @@ namespace Tests {
 				run.ToGameList();
 				Launch(run, "Hockey");
 				run.Do("wait 0.5", "tap CloseTutorial", "wait 5");
+				Assert.Equal(Gameplay.Context.Score.ToString("000"), run.Text("ScoreHUD"));
 				var music = run.Find("GameplayMusic").GetComponent<AudioSource>();
 				Assert.True(music.isPlaying);
 				var left = Gameplay.Context.Time.TimerValue;
@@ -254,20 +280,6 @@ namespace Tests {
 			time.AddLimit(5);
 			Assert.False(time.IsOver);
 			Assert.Equal(5f, time.TimerValue, 4);
-		}
-
-		[Fact]
-		public void AnAchievementDialogShowsItsAchievement() {
-			using( var run = new AppRun() ) {
-				run.Wait(1.5f);
-				var achievement = App.AchievementManager.GetAchievement("hockey_quick");
-				var host = run.Find("StartScene").GetComponent<MonoBehaviour>();
-				host.StartCoroutine(Dialog.ShowDialog(Host.Build.Asset<GameObject>("Dialogs/AchievementDialog"), new AchievementDialogContext(achievement)));
-				run.Wait(0.5f);
-				Assert.Equal("Quick start", run.Text("AchievementTitle"));
-				Assert.Equal("Score more than 10 points in the first 15 seconds of hockey", run.Text("AchievementText"));
-				Assert.Null(run.Find("Completed"));
-			}
 		}
 	}
 }

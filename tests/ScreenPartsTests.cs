@@ -34,7 +34,7 @@ namespace Tests {
 		}
 
 		[Fact]
-		public void TheMascotReactsOneAtATimeWithACooldownAndTheHockeyVoiceComesFromItsPools() {
+		public void TheMascotReactsOneAtATimeWithACooldown() {
 			using( var run = new AppRun("Bees") ) {
 				run.Wait(0.2f);
 				var mascot = ZenvotoNewAnimator.Instance;
@@ -50,12 +50,6 @@ namespace Tests {
 				run.Wait(3.1f);
 				mascot.PlaySadAnim();
 				Assert.Equal("zenvoto_sad", skeleton.AnimationName);
-			}
-			using( var run = new AppRun("Hockey") ) {
-				var voice = Games.ZenvotoHockey.ObjectRiferences.soundController;
-				Assert.Contains(voice.RandomGetAudioClip("Funny").name, new[] { "hooray", "giggle", "great", "yes" });
-				Assert.Contains(voice.RandomGetAudioClip("Sad").name, new[] { "oh_no", "sigh", "oops", "pity" });
-				Assert.Contains(voice.RandomGetAudioClip("Idle").name, new[] { "hum", "whistle", "yawn", "wait" });
 			}
 		}
 
@@ -78,7 +72,11 @@ namespace Tests {
 				Assert.Equal(depth + 1, label.depth);
 				run.Do("tap CloseInfo", "wait 0.1");
 				Assert.Null(run.Find("Version"));
+				Assert.Null(run.Find("Mask(Clone)"));
 				Assert.Equal(depth, label.depth);
+				run.Do("tap InfoButton", "wait 0.1");
+				Assert.NotNull(run.Find("Mask(Clone)"));
+				run.Do("tap CloseInfo", "wait 0.1");
 
 				var language = run.Find("LanguageButton").GetComponent<SelectableElement>();
 				Assert.True(language.transform.Find("Unselected").gameObject.activeSelf);

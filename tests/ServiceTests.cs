@@ -79,38 +79,19 @@ namespace Tests {
 			}
 		}
 
-		[Fact]
-		public void StoriesArePostedWithTheTemplateFilledInAndTheLeaderboardShowsTheRank() {
+		/// <summary> Runs the body against a Parse server file of its own, whose leaderboard holds anna's 100, with the
+		/// given contacts. </summary>
+		static void WithParse( string[] contacts, Action body ) {
 			var parse = Path.Combine(Path.GetTempPath(), "parse-" + Guid.NewGuid().ToString("N") + ".json");
 			Environment.SetEnvironmentVariable("PARSE_DATA", parse);
-			SoomlaProfile.LocalContacts = new[] { "anna", "bob" };
+			SoomlaProfile.LocalContacts = contacts;
 			try {
 				var anna = new ParseObject("Leaderboard_main");
 				anna["userId"] = "anna";
 				anna["score"] = 100;
 				anna["scoredAt"] = DateTime.UtcNow;
 				anna.SaveAsync();
-				using( var run = SignIn() ) {
-					run.Wait(1);
-					Assert.Equal(new[] { "anna", "player", "bob" }, Leaderboard.Current.GetScores().Select(s => s.userId).ToArray());
-					Assert.Equal("2", run.Do("tap StartButton", "wait 1", "tap TakeButton", "wait 1").Text("PlayerRank"));
-					run.Do("tap Hockey", "wait 1").PlayHockey();
-					run.Do("tap NoThanksButton", "wait 3");
-					var score = App.Player.Progress.TotalScore;
-					Assert.True(score > 100);
-					Assert.Equal(1, Leaderboard.Current.GetUserRank("player"));
-					Assert.NotNull(run.Find("Gold"));
-
-					run.Do("tap ShareRankButton").PassGate();
-					var rank = PlayerRank.current.GetRankNameByAmount(App.Player.Progress.TotalStars);
-					Assert.Equal("facebook: I am a " + rank + " now! [New rank] http://example.com/app", SoomlaProfile.Stories.Last());
-
-					var dialog = Host.Build.Asset<GameObject>("Dialogs/AchievementDialog");
-					run.Find("ResultsView").GetComponent<MonoBehaviour>().StartCoroutine(Project.Dialogs.Dialog.ShowDialog(dialog,
-						new Project.Dialogs.AchievementDialogContext(App.AchievementManager.GetAchievement("hockey_goals"))));
-					run.Do("wait 0.5", "tap ShareAchievementButton").PassGate();
-					Assert.Equal("facebook: I got \"Sniper\": Score more than 40 points in hockey [New achievement] http://example.com/app", SoomlaProfile.Stories.Last());
-				}
+				body();
 			} finally {
 				Environment.SetEnvironmentVariable("PARSE_DATA", null);
 				SoomlaProfile.LocalContacts = new string[0];
@@ -119,10 +100,44 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void StoriesArePostedWithTheTemplateFilledInAndTheLeaderboardShowsTheRank() {
+			WithParse(new[] { "anna", "bob" }, () => {
+				using( var run = SignIn() ) {
+					run.Wait(1);
+					Assert.Equal(new[] { "anna", "player", "bob" }, Leaderboard.Current.GetScores().Select(s => s.userId).ToArray());
+					Assert.Equal("2", run.Do("tap StartButton", "wait 1", "tap TakeButton", "wait 1").Text("PlayerRank"));
+					run.Do("tap Hockey", "wait 1").PlayHockey();
+					run.Do("tap NoThanksButton", "wait 3", "tap ShareAchievementButton").PassGate();
+					Assert.Equal("facebook: I got \"Quick start\": Score more than 10 points in the first 15 seconds of hockey [New achievement] http://example.com/app", SoomlaProfile.Stories.Last());
+					while( run.Find("AchievementTitle") != null ) run.Do("tap OkButton", "wait 1");
+					var score = App.Player.Progress.TotalScore;
+					Assert.True(score > 100);
+					Assert.Equal(1, Leaderboard.Current.GetUserRank("player"));
+					Assert.NotNull(run.Find("Gold"));
+
+					run.Do("tap ShareRankButton").PassGate();
+					var rank = PlayerRank.current.GetRankNameByAmount(App.Player.Progress.TotalStars);
+					Assert.Equal("facebook: I am a " + rank + " now! [New rank] http://example.com/app", SoomlaProfile.Stories.Last());
+				}
+			});
+		}
+
+		[Fact]
+		public void APlayerWhoSignsInAfterPlayingGoesToTheLeaderboardWithTheScore() {
+			WithParse(new[] { "anna" }, () => {
+				using( var run = new AppRun().ToStartScreen() ) {
+					App.Player.Progress.UpdateGameResult("hockey", new GameResult { score = 360, stars = 5, opened = true });
+					Project.Events.Notification<Project.Events.PlayerEvent>.Notify(new Project.Events.PlayerEvent(App.Player, Project.Events.PlayerEvent.PROGRESS_UPDATED));
+					run.Do("tap FacebookButton").PassGate();
+					run.Wait(1);
+					Assert.Equal(new[] { "player", "anna" }, Leaderboard.Current.GetScores().Select(s => s.userId).ToArray());
+				}
+			});
+		}
+
+		[Fact]
 		public void CloudProgressComesBackForTheSameProfileOnAFreshDataFolder() {
-			var parse = Path.Combine(Path.GetTempPath(), "parse-" + Guid.NewGuid().ToString("N") + ".json");
-			Environment.SetEnvironmentVariable("PARSE_DATA", parse);
-			try {
+			WithParse(new string[0], () => {
 				using( var run = SignIn() ) {
 					run.Wait(1);
 					App.Player.Progress.CompleteAchievement("hockey_quick");
@@ -137,10 +152,7 @@ namespace Tests {
 					Assert.True(App.Player.Progress.AchievementIsCompleted("hockey_quick"));
 					Assert.Equal(90, App.Player.Progress.GetGameResult("hockey").score);
 				}
-			} finally {
-				Environment.SetEnvironmentVariable("PARSE_DATA", null);
-				File.Delete(parse);
-			}
+			});
 		}
 	}
 }

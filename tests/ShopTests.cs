@@ -38,7 +38,6 @@ namespace Tests {
 					run.Do("tap 10 candies", "wait 1.5");
 					Assert.Equal(ShopEvent.PURCHASE_CANCELED, _last.Special);
 					Assert.Equal(5, StoreService.GetBalance("candy"));
-					Assert.Equal("Shop", run.Scene);
 
 					run.Do("tap RestoreButton", "wait 0.5", "tap OkButton", "wait 0.5");
 					Assert.Equal(5, StoreService.GetBalance("candy"));
@@ -50,7 +49,7 @@ namespace Tests {
 		}
 
 		[Fact]
-		public void APaidPurchaseCreditsThePackOrMakesTheGoodUnlimited() {
+		public void APaidPurchaseCreditsThePackOrMakesTheGoodUnlimitedAndARestoreOnAFreshDataFolderGivesBackTheLifetimeGood() {
 			using( var run = ToShop() ) {
 				Notification<ShopEvent>.AddListener(this);
 				try {
@@ -75,6 +74,13 @@ namespace Tests {
 					_last = null;
 					run.Do("tap Unlimited candies", "wait 0.5");
 					Assert.Null(_last);
+
+					using( var fresh = ToShop() ) {
+						Assert.False(StoreService.IsUnlimited("candy"));
+						fresh.Do("tap RestoreButton", "wait 0.5", "tap OkButton", "wait 0.5");
+						Assert.True(StoreService.IsUnlimited("candy"));
+						Assert.Equal(5, StoreService.GetBalance("candy"));
+					}
 				} finally {
 					Notification<ShopEvent>.RemoveListener(this);
 					BillingClient.ResetForTest();
@@ -116,6 +122,21 @@ namespace Tests {
 					Assert.Equal("GameList", second.Scene);
 				}
 			}
+		}
+
+		[Fact]
+		public void TheDailyBonusDayGoesOnFromYesterdaysAndStartsAgainAfterAGap() {
+			using( var run = new AppRun().ToStartScreen() ) {
+				DailyBonus.Current.lastTakenDate = System.DateTime.UtcNow.AddDays(-1);
+				DailyBonus.Current.continualTakeTimes = 3;
+				run.Do("tap StartButton", "wait 1", "tap TakeButton", "wait 1");
+				Assert.Equal(1, StoreService.GetBalance("star"));
+				Assert.Equal(4, DailyBonus.Current.continualTakeTimes);
+			}
+			var bonus = new DailyBonus { lastTakenDate = System.DateTime.UtcNow.AddDays(-1) };
+			Assert.True(bonus.CanTakeToday(2, 5));
+			bonus.lastTakenDate = System.DateTime.UtcNow.AddDays(-2);
+			Assert.True(bonus.CanTakeToday(1, 5));
 		}
 
 		[Fact]

@@ -50,7 +50,6 @@ namespace JalbeBex
                 _stateStack.Clear();
             }
 		
-            _currentState =  null;
             ChangeState(defaultState);
         }
 	

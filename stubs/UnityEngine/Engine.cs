@@ -186,7 +186,7 @@ namespace UnityEngine.Internal {
 
 			Phase = FramePhase.Start;
 			foreach( var mb in Behaviours() ) {
-				if( !mb._started && mb._enabledState && !mb._destroyed ) {
+				if( !mb._started && mb._enabledState && !mb._destroyed && !DestroyDue(mb) ) {
 					mb._started = true;
 					SendLifecycle(mb, "Start");
 				}
@@ -222,6 +222,13 @@ namespace UnityEngine.Internal {
 		public static void Run( float seconds ) {
 			int frames = Math.Max(1, (int)Math.Round(seconds / FrameStep));
 			for( int i = 0; i < frames; i++ ) Frame();
+		}
+
+		/// <summary> True when a destroy of the behaviour or of its object (or a parent) is due: as in Unity, a behaviour
+		/// destroyed before its Start (in its Awake, say) gets no Start and so no Update. </summary>
+		static bool DestroyDue( MonoBehaviour mb ) {
+			return _destroyQueue.Any(p => p.Value <= Time.time
+				&& (ReferenceEquals(p.Key, mb) || p.Key is GameObject go && mb.transform.IsChildOf(go.transform)));
 		}
 
 		static IEnumerable<MonoBehaviour> Behaviours() {

@@ -46,8 +46,16 @@ namespace Project.Behaviours
 			}
 		}
 
+		/// <summary>
+		/// The mask goes with the panel; showing the panel again makes a new one.
+		/// </summary>
 		private void hideMask()
 		{
+			if(_maskInstance != null)
+			{
+				Destroy(_maskInstance);
+				_maskInstance = null;
+			}
 		}
 	}
 }

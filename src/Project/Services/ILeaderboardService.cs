@@ -1,4 +1,3 @@
-
 namespace Project.Services
 {
 	public interface ILeaderboardService

@@ -18,9 +18,15 @@ namespace Project.Sync
 		void IEventListener<PlayerEvent>.HandleEvent (PlayerEvent e) {
 			if (e.Special == PlayerEvent.PROGRESS_UPDATED) {
 				_updateRequired = true;
-				// The player's total score goes to the leaderboard, which is loaded again after.
-				Services.LeaderboardService.UpdateLeaderboard(Leaderboard.Current.Id, App.Player.ProfileId, App.Player.Progress.TotalScore, (error) => Leaderboard.Current.Refresh());
+				updateLeaderboard();
 			}
+		}
+
+		/// <summary>
+		/// The player's total score goes to the leaderboard, which is loaded again after.
+		/// </summary>
+		private void updateLeaderboard () {
+			Services.LeaderboardService.UpdateLeaderboard(Leaderboard.Current.Id, App.Player.ProfileId, App.Player.Progress.TotalScore, (error) => Leaderboard.Current.Refresh());
 		}
 		
 		/// <summary>
@@ -188,8 +194,10 @@ namespace Project.Sync
 					_userData = new ParseObject("userData");
 					_userData["userId"] = userId;
 				}
-				// Saves after every successful load so the merged state reaches the cloud.
+				// Saves after every successful load so the merged state reaches the cloud, and the
+				// score played before signing in reaches the leaderboard.
 				_updateRequired = true;
+				updateLeaderboard();
 				if (callback != null) {
 					callback(true);
 				}
