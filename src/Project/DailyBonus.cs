@@ -32,7 +32,7 @@ namespace Project
 
 		public bool CanTakeToday(int day, int maxDays)
 		{
-			// Today's day of the streak: the day after the last take's when that was yesterday, day 1
+			// Today's day of the streak: one after the last take's day when that was yesterday, day 1
 			// after a longer gap. A streak beyond maxDays is capped, e.g. maxDays 5 keeps day 5
 			// available from the fifth day on.
 			var today = (DateTime.UtcNow.Date - lastTakenDate.Date).Days == 1 ? continualTakeTimes + 2 : 1;
