@@ -112,6 +112,8 @@ namespace Tests {
 				Assert.Equal(0, Gameplay.Context.Score);
 				run.Do("tap " + wanted.GetMask().GetMask().name, "wait 0.5", "tap " + wanted.name);
 				Assert.Equal(50, Gameplay.Context.Score);
+				run.Do("wait 0.1", "tap " + wanted.name);
+				Assert.Equal(50, Gameplay.Context.Score);
 				run.Wait(4.5f);
 				Assert.True(wanted == null);
 				Assert.Equal(2, Object.FindObjectsOfType<CollectableObjectsController>().Length);

@@ -135,6 +135,9 @@ namespace Tests {
 					var good = NextLog(run, mm_Log.TLogType.good);
 					int score = Gameplay.Context.Score;
 					run.Do("swipe " + good.name + " 200 0");
+					// the swipe pushes the log once: it flies off at the speed it was given
+					var speed = good.rigidbody2D.velocity.x;
+					while( good != null ) { Assert.Equal(speed, good.rigidbody2D.velocity.x, 1); run.Wait(Time.deltaTime); }
 					Assert.Equal(score + (i == 6 ? 60 : 10), Gameplay.Context.Score);
 					run.Wait(0.5f);
 				}
@@ -142,7 +145,8 @@ namespace Tests {
 
 				var bad = NextLog(run, mm_Log.TLogType.bad);
 				var (before, fire) = (Gameplay.Context.Score, rules.fireState);
-				run.Do("swipe " + bad.name + " -200 0", "wait 0.1");
+				run.Do("swipe " + bad.name + " -200 0");
+				while( bad != null ) run.Wait(Time.deltaTime);
 				Assert.Equal(before + 10, Gameplay.Context.Score);
 				Assert.Equal(System.Math.Min(fire + 1, 5), rules.fireState);
 				while( rules.previousFireState != rules.fireState ) run.Wait(Time.deltaTime);

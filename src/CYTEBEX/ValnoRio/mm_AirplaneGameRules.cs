@@ -75,6 +75,7 @@ namespace CYTEBEX.ValnoRio
 			_obstacleTimer = 0;
 			_setsTimer = 0;
 			_currentPos = 0;
+			_lastSpawnPos = 0;
 			_currentSpeed = 0;
 
 		    // The counters are static, so they would carry into the next round without this reset.

@@ -310,12 +310,6 @@ namespace CYTEBEX.ValnoRio
                     flyAway = true;
 
                     gameObject.layer = LayerMask.NameToLayer("flyAwayLayer");
-                }
-
-
-                if (flyAway)
-                {
-                    flyAway = false;
 
                     rigidbody2D.AddForce(swipe * Project.Gameplay.Context.Time.DeltaTime * 3600);
                 }

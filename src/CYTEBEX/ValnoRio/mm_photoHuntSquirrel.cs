@@ -40,9 +40,10 @@ namespace CYTEBEX.ValnoRio {
 
         /// <summary>
         /// Clears the slot so the next squirrel can register, and hides the picture whether the
-        /// squirrel was tapped or expired.
+        /// squirrel was tapped or expired; a duplicate destroyed in Awake leaves both alone.
         /// </summary>
         private void OnDestroy() {
+            if (_instance != this) return;
             _instance = null;
             h_photoHuntZenvoto.HidePicture();
         }

@@ -76,7 +76,7 @@ namespace CYTEBEX.ValnoRio
         public static void UpdateLayers(float newScrollPos)
         {
             mm_scrollableLayer._globalScrollPos = newScrollPos;
-            // UpdateLayers can run before a layer's Start; _tiles would then still be null there.
+            // UpdateLayers can run before a layer's Start; such a layer has no tiles to place yet.
             for (int i = 0; i < mm_scrollableLayer._items.Count; i++)
             {
                 mm_scrollableLayer._items[i].UpdateLayerPos();
@@ -86,6 +86,7 @@ namespace CYTEBEX.ValnoRio
         public void UpdateLayerPos()
         {
             this._currentPos = mm_scrollableLayer._globalScrollPos * this._scrollKoef;
+            if (this._tiles == null) return;
             for (int i = 0; i < this._tiles.Length; i++)
             {
                 mm_scrollableTile tile = this._tiles[i];

@@ -92,7 +92,10 @@ namespace Games.ZenvotoDumplings.Managers.CollectableObjectsManager.Controllers
                 return;
 
             if (destroyTimer != null && destroyTimer.IfReady())
+            {
+                destroyTimer = null;
                 Destroy();
+            }
         }
 
         public bool IfCanShowGlowHelper()
@@ -172,8 +175,8 @@ namespace Games.ZenvotoDumplings.Managers.CollectableObjectsManager.Controllers
             maskContainer.GetMask().HideGlowHelper();
 
             // Taps count only while the mask is aside or still inside its 0.5 second grace period
-            // after moving back.
-            if (maskContainer.IfMovedAside())
+            // after moving back, and not once the object is on its way to its cell.
+            if (maskContainer.IfMovedAside() && taskType != TaskType.MoveToCell)
             {
                 // A null cell for this sid counts as a wrong pick and triggers the penalty instead
                 // of collecting.

@@ -126,7 +126,7 @@ namespace Games.ZenvotoDumplings.Managers.CollectableObjectsManager.Controllers
             dumplingsManager = null;
             musicManager = null;
 
-            hideGlowHelperTimer = null;
+            HideGlowHelper();
 
             GetGlowImage().gameObject.SetActive(false);
 
