@@ -67,7 +67,8 @@ namespace Tests {
 		[Fact]
 		public void ARecordedScheduleIsWrittenWhenTheRoundEndsAndPlayedBackInTheNext() {
 			using( var run = new AppRun("Music") ) {
-				run.Do("wait 0.5", "tap CloseTutorial", "wait 4.5", "tap MusicPause", "wait 0.5", "tap StartRecording", "wait 0.5", "tap CloseTutorial", "wait 4.5");
+				run.Do("wait 0.5", "tap CloseTutorial", "wait 4.5", "tap Lane" + (Enumerable.Range(0, 4).First(i => !Zone(i).GetInZone()) + 1));
+				run.Do("tap MusicPause", "wait 0.5", "tap StartRecording", "wait 0.5", "tap CloseTutorial", "wait 4.5");
 				Assert.Empty(Object.FindObjectsOfType<NoteController>());
 				run.Do("tap Lane3", "wait 1", "tap Lane1", "wait 1.5", "tap Lane4");
 				while( !Gameplay.Finished ) run.Wait(1);
@@ -78,10 +79,15 @@ namespace Tests {
 				Assert.Matches(@"^l 1 t 1\.\d+$", lines[1]);
 				Assert.Matches(@"^l 4 t 3\.\d+$", lines[2]);
 
+				run.Do("tap StartRecording", "wait 0.5", "tap CloseTutorial", "wait 4.5", "tap Lane2");
+				while( !Gameplay.Finished ) run.Wait(1);
+				run.Wait(0.5f);
+				Assert.Matches(@"^l 2 t 0\.\d+$", File.ReadAllLines(Path.Combine(run.Data, "CYTEBEX_MUSIC", "timing.txt")).Single());
+
 				run.Do("tap PlayRecording", "wait 0.5", "tap CloseTutorial");
 				for( int i = 0; i < 600 && Object.FindObjectOfType<NoteController>() == null; i++ ) run.Wait(Time.deltaTime);
 				var first = Object.FindObjectsOfType<NoteController>().Single();
-				Assert.Equal(ObjectRefernces.gameManager.spawns[2].localPosition.x, first.transform.localPosition.x);
+				Assert.Equal(ObjectRefernces.gameManager.spawns[1].localPosition.x, first.transform.localPosition.x);
 			}
 		}
 

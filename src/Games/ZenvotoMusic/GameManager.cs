@@ -670,6 +670,10 @@ namespace Games.ZenvotoMusic
             _comboCounter = 0;
             _successfully = 0;
             _al_noteCount = 0;
+            // A round records only its own misses, and its recording is written once it finishes.
+            _writeLines.Clear();
+            _writeTime.Clear();
+            write = false;
             if (scoreText != null)
                 scoreText.text = "0";
 
@@ -794,7 +798,7 @@ namespace Games.ZenvotoMusic
                 }
                 
                 // The write flag keeps the recording from being written more than once per
-                // finished session.
+                // finished round.
                 if (PlayerPrefs.GetInt("recordTiming") == 1 && !write)
                 {
                     FileHandler.WriteDataToFile("timing.txt", _writeLines, _writeTime);
