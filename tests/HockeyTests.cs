@@ -62,6 +62,47 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void APuckThatHitsAWallGoesOnInTheMirroredDirectionForTheRestOfItsWay() {
+			using( var run = new AppRun("Hockey") ) {
+				run.Do("wait 0.5", "tap CloseTutorial", "wait 5");
+				var puck = WaitForPuck(run, PuckController.TypeObject.PUCK, PuckController.TypeObject.GOLD_PUCK);
+				// aimed just past the top wall's edge (340; the puck is 60 high) while the penguin is well below the way,
+				// the puck meets the wall at y 310 to 325
+				while( ObjectRiferences.penguinController.GetPosition().y > -120 ) run.Wait(Time.deltaTime);
+				Shoot(run, 600, 355);
+				run.Wait(1.5f);
+				Assert.Equal(600f, puck.transform.localPosition.x, 0);
+				Assert.InRange(puck.transform.localPosition.y, 265, 295);
+			}
+		}
+
+		[Fact]
+		public void PucksThatBounceOffThePenguinBackThroughTheDestroyerPassItOnTheirFirstEntry() {
+			using( var run = new AppRun("Hockey") ) {
+				run.Do("wait 0.5", "tap CloseTutorial", "wait 5");
+				var penguin = ObjectRiferences.penguinController;
+				var bounced = new System.Collections.Generic.List<PuckController>();
+				for( int attempt = 0; attempt < 100 && bounced.Count < 2; attempt++ ) {
+					var puck = WaitForPuck(run, PuckController.TypeObject.PUCK, PuckController.TypeObject.GOLD_PUCK, PuckController.TypeObject.SNOWBALL);
+					if( puck.GetTypeObject() == PuckController.TypeObject.SNOWBALL ) { Shoot(run, 1050, 300); run.Wait(1.5f); continue; }
+					var y = penguin.GetPosition().y;
+					run.Wait(Time.deltaTime);
+					// where the penguin will be when the puck, aimed at the gate, meets it (224 px on at 900 px/s)
+					var at = penguin.GetPosition().y + (penguin.GetPosition().y - y) / Time.deltaTime * (224f / 900f);
+					if( Mathf.Abs(at) > 80 ) continue;
+					Shoot(run, 1000, at * 1000 / 304);
+					for( int i = 0; i < 60 && puck != null && puck.transform.localPosition.x > -100; i++ ) run.Wait(Time.deltaTime);
+					if( puck == null || puck.transform.localPosition.x > -100 ) continue;
+					bounced.Add(puck);
+					run.Wait(1);
+					// through the destroyer (x -350 to -250) once, and still there
+					Assert.True(puck != null && puck.transform.localPosition.x < -400);
+				}
+				Assert.Equal(2, bounced.Count);
+			}
+		}
+
+		[Fact]
 		public void SnowballsOnThePenguinScoreAndTheThirdInARowScoresFiveTimesAndStunsIt() {
 			using( var run = new AppRun("Hockey") ) {
 				run.Do("wait 0.5", "tap CloseTutorial", "wait 5");

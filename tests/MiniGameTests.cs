@@ -167,8 +167,11 @@ namespace Tests {
 
 				var caught = new List<(mm_riverObject.TRiverObjectType type, int points, float time, float speed)>();
 				var seen = new HashSet<mm_riverObject>();
+				var spawned = new HashSet<mm_riverObject>();
 				while( !Gameplay.Context.Time.IsOver ) {
 					var items = Object.FindObjectsOfType<mm_riverObject>();
+					// each comes in from just past the right edge of the screen
+					foreach( var o in items.Where(o => spawned.Add(o)) ) Assert.InRange(Camera.main.WorldToViewportPoint(o.transform.position).x, 1, 1.25f);
 					var next = items.Where(o => !o.touched && o.transform.position.x > bear.position.x - 60).OrderBy(o => o.transform.position.x).FirstOrDefault();
 					int lane = next == null ? rules.lane : System.Array.IndexOf(rules.lanes, next.transform.position.y);
 					var (score, left, speed) = (Gameplay.Context.Score, Gameplay.Context.Time.TimerValue, rules.CurrentSpeed);

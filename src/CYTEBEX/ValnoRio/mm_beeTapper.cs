@@ -120,9 +120,10 @@ namespace CYTEBEX.ValnoRio {
 						break;
 					}
 				}
-				if (AlwaysFunny) {
+				// A bee that flew off after drinking is no hit.
+				if (AlwaysFunny && !beeFlown) {
 					ZenvotoNewAnimator.Instance.PlayFunnyAnim();
-				} else if (CountAsFunnySound)
+				} else if (CountAsFunnySound && !beeFlown)
 					mm_Bee_counter.Instance.HitOneMoreBee();
 
 

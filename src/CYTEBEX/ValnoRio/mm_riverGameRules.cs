@@ -221,9 +221,9 @@ namespace CYTEBEX.ValnoRio {
             }
             this.previousLane = index;
             Transform transform = ((GameObject) UnityEngine.Object.Instantiate(this.riverObject)).transform;
-            // Spawned just past the right edge of the screen; objects then move left in
-            // mm_riverObject.
-            transform.position = new Vector3((float) Screen.width + 1.2f, this.lanes[index], 0f);
+            // Spawned just past the right edge of the screen, a fifth of its width out; objects then
+            // move left in mm_riverObject.
+            transform.position = new Vector3(Camera.main.ViewportToWorldPoint(new Vector3(1.2f, 0f, 0f)).x, this.lanes[index], 0f);
             transform.GetComponent<mm_riverObject>().Init((mm_riverObject.TRiverObjectType) fType);
         }
 

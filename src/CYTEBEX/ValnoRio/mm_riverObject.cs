@@ -125,7 +125,7 @@ namespace CYTEBEX.ValnoRio
                 // Speed is given in screen widths of 1024 per second, so a speed of 0.4 moves
                 // about 410 pixels each second.
                 base.transform.position += new Vector3(-this._rules.CurrentSpeed * 1024f * Time.deltaTime, 0f, 0f);
-                if (((this.touched && this.destroyOnTouch) || (base.transform.position.x < (-Screen.width * 1.2f))))
+                if (((this.touched && this.destroyOnTouch) || (base.transform.position.x < Camera.main.ViewportToWorldPoint(new Vector3(-0.2f, 0f, 0f)).x)))
                 {
                     UnityEngine.Object.Destroy(base.gameObject);
                 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 
@@ -7,19 +8,16 @@ namespace Games.ZenvotoHockey
 	{
 
 		/// <summary>
-		/// Tracks whether an object has already entered once. The second entry destroys it.
+		/// The objects that have already entered once. The second entry destroys an object.
 		/// </summary>
-		private bool within;
+		private HashSet<GameObject> within = new HashSet<GameObject>();
 		private	GameObject incomingObject;
 
 
 		void Update()
 		{
-			// Once the object is gone, the count starts over for the next one.
-			if(incomingObject == null)
-			{
-				within =  false;
-			}
+			// Once an object is gone, it is forgotten.
+			within.RemoveWhere(o => o == null);
 		}
 
 		// Пример реализации коллайдера для входа в него любого объекта
@@ -27,15 +25,15 @@ namespace Games.ZenvotoHockey
 		{	
 			incomingObject = col.gameObject;
 
-			if (!within)
+			if (!within.Contains(incomingObject))
 			{
-				within = true;
+				within.Add(incomingObject);
 			}
 			else 
 			{
 				// A short delay so other handlers in the same frame still see the object.
 				Destroy(incomingObject, 0.1f);
-				within = false;
+				within.Remove(incomingObject);
 
 			}			
 		}

@@ -414,10 +414,13 @@ namespace Games.ZenvotoHockey
 		/// <param name="scaleTo">На сколько изменить размер </param>
 		private IEnumerator AnimationColorText(Text text , Color c, float duration,Vector3 scaleTo)
 		{	
-			if (text  ==  null)
+			// A pulse that is already running goes on alone, so its colour and size are not taken
+			// for the text's own.
+			if (text  ==  null || textAnimating)
 			{
 				yield break;
 			}
+			textAnimating = true;
 			Color originColor =  text.color;
 			Vector3	originScale = text.transform.localScale;
 			
@@ -438,7 +441,9 @@ namespace Games.ZenvotoHockey
 				yield return new WaitForEndOfFrame();
 			}
 			text.color = originColor;
+			textAnimating = false;
 		}
+		private bool textAnimating;
 		private	SoundController GetSoundController()
 		{
 			if (soundController == null)

@@ -192,10 +192,10 @@ namespace Games.ZenvotoHockey
             {
                 ObjectRiferences.wallsSoundController.WallsPlaySound("PuckHitsWall");
                 ContactPoint contact = collision.contacts[0];
-                // Reflects the puck's world position about the contact normal and uses that as the
-                // new destination through the transform conversion in MoveTo.
-                Vector3 reflectDir = Vector3.Reflect(thisTransform.position, contact.normal);
-                MoveTo(reflectDir, speedMove, true);
+                // Reflects the rest of the puck's way about the contact normal, so it goes on from
+                // the wall in the mirrored direction.
+                Vector3 reflectDir = Vector3.Reflect(targetPosition - thisTransform.localPosition, contact.normal);
+                MoveTo(thisTransform.localPosition + reflectDir, speedMove);
             }
             
         }
