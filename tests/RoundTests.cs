@@ -228,6 +228,10 @@ namespace Tests {
 				run.Do("tap DifficultyButton");
 				Assert.Equal("Hard", run.Text("DifficultyButton"));
 				Assert.Equal(DifficultyMode.Hard, App.CurrentDifficulty);
+				run.Do("tap DifficultyButton");
+				Assert.Equal("Easy", run.Text("DifficultyButton"));
+				run.Do("tap DifficultyButton", "tap DifficultyButton");
+				Assert.Equal("Hard", run.Text("DifficultyButton"));
 				run.Do("tap BackButton", "wait 1", "tap StartButton", "wait 1", "tap TakeButton", "wait 1");
 				var hockey = Object.FindObjectsOfType<GameView>().First(v => v.Game.id == "hockey");
 				Assert.Equal("40", hockey.transform.Find("Stars/StarScore1").GetComponent<UILabel>().text);
@@ -244,6 +248,12 @@ namespace Tests {
 				run.ToGameList();
 				Launch(run, "Hockey");
 				run.Do("wait 0.5", "tap CloseTutorial", "wait 5");
+				Assert.Equal(Gameplay.Context.Score.ToString("000"), run.Text("ScoreHUD"));
+				// the HUD counts a goal's points up over a second
+				while( Gameplay.Context.Score == 0 ) run.Do("tap 1190 360", "wait 0.05");
+				run.Wait(0.5f);
+				Assert.InRange(int.Parse(run.Text("ScoreHUD")), 1, Gameplay.Context.Score - 1);
+				run.Wait(1);
 				Assert.Equal(Gameplay.Context.Score.ToString("000"), run.Text("ScoreHUD"));
 				var music = run.Find("GameplayMusic").GetComponent<AudioSource>();
 				Assert.True(music.isPlaying);

@@ -29,7 +29,11 @@ namespace Project.Avatars {
 
 		/// <summary> Инициализация параметров контроллера </summary>
 		protected virtual void InitController() {
-			_avatarModel = GetComponentInChildren( typeof(IAvatarModel) ) as IAvatarModel;
+			// A model the loader has handed on stays; otherwise the model is looked for among the
+			// children.
+			if( _avatarModel == null ) {
+				_avatarModel = GetComponentInChildren( typeof(IAvatarModel) ) as IAvatarModel;
+			}
 			if( animateOnStart ) {
 				AnimateAvatar();
 			}

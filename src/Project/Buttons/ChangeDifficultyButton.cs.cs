@@ -13,8 +13,7 @@ namespace Project.Buttons
         }
 
         /// <summary>
-        /// Cycles Unknown to Normal to Hard; any other mode, Easy included, goes to Easy, so Easy
-        /// stays Easy.
+        /// Cycles Unknown to Normal to Hard to Easy, and Easy back to Normal.
         /// </summary>
         protected override void DoOnClick()
         {
@@ -26,6 +25,10 @@ namespace Project.Buttons
             else if(mode == DifficultyMode.Normal)
             {
                 mode = DifficultyMode.Hard;
+            }
+            else if(mode == DifficultyMode.Easy)
+            {
+                mode = DifficultyMode.Normal;
             }
             else
             {

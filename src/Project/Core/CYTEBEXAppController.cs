@@ -29,6 +29,7 @@ namespace Project.Core {
 		private IDataStorage _localStorage;
 
 		private NavigationInfo _lastNavInfo;
+		private NavigationInfo _backNavInfo;
 		private IBonusStateManager _bonusStateManager;
 		private AppInput _input;
 
@@ -99,11 +100,13 @@ namespace Project.Core {
 				return;
 			}
 
-			// Only screens that allow back navigation go into history, and navigating to the
-			// current screen again does not add a duplicate.
-			if (_lastNavInfo != null && _lastNavInfo.backNavigationAllowed && info != _lastNavInfo) {
+			// Only screens that allow back navigation go into history, navigating to the current
+			// screen again does not add a duplicate, and going back does not put the screen it
+			// leaves onto history.
+			if (_lastNavInfo != null && _lastNavInfo.backNavigationAllowed && info != _lastNavInfo && info != _backNavInfo) {
 				_navHistory.Push(_lastNavInfo);
 			}
+			_backNavInfo = null;
 
 			_lastNavInfo = info;
 
@@ -125,9 +128,9 @@ namespace Project.Core {
 			}
 
 			var navInfo = _navHistory.Pop();
-			// Cleared first so the popped screen is not pushed back onto history by
-			// internalNavigate.
-			_lastNavInfo = null;
+			// Marked so internalNavigate does not push the current screen onto history; the current
+			// screen stays current if the navigation does not happen (a refused gate).
+			_backNavInfo = navInfo;
 			Navigate(navInfo);
 		}
 

@@ -34,7 +34,7 @@ namespace Project.HUD
                 return;
             }
 
-            // SetScore restarts the count-up timer each call, from the previous target.
+            // SetScore restarts the count-up only when the score has changed.
             UpdateLabel(Gameplay.Context.Score);
         }
     }

@@ -70,8 +70,12 @@ namespace Project.Views
         /// <param name="value">Value.</param>
         public void SetScore(int value)
         {
-            // A new target mid-animation restarts from the previous target, not from the value on
-            // screen.
+            // The same score again leaves a running count-up alone. A new target mid-animation
+            // restarts from the previous target, not from the value on screen.
+            if (value == _score)
+            {
+                return;
+            }
             _prevScore = _score;
             _score = value;
             _changingTime = 0f;
