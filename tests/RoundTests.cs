@@ -173,6 +173,8 @@ namespace Tests {
 				Assert.Equal(score.ToString("000"), run.Text("Score"));
 				Assert.True(run.Find("NewRecord") != null);
 				Assert.Equal(stars, Enumerable.Range(1, 5).Count(i => run.Find("Star" + i) != null));
+				// signed out, the player is not on the leaderboard and has no medal
+				Assert.Null(run.Find("Gold"));
 				var result = App.Player.Progress.GetGameResult("hockey");
 				Assert.Equal(score, result.score);
 				Assert.Equal(stars, App.Player.Progress.Stars);

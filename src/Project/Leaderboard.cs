@@ -176,8 +176,8 @@ namespace Project
                 return score.rank;
             }
 
-            // Missing users are reported as rank 1.
-            return 1;
+            // Missing users have no rank: 0.
+            return 0;
         }
 
         public bool IsUpdating()

@@ -46,7 +46,7 @@ namespace Project.Views
 
             if (medalView != null && Leaderboard.Current != null)
             {
-                // GetUserRank returns 1 for a player not in the table.
+                // GetUserRank returns 0 for a player not in the table, which shows no medal.
                 medalView.SetRank(Leaderboard.Current.GetUserRank(App.Player.ProfileId));
             }
 
