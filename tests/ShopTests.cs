@@ -162,6 +162,15 @@ namespace Tests {
 				Assert.False(TimerManager.Global.HasTimer("candyRefill"));
 				run.Wait(0.5f);
 				Assert.Equal("Your candies are full again!", run.Text("Text"));
+
+				// the app killed in the background: its next start cancels what it left scheduled
+				StoreService.TakeItem("candy", 1);
+				run.Do("wait 0.5", "focus false");
+				Assert.Single(AndroidLocalNotificationCenter.Scheduled);
+				using( var second = run.Restart() ) {
+					second.Wait(0.5f);
+					Assert.Empty(AndroidLocalNotificationCenter.Scheduled);
+				}
 			}
 		}
 

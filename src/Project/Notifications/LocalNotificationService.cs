@@ -83,9 +83,9 @@ namespace Project.Notifications
 
 		private void OnDestroy () {
 			// The list is static, so destroying the live instance also discards every registered
-			// reminder.
-			_notifications.Clear();
+			// reminder; a second copy destroyed in Awake leaves it alone.
 			if (_instance == this) {
+				_notifications.Clear();
 				_instance = null;
 			}
 		}
@@ -114,10 +114,12 @@ namespace Project.Notifications
 
 	/// <summary>
 	/// Ids are handed out from 1 upward and reset on cancel, so ids stay small and are reused after
-	/// each focus cycle.
+	/// each focus cycle. The last id given is kept in PlayerPrefs, so a cancel also reaches what an
+	/// earlier session scheduled.
 	/// </summary>
 	internal class AndroidLocalNotificationServiceImpl : ILocalNotificationService
 	{
+		private const string LAST_ID_KEY = "LocalNotificationService.lastId";
 		private int _counter = 0;
 		private Dictionary<LocalNotification, int> _items = new Dictionary<LocalNotification, int>();
 
@@ -129,6 +131,10 @@ namespace Project.Notifications
 			foreach (int id in _items.Values) {
 				AndroidLocalNotificationCenter.CancelNotification(id);
 			}
+			for (int id = 1; id <= PlayerPrefs.GetInt(LAST_ID_KEY, 0); id++) {
+				AndroidLocalNotificationCenter.CancelNotification(id);
+			}
+			PlayerPrefs.DeleteKey(LAST_ID_KEY);
 			_items.Clear();
 			_counter = 0;
 		}
@@ -167,6 +173,7 @@ namespace Project.Notifications
 			// Scheduling the same notification twice without a cancel in between makes Add throw
 			// on the duplicate key.
 			_items.Add(notification, id);			
+			PlayerPrefs.SetInt(LAST_ID_KEY, id);
 		}
 
 		public void CancelNotification (LocalNotification notification) {
