@@ -54,6 +54,27 @@ namespace Tests {
 			Assert.Equal(1, inTime.Value);
 			Assert.Equal(5, all[tap]);
 			Assert.False(ConstantCondition.FALSE.CheckCondition());
+
+			// an older event still inside the window counts, and a reset after the records went round starts from zero
+			var steps = new EventRegistrator();
+			var window = new SimpleCounter();
+			var inWindow = new CountEventInTimeTrigger(window, 2);
+			var three = new TimeRangeEventCondition(2, 3);
+			steps.AddTrigger(steps.GetEventId("step"), inWindow);
+			steps.AddTrigger(steps.GetEventId("step"), three);
+			steps.RegisterEvent("step", 0f);
+			steps.RegisterEvent("step", 1.5f);
+			steps.RegisterEvent("step", 2.5f, 2);
+			Assert.Equal(3, window.Value);
+			Assert.True(((ICondition)three).CheckCondition());
+			for( int i = 0; i < 130; i++ ) steps.RegisterEvent("step", 3f + i * 0.01f);
+			inWindow.Reset();
+			three.Reset();
+			steps.RegisterEvent("step", 5f, 2);
+			Assert.Equal(2, window.Value);
+			Assert.False(((ICondition)three).CheckCondition());
+			steps.RegisterEvent("step", 5.5f);
+			Assert.True(((ICondition)three).CheckCondition());
 		}
 
 		class Step : Project.Commands.ICommand { public void Execute() { } }

@@ -59,7 +59,9 @@ namespace Project
 		{
 			float dt = time - _durationInSeconds;
 			// удаляем из очереди просроченные записи
-			while (_tailRecordPointer != _headRecordPointer && _records [_tailRecordPointer].time < dt) {
+			// The tail stays on the last expired record, whose total is the baseline for the events
+			// after it.
+			while (_tailRecordPointer != _headRecordPointer && _records [(_tailRecordPointer + 1) % _recordsCount].time < dt) {
 				movePointer (ref _tailRecordPointer);
 			}
 			// The head moves before it is written, so the tail record stays the baseline. If the
@@ -79,6 +81,8 @@ namespace Project
 			_counter = 0;
 			_headRecordPointer = 0;
 			_tailRecordPointer = 0;
+			// The baseline slot starts again from a total of zero.
+			updateHeadRecord (0, _counter);
 		}
 	}
 }
