@@ -37,6 +37,9 @@ namespace Project.Services
  		void Update () {
 			if(addCandiesRequest) {
 				addCandiesRequest = false;
+				// A push that comes while one is being handled joins it.
+				if(delayTime > 0f)
+					return;
 				delayTime = 0.7f;
 				candiesAdded = false;
 				whileIncrementer = 0;
@@ -45,6 +48,7 @@ namespace Project.Services
 		}
 		
 		IEnumerator AddCandies() {
+			int given = 0;
 			while(true) {
 				if(!candiesAdded) {
 					// The first three passes loop without yielding; only the fourth reaches the
@@ -55,7 +59,8 @@ namespace Project.Services
 					int candiesBalance = StoreService.GetBalance(good.itemId);
 					// Tops the balance up to exactly 10; a balance of 10 or more is left as is.
 					if(candiesBalance < 10) {
-						StoreService.GiveItem(good.itemId, 10 - candiesBalance);
+						given = 10 - candiesBalance;
+						StoreService.GiveItem(good.itemId, given);
 					}
 					candiesAdded = true;
 				}
@@ -63,8 +68,8 @@ namespace Project.Services
 				// The events and dialog come about 0.7 seconds after the top-up, whatever amount
 				// was given.
 				if(delayTime < 0f) {
-					// Always reports a change of 10, even when fewer or no items were given.
-					Notification<GoodEvent>.Notify(new GoodEvent(good.itemId, GoodEvent.BALANCE_CHANGED, 10));
+					// Reports the change that the top-up gave.
+					Notification<GoodEvent>.Notify(new GoodEvent(good.itemId, GoodEvent.BALANCE_CHANGED, given));
 					Notification<BonusEvent>.Notify(new BonusEvent(AppSettings.current.firstRunBonus, BonusEvent.TAKEN, true));
 					StartCoroutine(Dialog.ShowDialog(dialog));
 					break;

@@ -46,9 +46,8 @@ namespace Project.Services
 			Debug.Log("Updating leaderboard for userID: " + userId + " with score: " + score);
 			
 			var className = "Leaderboard_" + leaderboardId;
-			// The cached row is reused while the leaderboard id stays the same; the user id is not
-			// part of this check.
-			if (_lineData == null || _lineData.ClassName != className) {
+			// The cached row is reused while the leaderboard id and the user stay the same.
+			if (_lineData == null || _lineData.ClassName != className || (string)_lineData["userId"] != userId) {
 				// load from cloud
 				ParseQuery<ParseObject> q = ParseObject.GetQuery(className).WhereEqualTo("userId", userId);
 				Task<ParseObject> t = q.FirstAsync();

@@ -126,8 +126,8 @@ namespace Project.Bonuses.Behaviours
 				}
 				// Stops any running check before starting a new one so balance changes do not
 				// stack loops.
-				StopCoroutine(ProcessCheck());
-				StartCoroutine(ProcessCheck());
+				StopCoroutine("ProcessCheck");
+				StartCoroutine("ProcessCheck");
 			}
 			else
 			{

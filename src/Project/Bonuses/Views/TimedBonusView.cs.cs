@@ -33,9 +33,9 @@ namespace Project.Bonuses.Views
 				if(TimerManager.Global.HasTimer(bonus.id))
 				{
 					TimeSpan restTime = TimerManager.Global.GetRestTime(bonus.id, _bonusPeriod);
-					// Shows hours without wrapping days, so a rest time of 25 hours shows as
-					// 1:00:00.
-					UIHelper.SetText(timeLabel, string.Format("{0}:{1:00}:{2:00}", restTime.Hours, restTime.Minutes, restTime.Seconds));
+					// Shows whole hours, days included, so a rest time of 25 hours shows as
+					// 25:00:00.
+					UIHelper.SetText(timeLabel, string.Format("{0}:{1:00}:{2:00}", (int)restTime.TotalHours, restTime.Minutes, restTime.Seconds));
 				}
 				yield return new WaitForSeconds(1);
 			}
