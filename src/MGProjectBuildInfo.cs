@@ -25,7 +25,7 @@ public class MGProjectBuildInfo : ScriptableObject
     private int minorVersion = 0;
 
     [SerializeField]
-    private int buildVersion = 0;
+    private long buildVersion = 0;
 
     [Header("Bundles")]
     [SerializeField]
@@ -115,14 +115,14 @@ public class MGProjectBuildInfo : ScriptableObject
 
     #region version
 
-    public int BuildVersion
+    public long BuildVersion
     {
         get { return buildVersion; }
     }
 
     public void UpdateBuildVersion()
     {
-        this.buildVersion = int.Parse(DateTime.UtcNow.ToString("yyMMddHHmm"));
+        this.buildVersion = long.Parse(DateTime.UtcNow.ToString("yyMMddHHmm"));
     }
 
     public void IncMinorVersion()

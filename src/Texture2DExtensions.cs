@@ -31,7 +31,7 @@ public static class Texture2DExtensions
 
     public static Texture2D Copy(this Texture2D sourceTexture)
     {
-        Texture2D thisn = new Texture2D(sourceTexture.width, sourceTexture.height, sourceTexture.format, sourceTexture.mipmapCount > 0);
+        Texture2D thisn = new Texture2D(sourceTexture.width, sourceTexture.height, sourceTexture.format, sourceTexture.mipmapCount > 1);
         thisn.SetPixels32(sourceTexture.GetPixels32());
         thisn.Apply();
         return thisn;

@@ -107,6 +107,9 @@ namespace Tests {
 			var query = NewtworkUtils.ExtractUrlParams("http://example.org/a?name=Zen&age=7");
 			Assert.Equal("Zen", query["name"]);
 			Assert.Equal("7", query["age"]);
+			query = NewtworkUtils.ExtractUrlParams("http://example.org/a?name=Zen&flag&name=Jo&");
+			Assert.Equal(new[] { "name=Jo", "flag=" }, query.Select(p => p.Key + "=" + p.Value));
+			Assert.Equal("", NewtworkUtils.ExtractUrlParams("http://example.org/a#top")["top"]);
 			Assert.Equal("900150983cd24fb0d6963f7d28e17f72", NewtworkUtils.GetMD5Hash("abc"));
 		}
 

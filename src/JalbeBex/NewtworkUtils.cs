@@ -10,7 +10,8 @@ namespace JalbeBex
     {
         /// <summary>
         /// '#' wins over '?', so a fragment's parameters are returned instead of the query's. With
-        /// neither, the result is empty.
+        /// neither, the result is empty. An empty pair is skipped, a name without '=' gets an empty
+        /// value, and a repeated name keeps its last value.
         /// </summary>
         public static Dictionary<String, String> ExtractUrlParams(String url)
         {
@@ -27,8 +28,12 @@ namespace JalbeBex
             string[] pairs = url.Substring(start + 1).Split('&'.ToString().ToCharArray()[0]);
 
             foreach (String pair in pairs)
-                dict.Add(pair.Split('='.ToString().ToCharArray()[0])[0],
-                        pair.Split('='.ToString().ToCharArray()[0])[1]);
+            {
+                if (pair.Length == 0)
+                    continue;
+                string[] parts = pair.Split('='.ToString().ToCharArray()[0]);
+                dict[parts[0]] = parts.Length > 1 ? parts[1] : string.Empty;
+            }
 
             return dict;
         }
