@@ -82,9 +82,14 @@ namespace Tests {
 				run.Do("tap " + run.GateAnswer(), "wait 0.5");
 				Assert.Equal("Shop", run.Scene);
 
-				// a gate refused on the way back keeps the screen where it is, and the next back goes on from there
+				// a gate refused on the way back keeps the screen where it is, and the history goes on from there
 				App.Navigate(Host.Build.Nav("GameList"));
 				run.Do("wait 0.5", "key Escape", "wait 0.5", "tap CancelButton", "wait 0.5");
+				Assert.Equal("GameList", run.Scene);
+				App.Navigate(Host.Build.Nav("Shop"));
+				run.PassGate();
+				Assert.Equal("Shop", run.Scene);
+				run.Do("key Escape", "wait 0.5");
 				Assert.Equal("GameList", run.Scene);
 				run.Do("key Escape", "wait 0.5");
 				Assert.Equal("Start", run.Scene);

@@ -87,6 +87,9 @@ namespace Project.Core {
 				ParentalGate.ShowGate( (success) => {
 					if( success ) {
 						internalNavigate( info );
+					} else {
+						// A refused gate ends a back navigation where it is.
+						_backNavInfo = null;
 					}
 				});
 			} else {
