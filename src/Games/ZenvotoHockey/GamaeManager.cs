@@ -51,6 +51,7 @@ namespace Games.ZenvotoHockey
 		public	event TimerAction Timer_OnTimeOut;
 
 		private bool	tookBonus;
+		private bool	textAnimating;
 
 		#region Events
 
@@ -443,7 +444,6 @@ namespace Games.ZenvotoHockey
 			text.color = originColor;
 			textAnimating = false;
 		}
-		private bool textAnimating;
 		private	SoundController GetSoundController()
 		{
 			if (soundController == null)

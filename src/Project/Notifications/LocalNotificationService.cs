@@ -114,8 +114,8 @@ namespace Project.Notifications
 
 	/// <summary>
 	/// Ids are handed out from 1 upward and reset on cancel, so ids stay small and are reused after
-	/// each focus cycle. The last id given is kept in PlayerPrefs, so a cancel also reaches what an
-	/// earlier session scheduled.
+	/// each focus cycle. The last id given is kept in PlayerPrefs until the cancel, so Init can
+	/// cancel what an earlier session left scheduled.
 	/// </summary>
 	internal class AndroidLocalNotificationServiceImpl : ILocalNotificationService
 	{
@@ -125,13 +125,15 @@ namespace Project.Notifications
 
 		public void Init () {
 			_counter = 0;
+			// What an earlier session left scheduled is known only by its ids, 1 up to the last one.
+			int lastId = PlayerPrefs.GetInt(LAST_ID_KEY, 0);
+			for (int id = 1; id <= lastId; id++) {
+				AndroidLocalNotificationCenter.CancelNotification(id);
+			}
 		}
 
 		public void CancelAllNotifications () {
 			foreach (int id in _items.Values) {
-				AndroidLocalNotificationCenter.CancelNotification(id);
-			}
-			for (int id = 1; id <= PlayerPrefs.GetInt(LAST_ID_KEY, 0); id++) {
 				AndroidLocalNotificationCenter.CancelNotification(id);
 			}
 			PlayerPrefs.DeleteKey(LAST_ID_KEY);
