@@ -20,11 +20,11 @@ namespace Games.ZenvotoHockey
 
             if(GetBonusType() == BonusType.CLOCK)
             {
-                CYTEBEX.HelperEffects.GetEffect(CYTEBEX.HelperEffects.EffectType.CLOCK_GLOW, transform, new Vector3(0f, 0f, 0f), 2.5f).SetOrderInLayer(1);
+                CYTEBEX.HelperEffects.GetEffect(CYTEBEX.HelperEffects.EffectType.CLOCK_GLOW, transform, Vector3.zero, 2.5f).SetOrderInLayer(1);
             }
             else if (GetBonusType() == BonusType.STAR)
             {
-                CYTEBEX.HelperEffects.GetEffect(CYTEBEX.HelperEffects.EffectType.GOLDEN_GLOW, transform, new Vector3(0f, 0f, 0f), 2.0f).SetOrderInLayer(1);
+                CYTEBEX.HelperEffects.GetEffect(CYTEBEX.HelperEffects.EffectType.GOLDEN_GLOW, transform, Vector3.zero, 2.0f).SetOrderInLayer(1);
             }
 
             // An untouched bonus disappears after delay seconds.
@@ -71,7 +71,7 @@ namespace Games.ZenvotoHockey
                     ObjectRiferences.conveyorController.ResetClockInScene();
                     break;
                 case BonusType.STAR:
-                    ObjectRiferences.conveyorController.RestStarInScene();
+                    ObjectRiferences.conveyorController.ResetStarInScene();
                     break;
             }
         }

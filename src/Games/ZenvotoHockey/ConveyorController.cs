@@ -19,7 +19,7 @@ namespace Games.ZenvotoHockey
 		/// <summary>
 		/// Only a default; Start replaces it with the configured puck position.
 		/// </summary>
-		private Vector3 vector = new Vector3(0, -395f, -71f);
+		private Vector3 queuePosition = new Vector3(0, -395f, -71f);
 
 		private Transform puck;
 		private Transform goldPuck;
@@ -60,7 +60,7 @@ namespace Games.ZenvotoHockey
 
 		/// <summary>
 		/// A star and a clock are never spawned while the other is still flagged in the scene. The
-		/// flags are cleared only through ResetClockInScene and RestStarInScene.
+		/// flags are cleared only through ResetClockInScene and ResetStarInScene.
 		/// </summary>
 		private	bool starInScene;
 		private	bool clockInScene;
@@ -83,7 +83,7 @@ namespace Games.ZenvotoHockey
 			clockBonus = settings.GetObjectGame().clockBonus;
 			parent = settings.GetConveyorSettings().parent;
 			target = settings.GetConveyorSettings().target;
-			vector = settings.GetConveyorSettings().puckPossition;
+			queuePosition = settings.GetConveyorSettings().puckPossition;
 			instGoldPuckWhen = settings.GetGameSettings().instGoldPuckWhen;
 			instStarBonusWhen = settings.GetGameSettings().instStarBonusWhen;
 			instClockBonusWhen = settings.GetGameSettings().instClockBonusWhen;
@@ -163,7 +163,7 @@ namespace Games.ZenvotoHockey
 
 					// Shifts the whole queue up one slot so the front item reaches the trigger
 					// that sets clonePuck.
-					MoveTo(vector , pucksList);
+					MoveTo(queuePosition , pucksList);
 					SetConveyorState( ConveyorState.PUCK_TRANSITION_TO_THE_GAME);
 				}
 				break;
@@ -231,7 +231,7 @@ namespace Games.ZenvotoHockey
 		private	void	OnTriggerEnter(Collider col)
 		{
 			clonePuck = col.transform;
-			clonePuck.gameObject.GetComponent<PuckController>().SetPuckIsCreat();
+			clonePuck.gameObject.GetComponent<PuckController>().SetPuckIsCreated();
 			clonePuck.gameObject.GetComponent<PuckController>().MoveTo(target.transform.localPosition , 800f,  false );
 		}
 
@@ -253,14 +253,14 @@ namespace Games.ZenvotoHockey
 
 			for (int i = 0; i < count; i++)
 			{
-				Transform p = Instantiate(go) as Transform;
+				Transform p = Instantiate(go);
 				if (p != null)
 				{
 					p.SetParent(parentObject.transform);
-					p.localScale = new Vector3(1, 1, 1);
+					p.localScale = Vector3.one;
 					// The first item goes at the base position and each later one one gap lower.
 					// For example, with a base y of -395, the next one goes at -495.
-					p.localPosition = list.Count == 0 ? new Vector3(vector.x, vector.y, vector.z) : new Vector3(vector.x, pucksList[pucksList.Count-1].transform.localPosition.y - distanceBetweenPucks, vector.z);
+					p.localPosition = list.Count == 0 ? queuePosition : new Vector3(queuePosition.x, pucksList[pucksList.Count-1].transform.localPosition.y - distanceBetweenPucks, queuePosition.z);
 					p.gameObject.GetComponent<BoxCollider>().isTrigger = true;
 					list.Add(p.gameObject);
 				}
@@ -273,7 +273,7 @@ namespace Games.ZenvotoHockey
 		/// </summary>
 		private void CreatePuckFiftyFifty(Transform go,Transform go2, Transform parentObject, List<GameObject> list , int count = 1)
 		{
-			Transform geometricObject = null;
+			Transform item = null;
 			for (int i = 0; i < count; i++)
 			{	
 				int number = Random.Range(0, 2);
@@ -287,28 +287,28 @@ namespace Games.ZenvotoHockey
 				switch (number)
 				{
 				case	0:
-					geometricObject = Instantiate(go) as Transform;
+					item = Instantiate(go);
 					snowBallCreated = false;
 					break;
 				case	1:
-					geometricObject = Instantiate(go2) as Transform;
+					item = Instantiate(go2);
 					snowBallCreated = true;
 					break;
 				}
-				if (geometricObject != null)
+				if (item != null)
 				{
-					geometricObject.SetParent(parentObject.transform);
-					geometricObject.localScale = new Vector3(1, 1, 1);
-					geometricObject.localPosition = list.Count == 0 ? new Vector3(vector.x, vector.y, vector.z) : new Vector3(vector.x, pucksList[pucksList.Count-1].transform.localPosition.y - distanceBetweenPucks, vector.z);
-					geometricObject.gameObject.GetComponent<BoxCollider>().isTrigger = true;
-					list.Add(geometricObject.gameObject);
+					item.SetParent(parentObject.transform);
+					item.localScale = Vector3.one;
+					item.localPosition = list.Count == 0 ? queuePosition : new Vector3(queuePosition.x, pucksList[pucksList.Count-1].transform.localPosition.y - distanceBetweenPucks, queuePosition.z);
+					item.gameObject.GetComponent<BoxCollider>().isTrigger = true;
+					list.Add(item.gameObject);
 				}
 			}
 		}
 
-		private void CreatBonus(Transform bonusObject,Transform parentObject)
+		private void CreateBonus(Transform bonusObject,Transform parentObject)
 		{
-			Transform bonusClone = Instantiate( bonusObject ) as Transform;
+			Transform bonusClone = Instantiate( bonusObject );
 			// Bonuses appear at a fixed x and z, with a random height between -210 and 210.
 			float positionX  = 440;
 			float positionY  = UnityEngine.Random.Range(-210f, 210f);
@@ -316,7 +316,7 @@ namespace Games.ZenvotoHockey
 			if (bonusClone != null)
 			{
 				bonusClone.SetParent(parentObject.transform);
-				bonusClone.localScale = new Vector3(1, 1, 1);
+				bonusClone.localScale = Vector3.one;
 				bonusClone.localPosition = new Vector3(positionX,positionY,positionZ);
 			}
 		}
@@ -339,7 +339,7 @@ namespace Games.ZenvotoHockey
 			// the same step, the clock wins and the star waits.
 			if(instCountForStarBonus >= instStarBonusWhen && !clockInScene)
 			{	
-				CreatBonus(starBonus , parent);
+				CreateBonus(starBonus , parent);
 				starInScene = true;
 				instCountForStarBonus = 1;
 			}
@@ -352,7 +352,7 @@ namespace Games.ZenvotoHockey
 		{
 			if(instCountForClockBonus >= instClockBonusWhen && !starInScene)
 			{
-				CreatBonus(clockBonus , parent);
+				CreateBonus(clockBonus , parent);
 				clockInScene = true;
 				instCountForClockBonus = 1;
 			}
@@ -365,7 +365,7 @@ namespace Games.ZenvotoHockey
 		{
 			clockInScene = false;
 		}
-		public	void	RestStarInScene()
+		public	void	ResetStarInScene()
 		{
 			starInScene = false;
 		}

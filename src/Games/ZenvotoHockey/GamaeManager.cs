@@ -12,7 +12,7 @@ namespace Games.ZenvotoHockey
 	/// </summary>
 	public class GamaeManager : MonoBehaviour, IEventListener<GameEvent>, IGameplayElement
 	{
-		private    float    startTimeTutotial;
+		private    float    startTimeTutorial;
 
 		private	   bool		tutorialShowed;
 
@@ -42,7 +42,7 @@ namespace Games.ZenvotoHockey
 		/// Makes sure the fallback countdown coroutine is started only once. Game() clears it
 		/// again.
 		/// </summary>
-		private	bool		timeOutIenumerator;
+		private	bool		timeOutCoroutineStarted;
 
 		private SoundController soundController;
 
@@ -182,7 +182,7 @@ namespace Games.ZenvotoHockey
 			{
 				GetSoundController().SoundPause(GetSoundController().GetAudioSource(),false);
 			}
-			timeOutIenumerator = false;
+			timeOutCoroutineStarted = false;
 			// Puts the penguin back at its start position each time play resumes or the tutorial
 			// closes.
 			ObjectRiferences.penguinController.SetPosition(new Vector3(304, 0 , -71));
@@ -218,22 +218,20 @@ namespace Games.ZenvotoHockey
 		public	void	ShowTutorial()
 		{
 			tutorialShowed = true;
-			startTimeTutotial = Time.time;
+			startTimeTutorial = Time.time;
 			tutorialPanel.SetActive(true);
 			SetStateGame(StateGame.TUTORIAL);
 		}
 		private IEnumerator HideTutsEnumerator()
 		{
 			// The tutorial stays up at least 1.5 seconds even if it is closed sooner.
-			if(startTimeTutotial + 1.5f < Time.time)
+			if(startTimeTutorial + 1.5f < Time.time)
 			{
 				HideTut();
 			}
 			else
 			{
-				float timer;
-				timer = Time.time;
-				yield return new WaitForSeconds(startTimeTutotial + 1.5f - timer);
+				yield return new WaitForSeconds(startTimeTutorial + 1.5f - Time.time);
 				HideTut();
 			}
 		}
@@ -301,7 +299,7 @@ namespace Games.ZenvotoHockey
 
 		private	IEnumerator ScreenTimer_OnTimeOutIenumerator(float delay)
 		{
-			timeOutIenumerator = true;
+			timeOutCoroutineStarted = true;
 			yield return new WaitForSeconds(delay);
 			if (ScreenTimer_OnTimeOut != null)
 			{
@@ -315,7 +313,7 @@ namespace Games.ZenvotoHockey
 			// With no countdown UI, it skips straight ahead with a 0.5 second delay.
 			if(textTime == null || canvasInterface  == null || !canvasInterface.activeSelf ) 
 			{
-				if (!timeOutIenumerator)
+				if (!timeOutCoroutineStarted)
 				{
 					StartCoroutine(ScreenTimer_OnTimeOutIenumerator(0.5f));
 				}
@@ -342,7 +340,7 @@ namespace Games.ZenvotoHockey
 				}
 			}
 			// The displayed number is rounded, so it shows 3 until about 2.5 seconds are left.
-			screenTimer -= 1 * Time.deltaTime;
+			screenTimer -= Time.deltaTime;
 			int number = Mathf.RoundToInt(screenTimer); 
 			textTime.text = number.ToString();
 		}

@@ -12,8 +12,8 @@ namespace Games.ZenvotoHockey
         public TypeObject typeObject;
         public enum TypeObject { DEFAULT, PUCK, SNOWBALL, GOLD_PUCK }
         private bool ifActivate;
-        public delegate void PackAction();
-        public event PackAction Inaction;
+        public delegate void PuckAction();
+        public event PuckAction Inaction;
         private float speed;
         private float speedMove;
         private Vector3 targetPosition;
@@ -33,7 +33,7 @@ namespace Games.ZenvotoHockey
         private AudioSource audioSource;
         private SoundController soundController;
         private PenguinController penguinController;
-        private bool puckIsCreat;
+        private bool puckIsCreated;
 
         private void Awake()
         {
@@ -44,7 +44,7 @@ namespace Games.ZenvotoHockey
         // Use this for initialization
         void Start()
         {
-            puckIsCreat = false;
+            puckIsCreated = false;
             soundController = ObjectRiferences.soundController;
             penguinController = ObjectRiferences.penguinController;
             replay = false;
@@ -75,7 +75,7 @@ namespace Games.ZenvotoHockey
         /// </summary>
         public void GameStart(IGameplayContext context)
         {
-            if(GetIfActivate() || puckIsCreat)
+            if(GetIfActivate() || puckIsCreated)
             {
                 if(!replay)
                 {
@@ -87,9 +87,9 @@ namespace Games.ZenvotoHockey
             SetIfActivate(false);
         }
 
-        public void SetPuckIsCreat()
+        public void SetPuckIsCreated()
         {
-            puckIsCreat = true;
+            puckIsCreated = true;
         }
 
         public void GameUpdate(IGameplayContext context)
