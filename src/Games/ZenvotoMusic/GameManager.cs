@@ -85,17 +85,17 @@ namespace Games.ZenvotoMusic
 
         private Animator _roadsAnimator, _comboTextAnimator;
 
-        private int _al_noteCount;
+        private int _alarmNoteCount;
 
-        private int _g_noteSuccess;
+        private int _goldNoteSuccess;
 
         private int _comboCounter;
 
         private int _successfully;
 
         /// <summary>
-        /// Recorded misses: lane number and time2 at the moment of a tap outside the zone, written
-        /// to timing.txt when a recording round finishes.
+        /// Recorded misses: lane number and scheduleTime at the moment of a tap outside the zone,
+        /// written to timing.txt when a recording round finishes.
         /// </summary>
         private List<int> _writeLines = new List<int>();
 
@@ -113,7 +113,7 @@ namespace Games.ZenvotoMusic
         private void Start()
         {
             ScreenTimer_OnTimeOut += ScreenTimer_TimeOutListener;
-            Timer_OnTimeOut += Timer_OutTimeListner;
+            Timer_OnTimeOut += Timer_OnTimeOutListener;
             
             if (!PlayerPrefs.HasKey("recordTiming"))
                 PlayerPrefs.SetInt("recordTiming", 0);
@@ -176,16 +176,16 @@ namespace Games.ZenvotoMusic
             return _stateGame;
         }
 
-        public float GetTime2()
+        public float GetScheduleTime()
         {
-            return time2;
+            return scheduleTime;
         }
 
         private void Timer(Text textTime)
         {
-            // time2 is the schedule clock; it advances only while the GAME state runs, so pauses
-            // do not shift note timing.
-            time2 += 1f * Time.deltaTime;
+            // scheduleTime is the schedule clock; it advances only while the GAME state runs, so
+            // pauses do not shift note timing.
+            scheduleTime += Time.deltaTime;
 
             // Exact float comparison: the timeout fires only when the timer value is exactly zero,
             // and it fires on every frame that holds zero.
@@ -198,11 +198,11 @@ namespace Games.ZenvotoMusic
 
             textTime.text = string.Format("{0:F2}", Project.Gameplay.Context.Time.TimerValue);
 
-            var varInt = Mathf.RoundToInt(Project.Gameplay.Context.Time.TimerValue);
+            var seconds = Mathf.RoundToInt(Project.Gameplay.Context.Time.TimerValue);
 
             // Colours alternate white and red per rounded second during the last five seconds;
             // above 5 the colour is left as it was.
-            switch (varInt)
+            switch (seconds)
             {
                 case 0:
                     textTime.color = Color.white;
@@ -249,9 +249,9 @@ namespace Games.ZenvotoMusic
                     ScreenTimer_OnTimeOut();
 
             // Rounded for display, so 3 shows as "3" until 2.5 is reached.
-            screenTimer -= 1f * Time.deltaTime;
-            var varInt = Mathf.RoundToInt(screenTimer);
-            textTime.text = varInt.ToString();
+            screenTimer -= Time.deltaTime;
+            var seconds = Mathf.RoundToInt(screenTimer);
+            textTime.text = seconds.ToString();
         }
 
         private void ScreenTimer_Interrupt()
@@ -284,15 +284,15 @@ namespace Games.ZenvotoMusic
             }
 
             Destroy(col.GetObject(), 0.1f);
-            _g_noteSuccess++;
+            _goldNoteSuccess++;
             _comboCounter++;
             _successfully++;
 
             // Every fifth hit arms a golden note; the next spawned note becomes gold.
-            if (_g_noteSuccess == 5)
+            if (_goldNoteSuccess == 5)
             {
                 goldNoteActive = true;
-                _g_noteSuccess = 0;
+                _goldNoteSuccess = 0;
             }
 
             // Every tenth consecutive hit adds a 25-point combo bonus; a miss resets the chain.
@@ -412,7 +412,7 @@ namespace Games.ZenvotoMusic
                 timerText.gameObject.SetActive(true);
         }
 
-        private float startTimeTutotial;
+        private float startTimeTutorial;
 
         private bool hideTutorial;
 
@@ -434,14 +434,13 @@ namespace Games.ZenvotoMusic
         private IEnumerator HideTutsEnumerator()
         {
             // The tutorial stays on screen at least 1.5 s; an early tap waits out the remainder.
-            if (startTimeTutotial + 1.5f < Time.time)
+            if (startTimeTutorial + 1.5f < Time.time)
             {
                 HideTut();
             }
             else
             {
-                float t = Time.time;
-                yield return new WaitForSeconds(startTimeTutotial + 1.5f - t);
+                yield return new WaitForSeconds(startTimeTutorial + 1.5f - Time.time);
                 HideTut();
             }
         }
@@ -467,24 +466,24 @@ namespace Games.ZenvotoMusic
         public void ShowTutorials()
         {
             hideTutorial = false;
-            startTimeTutotial = Time.time;
+            startTimeTutorial = Time.time;
             HideInterface();
             SetStateGame(StateGame.TUTORIAL);
         }
 
         private float instTime;
-        private int inst;
-        private float time2;
+        private int timingIndex;
+        private float scheduleTime;
 
         public GameObject InstObject(GameObject instObj)
         {
-            _al_noteCount++;
+            _alarmNoteCount++;
 
             // Every 20th spawned object arms an alarm clock for the next spawn.
-            if (_al_noteCount == 20)
+            if (_alarmNoteCount == 20)
             {
-                alarmActivae = true;
-                _al_noteCount = 0;
+                alarmActive = true;
+                _alarmNoteCount = 0;
             }
 
             GameObject obj = Instantiate(instObj);
@@ -529,13 +528,13 @@ namespace Games.ZenvotoMusic
         }
 
         private bool goldNoteActive;
-        private bool alarmActivae;
+        private bool alarmActive;
 
         private bool write;
 
         public void PlayRecording()
         {
-            time2 = 0f;
+            scheduleTime = 0f;
             // Clears the record flag before restarting, so GameStart loads the schedule instead of
             // recording.
             PlayerPrefs.SetInt("recordTiming", 0);
@@ -565,7 +564,7 @@ namespace Games.ZenvotoMusic
             {
                 Unsuccessful();
                 _animator01.SetTrigger("wrong");
-                WriteTiming(1, time2);
+                WriteTiming(1, scheduleTime);
             }
         }
 
@@ -580,7 +579,7 @@ namespace Games.ZenvotoMusic
             {
                 Unsuccessful();
                 _animator02.SetTrigger("wrong");
-                WriteTiming(2, time2);
+                WriteTiming(2, scheduleTime);
             }
         }
 
@@ -595,7 +594,7 @@ namespace Games.ZenvotoMusic
             {
                 Unsuccessful();
                 _animator03.SetTrigger("wrong");
-                WriteTiming(3, time2);
+                WriteTiming(3, scheduleTime);
             }
         }
 
@@ -610,7 +609,7 @@ namespace Games.ZenvotoMusic
             {
                 Unsuccessful();
                 _animator04.SetTrigger("wrong");
-                WriteTiming(4, time2);
+                WriteTiming(4, scheduleTime);
             }
         }
 
@@ -635,7 +634,7 @@ namespace Games.ZenvotoMusic
             skeletonAnimation.state.SetAnimation(0, "animation", true);
         }
 
-        private void Timer_OutTimeListner()
+        private void Timer_OnTimeOutListener()
         {
             
             Project.Gameplay.Context.Time.Stop();
@@ -664,12 +663,12 @@ namespace Games.ZenvotoMusic
             }
 
             _instObject = note[0];
-            inst = 0;
-            time2 = 0f;
-            _g_noteSuccess = 0;
+            timingIndex = 0;
+            scheduleTime = 0f;
+            _goldNoteSuccess = 0;
             _comboCounter = 0;
             _successfully = 0;
-            _al_noteCount = 0;
+            _alarmNoteCount = 0;
             // A round records only its own misses, and its recording is written once it finishes.
             _writeLines.Clear();
             _writeTime.Clear();
@@ -698,8 +697,7 @@ namespace Games.ZenvotoMusic
         }
 
 
-        public void
-            GameUpdate(IGameplayContext context)
+        public void GameUpdate(IGameplayContext context)
         {
             switch (GetStateGame())
             {
@@ -720,13 +718,13 @@ namespace Games.ZenvotoMusic
                     if (_recordTiming)
                         return;
 
-                    // Spawns at most one note per frame. time2 is snapped back to the exact spawn
-                    // moment so frame overshoot does not build up.
-                    if (timingList.Count > 0 && time2 >= timingList[inst] - timePath[linesList[inst] - 1])
+                    // Spawns at most one note per frame. scheduleTime is snapped back to the exact
+                    // spawn moment so frame overshoot does not build up.
+                    if (timingList.Count > 0 && scheduleTime >= timingList[timingIndex] - timePath[linesList[timingIndex] - 1])
                     {
-                        time2 = timingList[inst] - timePath[linesList[inst] - 1];
+                        scheduleTime = timingList[timingIndex] - timePath[linesList[timingIndex] - 1];
 
-                        var numberLine = linesList[inst] - 1;
+                        var numberLine = linesList[timingIndex] - 1;
 
                         // Gold takes priority over alarm when both are armed; the alarm then waits
                         // for a later spawn.
@@ -735,9 +733,9 @@ namespace Games.ZenvotoMusic
                             goldNoteActive = false;
                             _instObject = goldNote[numberLine];
                         }
-                        else if (alarmActivae)
+                        else if (alarmActive)
                         {
-                            alarmActivae = false;
+                            alarmActive = false;
                             _instObject = alarm;
                         }
                         else
@@ -756,14 +754,14 @@ namespace Games.ZenvotoMusic
                             HelperEffects.GetEffect(HelperEffects.EffectType.GOLDEN_GLOW, o.transform, new Vector3(30, 0, 0), 70f).SetOrderInLayer(2);
                         }
                         
-                        inst++;
+                        timingIndex++;
 
                         // At the end of the schedule, the schedule loops from the start and the
                         // clock resets.
-                        if (inst == timingList.Count)
+                        if (timingIndex == timingList.Count)
                         {
-                            inst = 0;
-                            time2 = 0f;
+                            timingIndex = 0;
+                            scheduleTime = 0f;
                         }
 
 

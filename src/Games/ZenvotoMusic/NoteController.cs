@@ -24,7 +24,7 @@ namespace Games.ZenvotoMusic
         /// <summary>
         /// Static count of started notes, shared across all instances and never reset here.
         /// </summary>
-        public static int s;
+        public static int startedCount;
 
         private float yClone;
 
@@ -40,7 +40,7 @@ namespace Games.ZenvotoMusic
 
         private void Start()
         {
-            s++;
+            startedCount++;
             thisTransform = transform;
             // Last world y, compared each frame to tell whether the note moved down or up.
             yClone = thisTransform.position.y;
