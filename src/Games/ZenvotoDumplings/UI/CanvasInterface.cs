@@ -36,7 +36,7 @@ namespace Games.ZenvotoDumplings.UI
 		{
 			if (isCountdown)
 			{
-				countdownText.text = gameManager.GetActivateGameTimerGetLeftTimeInS().ToString();
+				countdownText.text = gameManager.GetActivateGameTimerLeftTimeInS().ToString();
 			}
 
 			if (hidePopupTimer != null && hidePopupTimer.IfReady())

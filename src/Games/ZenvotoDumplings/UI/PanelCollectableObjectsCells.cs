@@ -43,8 +43,7 @@ namespace Games.ZenvotoDumplings.UI
 				cell2Sid = sid;
 			}
 
-			Transform objectGlow = Core.BRITETIX_Helper.Instantiate(collectableObjectsSettings.GetObjectGlowPrefab(sid), cell, new Vector3());
-			return objectGlow;
+			return Core.BRITETIX_Helper.Instantiate(collectableObjectsSettings.GetObjectGlowPrefab(sid), cell, new Vector3());
 		}
 
 
@@ -63,7 +62,7 @@ namespace Games.ZenvotoDumplings.UI
 		/// <summary>
 		/// Clears only the first matching cell.
 		/// </summary>
-		public void RestCell(int sid){
+		public void ResetCell(int sid){
 			if (cell1Sid == sid){
 				cell1Sid = -1;
 			} else if (cell2Sid == sid){

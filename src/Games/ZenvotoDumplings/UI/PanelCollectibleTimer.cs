@@ -27,8 +27,7 @@ namespace Games.ZenvotoDumplings.UI
 		{
 			// An empty timerPositions array makes this index throw.
 			Vector3 position = timerPositions[UnityEngine.Random.Range(0, timerPositions.Length)].localPosition;
-			GameEngine.Managers.TimerManager.Controllers.TimerController timer = Core.BRITETIX_Helper.Instantiate(timerManagerSettings.GetTimerPrefab(), GetTransform(), position).gameObject.AddComponent <GameEngine.Managers.TimerManager.Controllers.TimerController>();
-			return timer;
+			return Core.BRITETIX_Helper.Instantiate(timerManagerSettings.GetTimerPrefab(), GetTransform(), position).gameObject.AddComponent <GameEngine.Managers.TimerManager.Controllers.TimerController>();
 		}
 	}
 }

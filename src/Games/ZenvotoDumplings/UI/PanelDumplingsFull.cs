@@ -24,8 +24,7 @@ namespace Games.ZenvotoDumplings.UI
 
 		public Transform CreateCollectableObjectGlow(int sid)
 		{
-			Transform objectGlow = Core.BRITETIX_Helper.Instantiate(collectableObjectsSettings.GetObjectGlowPrefab(sid), GetTransform(), new Vector3());
-			return objectGlow;
+			return Core.BRITETIX_Helper.Instantiate(collectableObjectsSettings.GetObjectGlowPrefab(sid), GetTransform(), new Vector3());
 		}
 
 	}

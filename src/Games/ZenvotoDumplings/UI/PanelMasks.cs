@@ -23,7 +23,7 @@ namespace Games.ZenvotoDumplings.UI
 
 			internal void Initialize()
 			{
-				mask.SetMoveDirrection(moveDirrection);
+				mask.SetMoveDirection(moveDirrection);
 				// Every mask gets the same speed; only its direction comes from the inspector.
 				mask.SetSpeed(1.5f);
 			}
@@ -31,7 +31,7 @@ namespace Games.ZenvotoDumplings.UI
 			public MaskController GetMask(){
 				return mask;
 			}
-			public Vector3 GetMoveDirrection(){
+			public Vector3 GetMoveDirection(){
 				return moveDirrection;
 			}
 

@@ -195,7 +195,7 @@ namespace Games.ZenvotoDumplings.Managers.CollectableObjectsManager
             collectableObjects.Remove(script);
             freeMasks.Add(script.GetMask());
             panelCollectableObjects.UnlockCollectableObject(script.GetSid(), script);
-            panelCollectableObjectsCells.RestCell(script.GetSid());
+            panelCollectableObjectsCells.ResetCell(script.GetSid());
 
             if (script == wantedObject)
             {

@@ -87,13 +87,13 @@ namespace Games.ZenvotoDumplings.GameEngine.Managers.DumplingsManager
                     // Every 10 s lifetime shrinks by 10% and show, hide and pan speeds grow by
                     // 10%: after two steps lifetime is 3 * 0.9 * 0.9 = 2.43 s and show speed 0.3 *
                     // 1.1 * 1.1 = 0.363.
-                    float speedMultipler = 0.9f;
+                    float speedMultiplier = 0.9f;
                     difficultyIncreaseTimer.Wait(difficultyIncreaseDelay);
 
-                    dumplingControllerLifeTime *= speedMultipler;
-                    dumplingShowSpeed *= 1f + (1f - speedMultipler);
-                    dumplingHideSpeed *= 1f + (1f - speedMultipler);
-                    dumplingMoveToPanSpeed *= 1f + (1f - speedMultipler);
+                    dumplingControllerLifeTime *= speedMultiplier;
+                    dumplingShowSpeed *= 1f + (1f - speedMultiplier);
+                    dumplingHideSpeed *= 1f + (1f - speedMultiplier);
+                    dumplingMoveToPanSpeed *= 1f + (1f - speedMultiplier);
 
                     // Checked only when a step fires, so the last step lands on the first 10 s
                     // tick at or after the 60 s mark; nulling the timer ends the ramp for good.
@@ -250,13 +250,13 @@ namespace Games.ZenvotoDumplings.GameEngine.Managers.DumplingsManager
             for (int i = dumplingControllers.Count - 1; i >= 0; --i)
             {
                 DumplingController dumplingController = dumplingControllers[i];
-                RectTransform dumplingRecttransform = dumplingController.GetRectTransform();
+                RectTransform dumplingRectTransform = dumplingController.GetRectTransform();
 
                 // The world point is mapped into the dumpling's local space so the rect test holds
                 // under rotation and scale; overlapping dumplings are all clicked.
-                Vector2 point = dumplingRecttransform.worldToLocalMatrix.MultiplyPoint(mousePosition);
+                Vector2 point = dumplingRectTransform.worldToLocalMatrix.MultiplyPoint(mousePosition);
 
-                if (dumplingRecttransform.rect.Contains(point))
+                if (dumplingRectTransform.rect.Contains(point))
                 {
                     dumplingController.ActivateClickEvent();
                 }

@@ -32,7 +32,7 @@ namespace Games.ZenvotoDumplings.GameEngine.Managers.GameManager
 
         private bool isGameStopped = false;
         private bool isGameStarted = false;
-        private bool isGamePaussed = false;
+        private bool isGamePaused = false;
 
         override protected void InitializeInherit(GameEngineToken token)
         {
@@ -64,7 +64,7 @@ namespace Games.ZenvotoDumplings.GameEngine.Managers.GameManager
 
         override protected void UpdateInherit(GameEngineToken token)
         {
-            if (isGameStopped || isGamePaussed)
+            if (isGameStopped || isGamePaused)
             {
                 return;
             }
@@ -164,7 +164,7 @@ namespace Games.ZenvotoDumplings.GameEngine.Managers.GameManager
                 changeLevelLeftTimeInMs = changeLevelTimer.GetLeftTimeInMs();
             }
 
-            isGamePaussed = true;
+            isGamePaused = true;
             isGameStarted = false;
 
             Project.Gameplay.Context.Time.Stop();
@@ -224,7 +224,7 @@ namespace Games.ZenvotoDumplings.GameEngine.Managers.GameManager
                 activateGameTimer = new BRITETIX_Timer().Wait(0);
             }
 
-            isGamePaussed = false;
+            isGamePaused = false;
         }
 
         public bool IfGameStopped()
@@ -232,9 +232,9 @@ namespace Games.ZenvotoDumplings.GameEngine.Managers.GameManager
             return isGameStopped;
         }
 
-        public bool IfGamePaussed()
+        public bool IfGamePaused()
         {
-            return isGamePaussed;
+            return isGamePaused;
         }
 
         public bool IfGameStarted()
@@ -269,7 +269,7 @@ namespace Games.ZenvotoDumplings.GameEngine.Managers.GameManager
             return gameSettings.GetLevelSettings()[currentLevel];
         }
 
-        public int GetActivateGameTimerGetLeftTimeInS()
+        public int GetActivateGameTimerLeftTimeInS()
         {
             return activateGameTimer != null ? activateGameTimer.GetLeftTimeInS() : 0;
         }

@@ -24,7 +24,7 @@ namespace Games.ZenvotoDumplings.GameEngine.Managers.ZenvotoAnimationManager
         private float playIdleAnimationDelay;
 
         private bool canPlayNewAnimation;
-        private bool interuptedAnimation;
+        private bool interruptedAnimation;
         private BRITETIX_Timer canPlayNewAnimationTimer;
         private float playNewAnimationDelay;
 
@@ -42,7 +42,7 @@ namespace Games.ZenvotoDumplings.GameEngine.Managers.ZenvotoAnimationManager
             playIdleAnimationDelay = 8f;
             playIdleAnimationTimer = new BRITETIX_Timer();
 
-            interuptedAnimation = false;
+            interruptedAnimation = false;
 
             playIdleAnimationTimer.Wait(playIdleAnimationDelay);
         }
@@ -98,7 +98,7 @@ namespace Games.ZenvotoDumplings.GameEngine.Managers.ZenvotoAnimationManager
         {
             // A non-idle animation ending, or any switch to a non-idle, starts the 3 s cooldown
             // before another can be requested.
-            if (!interuptedAnimation && nextAnimationType == ZenvotoAnimationType.ZenvotoIdle4 && playingAnimationType != ZenvotoAnimationType.ZenvotoIdle4)
+            if (!interruptedAnimation && nextAnimationType == ZenvotoAnimationType.ZenvotoIdle4 && playingAnimationType != ZenvotoAnimationType.ZenvotoIdle4)
             {
                 canPlayNewAnimationTimer.Wait(playNewAnimationDelay);
             }
@@ -111,7 +111,7 @@ namespace Games.ZenvotoDumplings.GameEngine.Managers.ZenvotoAnimationManager
 
             // After a non-idle animation finishes on its own, fall back to the looping idle
             // without the interruption flag.
-            if (!interuptedAnimation && playingAnimationType != ZenvotoAnimationType.ZenvotoIdle4)
+            if (!interruptedAnimation && playingAnimationType != ZenvotoAnimationType.ZenvotoIdle4)
             {
                 canPlayNewAnimationTimer.Wait(playNewAnimationDelay);
                 playingAnimationType = ZenvotoAnimationType.ZenvotoIdle4;
@@ -119,17 +119,17 @@ namespace Games.ZenvotoDumplings.GameEngine.Managers.ZenvotoAnimationManager
             }
 
             // Every end reopens requests; the cooldown timer still gates them.
-            interuptedAnimation = false;
+            interruptedAnimation = false;
             canPlayNewAnimation = true;
         }
 
-        private void PlayAnimation(ZenvotoAnimationType zenvotoAnimationType, bool loop, bool interuption)
+        private void PlayAnimation(ZenvotoAnimationType zenvotoAnimationType, bool loop, bool interruption)
         {
             // Returns null if no holder matches the type, which makes the name lookup throw.
             ZenvotoAnimationSettingsHolder zenvotoAnimationSettings = this.zenvotoAnimationSettings.GetZenvotoAnimation(zenvotoAnimationType);
 
             nextAnimationType = zenvotoAnimationType;
-            interuptedAnimation = interuption;
+            interruptedAnimation = interruption;
 
             zenvotoSkeletonAnimation.loop = loop;
             zenvotoSkeletonAnimation.AnimationName = zenvotoAnimationSettings.animationName;

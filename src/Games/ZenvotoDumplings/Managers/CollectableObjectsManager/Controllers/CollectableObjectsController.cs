@@ -47,7 +47,7 @@ namespace Games.ZenvotoDumplings.Managers.CollectableObjectsManager.Controllers
         private enum TaskType { None, MoveToCell };
         private TaskType taskType;
 
-        private float moveToPanSpeed;
+        private float moveToCellSpeed;
 
         private UI.PanelMasks.MaskContainer maskContainer;
         private BRITETIX_Timer destroyTimer;
@@ -60,7 +60,7 @@ namespace Games.ZenvotoDumplings.Managers.CollectableObjectsManager.Controllers
         #region Common
         private void Awake()
         {
-            moveToPanSpeed = 3f;
+            moveToCellSpeed = 3f;
  
             panelCollectableObjectsCells = GameEngine.GameEngine.GetInstance().GetPanel<UI.PanelCollectableObjectsCells>();
             panelDumplingsFull = GameEngine.GameEngine.GetInstance().GetPanel<UI.PanelDumplingsFull>();
@@ -136,7 +136,7 @@ namespace Games.ZenvotoDumplings.Managers.CollectableObjectsManager.Controllers
         {
             // Moves towards the cell's localPosition, so the target only lines up if the object
             // shares that cell's parent space after the reparent in the click handler.
-            GetMoveTo3D().MoveToStart(panelCollectableObjectsCells.GetCell(sid).localPosition, moveToPanSpeed, true, false);
+            GetMoveTo3D().MoveToStart(panelCollectableObjectsCells.GetCell(sid).localPosition, moveToCellSpeed, true, false);
             taskType = TaskType.MoveToCell;
         }
         #endregion

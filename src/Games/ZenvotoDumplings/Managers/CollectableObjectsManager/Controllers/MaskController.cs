@@ -26,7 +26,7 @@ namespace Games.ZenvotoDumplings.Managers.CollectableObjectsManager.Controllers
         // Private
         private Vector3 defaultPosition;
         private float speed;
-        private Vector3 moveDirrection;
+        private Vector3 moveDirection;
 
         private bool isMovedAside;
         private BRITETIX_Timer moveBackTimer;
@@ -174,17 +174,17 @@ namespace Games.ZenvotoDumplings.Managers.CollectableObjectsManager.Controllers
             // Raycasts are turned off so taps pass through to the collectable underneath.
             GetCanvasGroup().blocksRaycasts = false;
 
-            // The offset is moveDirrection times 100 local units. For example, (1,0,0) slides the
+            // The offset is moveDirection times 100 local units. For example, (1,0,0) slides the
             // mask 100 units to the right.
-            GetMoveTo3D().MoveToStart(transform.localPosition + moveDirrection * 100, speed, true, false);
+            GetMoveTo3D().MoveToStart(transform.localPosition + moveDirection * 100, speed, true, false);
 
             musicManager.AudioPlay(MusicType.MaskMoveAside);
 
         }
 
-        public void SetMoveDirrection(Vector3 value)
+        public void SetMoveDirection(Vector3 value)
         {
-            moveDirrection = value;
+            moveDirection = value;
         }
 
         public void SetSpeed (float value)

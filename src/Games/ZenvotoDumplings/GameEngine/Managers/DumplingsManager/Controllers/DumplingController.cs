@@ -201,8 +201,7 @@ namespace Games.ZenvotoDumplings.GameEngine.Managers.DumplingsManager.Controller
                 {
                     musicManager.AudioPlay(MusicType.DumplingFallsIntoThePan);
 
-                    var corn_effect = CYTEBEX.HelperEffects.GetEffect(CYTEBEX.HelperEffects.EffectType.BULK_PELMEN, GetTransform().parent, GetTransform().localPosition + new Vector3(0, 0), 150f).SetLayer("UI").SetOrderInLayer(4);
-                    corn_effect.Destroy(2f);
+                    CYTEBEX.HelperEffects.GetEffect(CYTEBEX.HelperEffects.EffectType.BULK_PELMEN, GetTransform().parent, GetTransform().localPosition, 150f).SetLayer("UI").SetOrderInLayer(4).Destroy(2f);
                 }
 
                 Destroy ();
@@ -227,8 +226,7 @@ namespace Games.ZenvotoDumplings.GameEngine.Managers.DumplingsManager.Controller
             // fly to the pan and do not fire OnCollectEvent.
             if (isTimer) // Timer.
             {
-                var corn_effect = CYTEBEX.HelperEffects.GetEffect(CYTEBEX.HelperEffects.EffectType.TAP_CLOCK, GetTransform().parent, GetTransform().localPosition, 115f).SetLayer("UI").SetOrderInLayer(4);
-                corn_effect.Destroy(2f);
+                CYTEBEX.HelperEffects.GetEffect(CYTEBEX.HelperEffects.EffectType.TAP_CLOCK, GetTransform().parent, GetTransform().localPosition, 115f).SetLayer("UI").SetOrderInLayer(4).Destroy(2f);
 
                 gameManager.AddTime(5);
 
@@ -239,8 +237,7 @@ namespace Games.ZenvotoDumplings.GameEngine.Managers.DumplingsManager.Controller
             }
             else if (IfGolden())
             {
-                var corn_effect = CYTEBEX.HelperEffects.GetEffect(CYTEBEX.HelperEffects.EffectType.TAP_GOLDEN, GetTransform().parent, GetTransform().localPosition, 115f).SetLayer("UI").SetOrderInLayer(4);
-                corn_effect.Destroy(2f);
+                CYTEBEX.HelperEffects.GetEffect(CYTEBEX.HelperEffects.EffectType.TAP_GOLDEN, GetTransform().parent, GetTransform().localPosition, 115f).SetLayer("UI").SetOrderInLayer(4).Destroy(2f);
             }
 
             // Reparenting to the full-screen panel lets the dumpling fly over other panels towards

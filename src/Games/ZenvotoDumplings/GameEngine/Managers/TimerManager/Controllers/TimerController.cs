@@ -69,8 +69,7 @@ namespace Games.ZenvotoDumplings.GameEngine.Managers.TimerManager.Controllers
 
             dumplingsManager.DeactivateWrongTouchDetector();
 
-            var corn_effect = CYTEBEX.HelperEffects.GetEffect(CYTEBEX.HelperEffects.EffectType.TAP_CLOCK, transform.parent, transform.localPosition, 115f).SetLayer("UI").SetOrderInLayer(4);
-            corn_effect.Destroy(2f);
+            CYTEBEX.HelperEffects.GetEffect(CYTEBEX.HelperEffects.EffectType.TAP_CLOCK, transform.parent, transform.localPosition, 115f).SetLayer("UI").SetOrderInLayer(4).Destroy(2f);
 
             gameManager.AddTime(5);
             musicManager.AudioPlay(MusicType.TimerTap);
