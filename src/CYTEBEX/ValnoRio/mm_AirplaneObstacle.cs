@@ -32,9 +32,9 @@ namespace CYTEBEX.ValnoRio
 		
 		public void DoTriggerStuff (Collider2D col)
 		{
-			mm_Penguin doc = col.GetComponent<mm_Penguin>();
+			mm_Penguin penguin = col.GetComponent<mm_Penguin>();
 			
-			if (doc == null)
+			if (penguin == null)
 				return;
 			
 			_rules.Decelerate();

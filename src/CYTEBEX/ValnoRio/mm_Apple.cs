@@ -90,8 +90,7 @@ namespace CYTEBEX.ValnoRio
 					spr.sprite = time;
 					scrollSpeed = 0.7f;
 
-				    EffectController effTime = HelperEffects.GetEffect(HelperEffects.EffectType.CLOCK_GLOW, transform, new Vector3(0, 0, -10), 130);
-                    effTime.SetSortingLayer("ActiveObjects");
+				    HelperEffects.GetEffect(HelperEffects.EffectType.CLOCK_GLOW, transform, new Vector3(0, 0, -10), 130).SetSortingLayer("ActiveObjects");
 
 					break;
 				case TApple.gold:
@@ -100,8 +99,7 @@ namespace CYTEBEX.ValnoRio
 					spr.sprite = gold;
 					scrollSpeed = 0.8f;
 
-                    EffectController eff = HelperEffects.GetEffect(HelperEffects.EffectType.GOLDEN_GLOW, transform, new Vector3(0, -20, -10), 140);
-                    eff.SetSortingLayer("ActiveObjects");
+                    HelperEffects.GetEffect(HelperEffects.EffectType.GOLDEN_GLOW, transform, new Vector3(0, -20, -10), 140).SetSortingLayer("ActiveObjects");
 					
 					break;
 			}
@@ -114,9 +112,9 @@ namespace CYTEBEX.ValnoRio
 
 		public void DoTriggerStuff (Collider2D col, bool explode = false)
 		{
-            mm_Penguin doc = col.GetComponent<mm_Penguin>();
+            mm_Penguin penguin = col.GetComponent<mm_Penguin>();
 			
-			if (doc == null)
+			if (penguin == null)
 			{
 				return;
 			}
@@ -138,11 +136,11 @@ namespace CYTEBEX.ValnoRio
                     // Bombs caught in another bomb's blast only animate; they don't cascade.
                     if (explode) return;
                     
-                    doc.ForceThrottle();
+                    penguin.ForceThrottle();
                     
-                    GameObject[] logs = GameObject.FindGameObjectsWithTag("collectable");
+                    GameObject[] collectables = GameObject.FindGameObjectsWithTag("collectable");
 
-                    foreach (GameObject g in logs)
+                    foreach (GameObject g in collectables)
                     {
                         mm_Apple apple = g.GetComponent<mm_Apple>();
 
@@ -154,10 +152,10 @@ namespace CYTEBEX.ValnoRio
                         }
                     }
 
-                    GameObject[] logs2 = GameObject.FindGameObjectsWithTag("obstacle");
-                    for (int i = 0; i < logs2.Length; i++)
+                    GameObject[] obstacles = GameObject.FindGameObjectsWithTag("obstacle");
+                    for (int i = 0; i < obstacles.Length; i++)
                     {
-                        Destroy(logs2[i]);
+                        Destroy(obstacles[i]);
                     }
                     break;
                 case TApple.time:
@@ -166,16 +164,14 @@ namespace CYTEBEX.ValnoRio
 
                     _rules.applyTimeChange(reward,transform.position + Vector3.up * 50);
 
-                    EffectController timeEff = HelperEffects.GetEffect(HelperEffects.EffectType.TAP_CLOCK, transform, new Vector3(0, 0, 1), 150);
-                    timeEff.Destroy(1.5f);
+                    HelperEffects.GetEffect(HelperEffects.EffectType.TAP_CLOCK, transform, new Vector3(0, 0, 1), 150).Destroy(1.5f);
                     break;
                 case TApple.gold:
                     ZenvotoNewAnimator.Instance.PlayFunnyAnim();
                     AirPlaneSounds.Instance.PlayGoldenSound();
 
                     _rules.applyScoreChange(reward, transform.position + Vector3.up * 50);
-                    EffectController goldEff = HelperEffects.GetEffect(HelperEffects.EffectType.TAP_GOLDEN, transform, new Vector3(0, 0, 1), 150);
-                    goldEff.Destroy(1.5f);
+                    HelperEffects.GetEffect(HelperEffects.EffectType.TAP_GOLDEN, transform, new Vector3(0, 0, 1), 150).Destroy(1.5f);
                     break;
             }
 			

@@ -72,42 +72,41 @@ namespace CYTEBEX.ValnoRio {
 				_timeBeeSpawnCounter = 0;
 				_beesKilledForTimeBee = 0;
 
-				var temp = (GameObject)Instantiate(timeBee, Vector3.up*9999, Quaternion.identity);
+				var temp = Instantiate(timeBee, Vector3.up*9999, Quaternion.identity);
 				var effect = HelperEffects.GetEffect(HelperEffects.EffectType.CLOCK_GLOW, temp.transform.GetChild(0).transform, new Vector3(-8, -138, -10), 130f);
 				effect.SetSortingLayer("ActiveObjects");
 				return temp;
 			}else if(aliveBees > 8 && boomBeesSpawn < 1)
 			{
 				boomBeesSpawn++;
-				var temp = (GameObject)Instantiate(boomBee, Vector3.up*9999, Quaternion.identity);
-				return temp;
+				return Instantiate(boomBee, Vector3.up*9999, Quaternion.identity);
 			}
 			else if (_goldBeeSpawnCounter > _goldBeeSpawnCount) {
 				_goldBeeSpawnCounter = 0;
-				GameObject temp = (GameObject)Instantiate (goldBee, Vector3.up * 9999, Quaternion.identity);
+				GameObject temp = Instantiate(goldBee, Vector3.up * 9999, Quaternion.identity);
 				var effect = HelperEffects.GetEffect(HelperEffects.EffectType.GOLDEN_GLOW, temp.transform, new Vector3(0, -25, -10), 130f);
 				effect.SetSortingLayer("ActiveObjects");
 				return temp;
 			} else {
-				mm_ran rany = base.GetComponent<mm_ran>();
+				mm_ran ran = base.GetComponent<mm_ran>();
 				// The upper bound grows with difficulty and is rounded up. For example, totalValue
 				// 10 at difficulty 0.25 gives 3.
-				int rn = rany.getRandomRange(Mathf.CeilToInt(Mathf.Lerp(0, rany.totalValue, _difficulty)));
-				return (GameObject)Instantiate(bees[rn], Vector3.up*9999, Quaternion.identity);
+				int index = ran.getRandomRange(Mathf.CeilToInt(Mathf.Lerp(0, ran.totalValue, _difficulty)));
+				return Instantiate(bees[index], Vector3.up*9999, Quaternion.identity);
 			}
 		}
 
 		public void spawnBee() {
-			mm_beeTapper[] beespuper = FindObjectsOfType<mm_beeTapper>();
+			mm_beeTapper[] aliveTappers = FindObjectsOfType<mm_beeTapper>();
 			// The count is taken from the scene before the new bee exists, which corrects any
 			// drift from the per-bee decrements.
-			aliveBees = beespuper.Length;
+			aliveBees = aliveTappers.Length;
 			_goldBeeSpawnCounter++;
 			_timeBeeSpawnCounter++;
 			mm_Splines spl = mm_Splines.inst;
-			int tronik = UnityEngine.Random.Range(0, spl.splines.Length);
+			int splineIndex = UnityEngine.Random.Range(0, spl.splines.Length);
 			GameObject bee = newBee();
-			bee.GetComponent<SplineWalker>().spline = spl.splines[tronik];
+			bee.GetComponent<SplineWalker>().spline = spl.splines[splineIndex];
 
 			bee.GetComponent<SplineWalker>().duration = Mathf.Lerp(easySplineDuration, hardSplineDuration, _difficulty);
 			foreach (SpriteRenderer rend in bee.GetComponentsInChildren<SpriteRenderer>())

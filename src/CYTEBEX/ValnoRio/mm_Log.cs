@@ -39,7 +39,7 @@ namespace CYTEBEX.ValnoRio
         public float fallSpeed;
         float fallAngle = 40.0f;
         
-        private bool taped; 
+        private bool tapped; 
         
 		void Start()
 		{
@@ -72,9 +72,9 @@ namespace CYTEBEX.ValnoRio
                 {
                     if (!flyAway)
                     {
-                        if (taped)
+                        if (tapped)
                         {
-                            taped = false;
+                            tapped = false;
                             
                             // A swipe under 20 on release is dropped, so small drags don't throw
                             // the log; Update may already have thrown it once swipe reached 10.
@@ -105,11 +105,11 @@ namespace CYTEBEX.ValnoRio
         {
             if (!Project.Gameplay.Paused)
             {
-                // The taped flag keeps a second finger from restarting the swipe already in
+                // The tapped flag keeps a second finger from restarting the swipe already in
                 // progress.
-                if (TouchManager.Instance.NumberOfTouches >= 1 && !taped)
+                if (TouchManager.Instance.NumberOfTouches >= 1 && !tapped)
                 {
-                    taped = true;
+                    tapped = true;
 
                     if (logType != TLogType.gold && logType != TLogType.time)
                     {
@@ -227,7 +227,7 @@ namespace CYTEBEX.ValnoRio
                         if (game.bearLogs % 6 == 0)
                         {
                             ZenvotoNewAnimator.Instance.PlayFunnyAnim();
-                            game.applyScoreChange(50, new Vector3(0, 0, 0));
+                            game.applyScoreChange(50, Vector3.zero);
                         }
                     }
                     else

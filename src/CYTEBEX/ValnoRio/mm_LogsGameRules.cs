@@ -65,7 +65,7 @@ namespace CYTEBEX.ValnoRio
             timeLogCounter++;
             goldLogCounter++;
             // Every prefab in logs must carry mm_Log.
-            GameObject go = Instantiate(logs[UnityEngine.Random.Range(0, logs.Length)], new Vector3(0, 150, 500), Quaternion.identity) as GameObject;
+            GameObject go = Instantiate(logs[UnityEngine.Random.Range(0, logs.Length)], new Vector3(0, 150, 500), Quaternion.identity);
 
             if (timeLogCounter >= 25)
             {

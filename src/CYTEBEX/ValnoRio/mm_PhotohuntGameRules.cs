@@ -42,7 +42,7 @@ namespace CYTEBEX.ValnoRio
 
             if (!mm_viewFinder.inst.animal)
             {
-                GameObject animal = (GameObject)Instantiate(animals[Random.Range(0, animals.Length)]);
+                GameObject animal = Instantiate(animals[Random.Range(0, animals.Length)]);
                 mm_viewFinder.inst.animal = animal.GetComponent<mm_photoAnimal>();
             }
 
@@ -61,7 +61,7 @@ namespace CYTEBEX.ValnoRio
         private void SpawnSquirrel()
         {
             _squirrelCount++;
-            _squirrel = ((GameObject)Instantiate(squirrel)).GetComponent<mm_photoHuntSquirrel>();
+            _squirrel = Instantiate(squirrel).GetComponent<mm_photoHuntSquirrel>();
             _squirrel.clock = _squirrelCount % clockEvery == 0;
             _squirrel.ShowAnimal(_spots[Random.Range(0, _spots.Length)]);
             h_photoHuntZenvoto.ShowPicture();

@@ -146,7 +146,7 @@ namespace CYTEBEX.ValnoRio
         {
             Project.Gameplay.Context.AddScore(fscore);
             GameObject tmp = Resources.Load<GameObject>("ScoreValue");
-            tmp = (GameObject)Instantiate(tmp, fpos, Quaternion.identity);
+            tmp = Instantiate(tmp, fpos, Quaternion.identity);
             tmp.GetComponent<mm_screenMessage>().text = "+" + fscore;
             
         }

@@ -8,7 +8,7 @@ namespace CYTEBEX.ValnoRio
 	/// </summary>
 	public class mm_basicTapObject : MonoBehaviour
 	{
-		TapGesture tg;
+		TapGesture tapGesture;
         public AudioClip tapSound;
 
         /// <summary>
@@ -16,7 +16,7 @@ namespace CYTEBEX.ValnoRio
         /// </summary>
         protected virtual void Awake()
 		{
-			tg = GetComponent<TapGesture>();
+			tapGesture = GetComponent<TapGesture>();
 		}
 	
 		// Use this for initialization
@@ -33,12 +33,12 @@ namespace CYTEBEX.ValnoRio
 		
 		void OnEnable()
 		{
-			if (tg) tg.StateChanged += OnTap;
+			if (tapGesture) tapGesture.StateChanged += OnTap;
 		}
 		
 		void OnDisable()
 		{
-			if (tg) tg.StateChanged -= OnTap;
+			if (tapGesture) tapGesture.StateChanged -= OnTap;
 		}
 		
 		void OnTap(object sender, GestureStateChangeEventArgs e)

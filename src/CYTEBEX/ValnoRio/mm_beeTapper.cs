@@ -54,7 +54,7 @@ namespace CYTEBEX.ValnoRio {
 			if (birthSound) _rules.audio.PlayOneShot(birthSound);
 
 			if (additionalAsset) {
-				GameObject go = (GameObject)Instantiate(additionalAsset);
+				GameObject go = Instantiate(additionalAsset);
 				mm_follower f = go.GetComponent<mm_follower>();
 				if (f) f.target = transform;
 			}
@@ -112,8 +112,8 @@ namespace CYTEBEX.ValnoRio {
 						// blasts in turn.
 						foreach (mm_beeTapper bee in FindObjectsOfType<mm_beeTapper>())
 						{
-							float tmpDistanse = Vector3.Distance(Transf.position, bee.Transf.position);
-							if (tmpDistanse < 400) bee.health = 0;
+							float distance = Vector3.Distance(Transf.position, bee.Transf.position);
+							if (distance < 400) bee.health = 0;
 						}
 
 						_rules.BoomBeeKilled();

@@ -14,8 +14,8 @@ namespace CYTEBEX.ValnoRio {
 			}
 			
 			ParticleSystem[] ps = GetComponentsInChildren<ParticleSystem>();
-			foreach (ParticleSystem elefant in ps) {
-				elefant.Stop();
+			foreach (ParticleSystem particles in ps) {
+				particles.Stop();
 			}
 		}
 	}

@@ -60,8 +60,8 @@ namespace CYTEBEX.ValnoRio
         }
         
         /// <summary>
-        /// Clears the old flock, deals the flower numbers, and spawns ints butterflies, some of
-        /// them bonus ones.
+        /// Clears the old flock, deals the flower numbers, and spawns squadSize butterflies, some
+        /// of them bonus ones.
         /// </summary>
         public void SpawnSquad()
         {
@@ -84,33 +84,32 @@ namespace CYTEBEX.ValnoRio
             // Needs at least three objects tagged flowerText; the loops below index 0 to 2.
             flowerText = GameObject.FindGameObjectsWithTag("flowerText");
 
-            int ints;
             // Range(1, 5) gives 1 to 4, and one more is added every 30 seconds of play; at 65
             // seconds the count is 3 to 6.
-            ints = Random.Range(1, 5) + (int)(gameTimer / 30);
+            int squadSize = Random.Range(1, 5) + (int)(gameTimer / 30);
 
            
             // Wrong answers are drawn below or above the true count so no flower repeats it,
             // unless the low range is empty.
             for (int i = 0; i < 3; i++)
             {
-                if (ints != 1)
-                    flowerText[i].GetComponent<mm_flowers_flower>().value = (Random.Range(0, 2) == 0) ? Random.Range(1, ints - 1) : Random.Range(ints+1, 9);
+                if (squadSize != 1)
+                    flowerText[i].GetComponent<mm_flowers_flower>().value = (Random.Range(0, 2) == 0) ? Random.Range(1, squadSize - 1) : Random.Range(squadSize+1, 9);
                 else
-                    flowerText[i].GetComponent<mm_flowers_flower>().value = (Random.Range(0, 2) == 0) ? Random.Range(2, 4) : Random.Range(ints + 1, 9);
+                    flowerText[i].GetComponent<mm_flowers_flower>().value = (Random.Range(0, 2) == 0) ? Random.Range(2, 4) : Random.Range(squadSize + 1, 9);
                     
         
             }
 
             // One random flower is then overwritten with the right count; the others stay decoys.
-            flowerText[Random.Range(0, flowerText.Length)].GetComponent<mm_flowers_flower>().value = ints;
+            flowerText[Random.Range(0, flowerText.Length)].GetComponent<mm_flowers_flower>().value = squadSize;
 
             for (int i = 0; i < 3; i++)
             {
                 flowerText[i].GetComponent<mm_flowers_flower>().UpdateText(false);
             }
 
-            for (int i = 0; i < ints; i++)
+            for (int i = 0; i < squadSize; i++)
             {
                 GameObject tmp;
 
@@ -118,21 +117,21 @@ namespace CYTEBEX.ValnoRio
                 // replaces an ordinary one.
                 if (spawnedFlies == 7 && (!spawnedGold))
                 {
-                    tmp = (GameObject)Instantiate(goldButt, new Vector3(1144, 0, 0), Quaternion.identity);
+                    tmp = Instantiate(goldButt, new Vector3(1144, 0, 0), Quaternion.identity);
                     HelperEffects.GetEffect(HelperEffects.EffectType.GOLDEN_GLOW, tmp.transform, new Vector3(18, 12, 0), 130);
                     spawnedGold = true;
                     goldCounter = 0;
                 }
                 else if (spawnedFlies == 5 && (!spawnedTime))
                 {
-                    tmp = (GameObject)Instantiate(timeButt, new Vector3(1144, 0, 0), Quaternion.identity);
+                    tmp = Instantiate(timeButt, new Vector3(1144, 0, 0), Quaternion.identity);
                     HelperEffects.GetEffect(HelperEffects.EffectType.CLOCK_GLOW, tmp.transform, new Vector3(-30, -60, 0), 115);
                     spawnedTime = true;
                     timeCounter = 0;
                 }
                 else
                 {
-                    tmp = (GameObject)Instantiate(butterflies[Random.Range(0, butterflies.Length)], new Vector3(1144, 0, 0), Quaternion.identity);
+                    tmp = Instantiate(butterflies[Random.Range(0, butterflies.Length)], new Vector3(1144, 0, 0), Quaternion.identity);
                 }
 
                 // false keeps local values, so the far spawn position is replaced by the random

@@ -95,18 +95,16 @@ namespace CYTEBEX.ValnoRio
             {
                 if (UnityEngine.Random.Range(0, 3) == 1)
                 {
-                    int third = value;
                     int first = UnityEngine.Random.Range(1, 5);
                     
                     // Difference form: value 5 and first 3 show 8-3.
-                    text.text = (third + first) + "-" + first;
+                    text.text = (value + first) + "-" + first;
                 }
                 else
                 {
-                    int third = value;
                     // Sum form: value 5 and a roll of 2 give first 3, shown as 3+2.
-                    int first = third - UnityEngine.Random.Range(1, third - 1);
-                    text.text = first + "+" + (third - first);
+                    int first = value - UnityEngine.Random.Range(1, value - 1);
+                    text.text = first + "+" + (value - first);
                 }
                 
                 text.fontSize = 25;

@@ -56,12 +56,10 @@ namespace CYTEBEX.ValnoRio {
             this.clockObj.SetActive(this.clock);
             this.candyObj.SetActive(!this.clock);
             if (this.clock) {
-                EffectController controller = HelperEffects.GetEffect(HelperEffects.EffectType.CLOCK_GLOW, this.effectHolder.transform, Vector3.zero, 70f);
-                controller.SetSortingLayer(this.clockObj.GetComponent<SpriteRenderer>().renderer.sortingLayerName);
+                HelperEffects.GetEffect(HelperEffects.EffectType.CLOCK_GLOW, this.effectHolder.transform, Vector3.zero, 70f).SetSortingLayer(this.clockObj.GetComponent<SpriteRenderer>().renderer.sortingLayerName);
             }
             else {
-                EffectController controller2 = HelperEffects.GetEffect(HelperEffects.EffectType.GOLDEN_GLOW, this.effectHolder.transform, Vector3.zero, 70f);
-                controller2.SetSortingLayer(this.candyObj.GetComponent<SpriteRenderer>().renderer.sortingLayerName);
+                HelperEffects.GetEffect(HelperEffects.EffectType.GOLDEN_GLOW, this.effectHolder.transform, Vector3.zero, 70f).SetSortingLayer(this.candyObj.GetComponent<SpriteRenderer>().renderer.sortingLayerName);
             }
         }
 
@@ -99,18 +97,16 @@ namespace CYTEBEX.ValnoRio {
         public override void tapAction() {
             base.tapAction();
             if (this.clock) {
-                EffectController controller = HelperEffects.GetEffect(HelperEffects.EffectType.TAP_CLOCK, base.transform.parent, base.transform.localPosition, 150f);
-                controller.Destroy(1.5f);
+                HelperEffects.GetEffect(HelperEffects.EffectType.TAP_CLOCK, base.transform.parent, base.transform.localPosition, 150f).Destroy(1.5f);
                 mm_basicGameRules.inst.applyTimeChange(5f, base.transform.position);
                 // This cast assumes the active rules object is the photo-hunt one.
-                mm_PhotohuntGameRules inst = (mm_PhotohuntGameRules) mm_basicGameRules.inst;
-                inst.audio.PlayOneShot(inst.TimeSound);
+                mm_PhotohuntGameRules rules = (mm_PhotohuntGameRules) mm_basicGameRules.inst;
+                rules.audio.PlayOneShot(rules.TimeSound);
             }
             else {
-                EffectController controller2 = HelperEffects.GetEffect(HelperEffects.EffectType.TAP_GOLDEN, base.transform.parent, base.transform.localPosition, 150f);
-                controller2.Destroy(1.5f);
-                mm_PhotohuntGameRules rules2 = (mm_PhotohuntGameRules) mm_basicGameRules.inst;
-                rules2.audio.PlayOneShot(rules2.GoldSound);
+                HelperEffects.GetEffect(HelperEffects.EffectType.TAP_GOLDEN, base.transform.parent, base.transform.localPosition, 150f).Destroy(1.5f);
+                mm_PhotohuntGameRules rules = (mm_PhotohuntGameRules) mm_basicGameRules.inst;
+                rules.audio.PlayOneShot(rules.GoldSound);
                 mm_basicGameRules.inst.applyScoreChange(50, base.transform.position);
             }
             ZenvotoNewAnimator.Instance.PlayFunnyAnim();

@@ -18,10 +18,10 @@ namespace CYTEBEX.ValnoRio {
                 base.tapAction();
                 this.spr.sprite = this.press;
                 this.releaseTime = this.maxReleaseTime;
-                mm_riverGameRules inst = (mm_riverGameRules) mm_basicGameRules.inst;
+                mm_riverGameRules rules = (mm_riverGameRules) mm_basicGameRules.inst;
                 // SwitchLane clamps the result, so pressing at the top or bottom lane leaves the
                 // lane unchanged.
-                inst.SwitchLane(inst.lane + (up ? 1 : -1), true);
+                rules.SwitchLane(rules.lane + (up ? 1 : -1), true);
                 IdleCounter.Instance.OnTap();
             }
         }

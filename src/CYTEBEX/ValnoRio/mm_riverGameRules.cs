@@ -1,6 +1,5 @@
 namespace CYTEBEX.ValnoRio {
     using Games.ZenvotoBerries.Core;
-    using System;
     using TouchScript;
     using UnityEngine;
 
@@ -109,10 +108,10 @@ namespace CYTEBEX.ValnoRio {
         public override void OnDisable() {
             base.OnDisable();
             if (TouchManager.Instance != null) {
-                TouchManager.Instance.TouchesBegan -= new EventHandler<TouchEventArgs>(this.HandleTouchesBegan);
-                TouchManager.Instance.TouchesMoved -= new EventHandler<TouchEventArgs>(this.HandleTouchesMoved);
-                TouchManager.Instance.TouchesEnded -= new EventHandler<TouchEventArgs>(this.HandleTouchesEnded);
-                TouchManager.Instance.TouchesCancelled -= new EventHandler<TouchEventArgs>(this.HandleTouchesEnded);
+                TouchManager.Instance.TouchesBegan -= this.HandleTouchesBegan;
+                TouchManager.Instance.TouchesMoved -= this.HandleTouchesMoved;
+                TouchManager.Instance.TouchesEnded -= this.HandleTouchesEnded;
+                TouchManager.Instance.TouchesCancelled -= this.HandleTouchesEnded;
             }
         }
 
@@ -122,16 +121,15 @@ namespace CYTEBEX.ValnoRio {
         /// </summary>
         public override void OnEnable() {
             base.OnEnable();
-            TouchManager.Instance.TouchesBegan += new EventHandler<TouchEventArgs>(this.HandleTouchesBegan);
-            TouchManager.Instance.TouchesMoved += new EventHandler<TouchEventArgs>(this.HandleTouchesMoved);
-            TouchManager.Instance.TouchesEnded += new EventHandler<TouchEventArgs>(this.HandleTouchesEnded);
-            TouchManager.Instance.TouchesCancelled += new EventHandler<TouchEventArgs>(this.HandleTouchesEnded);
+            TouchManager.Instance.TouchesBegan += this.HandleTouchesBegan;
+            TouchManager.Instance.TouchesMoved += this.HandleTouchesMoved;
+            TouchManager.Instance.TouchesEnded += this.HandleTouchesEnded;
+            TouchManager.Instance.TouchesCancelled += this.HandleTouchesEnded;
         }
 
         public override void gameplay() {
-            float deltaTime;
             if (Project.Gameplay.IsPlaying) {
-                deltaTime = Time.deltaTime;
+                float deltaTime = Time.deltaTime;
                 this.UpdateSpeedAndPos(deltaTime);
                 this.SpawnObjectIfNeeded(deltaTime);
                 mm_scrollableLayer.UpdateLayers(-this._currentPos);
@@ -174,7 +172,7 @@ namespace CYTEBEX.ValnoRio {
         private void SpawnRiverObject() {
             this.spawnedItemsCount++;
             mm_ran ran = base.GetComponent<mm_ran>();
-            int fType = 1;
+            int fType;
             if (this.spawnedItemsCount == 15) {
                 fType = 1;
             }
@@ -220,11 +218,11 @@ namespace CYTEBEX.ValnoRio {
                 index = 0;
             }
             this.previousLane = index;
-            Transform transform = ((GameObject) UnityEngine.Object.Instantiate(this.riverObject)).transform;
+            Transform spawned = UnityEngine.Object.Instantiate(this.riverObject).transform;
             // Spawned just past the right edge of the screen, a fifth of its width out; objects then
             // move left in mm_riverObject.
-            transform.position = new Vector3(Camera.main.ViewportToWorldPoint(new Vector3(1.2f, 0f, 0f)).x, this.lanes[index], 0f);
-            transform.GetComponent<mm_riverObject>().Init((mm_riverObject.TRiverObjectType) fType);
+            spawned.position = new Vector3(Camera.main.ViewportToWorldPoint(new Vector3(1.2f, 0f, 0f)).x, this.lanes[index], 0f);
+            spawned.GetComponent<mm_riverObject>().Init((mm_riverObject.TRiverObjectType) fType);
         }
 
         /// <summary>

@@ -17,51 +17,50 @@ namespace CYTEBEX.ValnoRio
         private mm_riverGameRules _rules;
         public Sprite[] speedBonus;
         public bool touched;
-        public mm_riverObject.TRiverObjectType objectType;
+        public TRiverObjectType objectType;
         public Sprite[] time;
 
-        public void Init(mm_riverObject.TRiverObjectType fType)
+        public void Init(TRiverObjectType fType)
         {
             this.objectType = fType;
-            SpriteRenderer componentInChildren = base.GetComponentInChildren<SpriteRenderer>();
-            mm_riverObject.TRiverObjectType type2 = fType;
+            SpriteRenderer spriteRenderer = base.GetComponentInChildren<SpriteRenderer>();
             // Rewards: honey gives 50 points, time gives 5 seconds, laundry gives 5 points; the
             // speed bonus and the obstacle give no reward.
-            if (type2 != mm_riverObject.TRiverObjectType.laundry)
+            if (fType != TRiverObjectType.laundry)
             {
-                if (type2 == mm_riverObject.TRiverObjectType.honey)
+                if (fType == TRiverObjectType.honey)
                 {
-                    componentInChildren.sprite = this.honey[UnityEngine.Random.Range(0, this.honey.Length)];
+                    spriteRenderer.sprite = this.honey[UnityEngine.Random.Range(0, this.honey.Length)];
                     this.reward = 50;
                     this.destroyOnTouch = true;
-                    HelperEffects.GetEffect(HelperEffects.EffectType.GOLDEN_GLOW, base.transform, new Vector3(0f, 0f, 0f), 150f).SetOrderInLayer(-11).SetSortingLayer("ActiveObjects");
+                    HelperEffects.GetEffect(HelperEffects.EffectType.GOLDEN_GLOW, base.transform, Vector3.zero, 150f).SetOrderInLayer(-11).SetSortingLayer("ActiveObjects");
                     return;
                 }
-                if (type2 == mm_riverObject.TRiverObjectType.time)
+                if (fType == TRiverObjectType.time)
                 {
-                    componentInChildren.sprite = this.time[UnityEngine.Random.Range(0, this.time.Length)];
+                    spriteRenderer.sprite = this.time[UnityEngine.Random.Range(0, this.time.Length)];
                     this.reward = 5;
                     this.destroyOnTouch = true;
-                    HelperEffects.GetEffect(HelperEffects.EffectType.CLOCK_GLOW, base.transform, new Vector3(0f, 0f, 0f), 140f).SetOrderInLayer(-11).SetSortingLayer("ActiveObjects");
+                    HelperEffects.GetEffect(HelperEffects.EffectType.CLOCK_GLOW, base.transform, Vector3.zero, 140f).SetOrderInLayer(-11).SetSortingLayer("ActiveObjects");
                     return;
                 }
-                if (type2 == mm_riverObject.TRiverObjectType.obstacle)
+                if (fType == TRiverObjectType.obstacle)
                 {
-                    componentInChildren.sprite = this.obstacle[UnityEngine.Random.Range(0, this.obstacle.Length)];
+                    spriteRenderer.sprite = this.obstacle[UnityEngine.Random.Range(0, this.obstacle.Length)];
                     // Obstacles stay after being hit and scroll off the screen, so they are never
                     // destroyed on contact.
                     this.destroyOnTouch = false;
                     return;
                 }
-                if (type2 != mm_riverObject.TRiverObjectType.speedBonus)
+                if (fType != TRiverObjectType.speedBonus)
                 {
                     return;
                 }
-                componentInChildren.sprite = this.speedBonus[UnityEngine.Random.Range(0, this.speedBonus.Length)];
+                spriteRenderer.sprite = this.speedBonus[UnityEngine.Random.Range(0, this.speedBonus.Length)];
                 this.destroyOnTouch = true;
                 return;
             }
-            componentInChildren.sprite = this.laundry[UnityEngine.Random.Range(0, this.laundry.Length)];
+            spriteRenderer.sprite = this.laundry[UnityEngine.Random.Range(0, this.laundry.Length)];
             this.reward = 5;
             this.destroyOnTouch = true;
         }
@@ -78,31 +77,31 @@ namespace CYTEBEX.ValnoRio
                 {
                     switch (this.objectType)
                     {
-                        case mm_riverObject.TRiverObjectType.laundry:
+                        case TRiverObjectType.laundry:
                             this._rules.applyScoreChange(this.reward, base.transform.position);
                             AnimalCounter.Instance.OneMoreAnimal();
                             this._rules.PlaySound(this._rules.CollectItemSound);
                             break;
-                        case mm_riverObject.TRiverObjectType.time:
-                            this._rules.applyTimeChange((float)this.reward, base.transform.position);
+                        case TRiverObjectType.time:
+                            this._rules.applyTimeChange(this.reward, base.transform.position);
                             ZenvotoNewAnimator.Instance.PlayFunnyAnim();
                             this._rules.PlaySound(this._rules.BonusTime);
                             // The burst effect is placed 70 units left of the object so that it
                             // appears ahead of the current flow.
                             HelperEffects.GetEffect(HelperEffects.EffectType.TAP_CLOCK, base.transform.parent, new Vector3(base.transform.position.x - 70f, base.transform.position.y, base.transform.position.z), 130f).Destroy(1.5f);
                             break;
-                        case mm_riverObject.TRiverObjectType.honey:
+                        case TRiverObjectType.honey:
                             this._rules.applyScoreChange(this.reward, base.transform.position);
                             ZenvotoNewAnimator.Instance.PlayFunnyAnim();
                             this._rules.PlaySound(this._rules.BonusGold);
                             HelperEffects.GetEffect(HelperEffects.EffectType.TAP_GOLDEN, base.transform.parent, new Vector3(base.transform.position.x - 70f, base.transform.position.y, base.transform.position.z), 130f).Destroy(1.5f);
                             break;
-                        case mm_riverObject.TRiverObjectType.obstacle:
+                        case TRiverObjectType.obstacle:
                             ZenvotoNewAnimator.Instance.PlaySadAnim();
                             this._rules.Decelerate();
                             this._rules.PlaySound(this._rules.ObstacleSound);
                             break;
-                        case mm_riverObject.TRiverObjectType.speedBonus:
+                        case TRiverObjectType.speedBonus:
                             ZenvotoNewAnimator.Instance.PlayFunnyAnim();
                             this._rules.Accelerate();
                             this._rules.PlaySound(this._rules.NormalToFast);

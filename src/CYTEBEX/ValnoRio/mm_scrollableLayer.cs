@@ -14,7 +14,7 @@ namespace CYTEBEX.ValnoRio
         private float _currentPos;
         private float _scrollKoef = 1f;
         [SerializeField]
-        private mm_scrollableLayer.ShuffleType shuffleMode;
+        private ShuffleType shuffleMode;
         [SerializeField]
         private int tileCount = 4;
         [SerializeField]
@@ -41,7 +41,7 @@ namespace CYTEBEX.ValnoRio
 
         private void Awake()
         {
-            mm_scrollableLayer._items.Add(this);
+            _items.Add(this);
         }
 
         private void Init()
@@ -53,10 +53,10 @@ namespace CYTEBEX.ValnoRio
             this._tiles = new mm_scrollableTile[this.tileCount];
             for (int i = 0; i < this.tileCount; i++)
             {
-                GameObject obj2 = (GameObject)UnityEngine.Object.Instantiate(this.tileObject);
-                mm_scrollableTile component = obj2.GetComponent<mm_scrollableTile>();
+                GameObject tileClone = UnityEngine.Object.Instantiate(this.tileObject);
+                mm_scrollableTile component = tileClone.GetComponent<mm_scrollableTile>();
 
-                obj2.transform.SetParent(base.transform, false);
+                tileClone.transform.SetParent(base.transform, false);
 
                 this._tiles[i] = component;
             }
@@ -64,7 +64,7 @@ namespace CYTEBEX.ValnoRio
 
         private void OnDestroy()
         {
-            mm_scrollableLayer._items.Remove(this);
+            _items.Remove(this);
             this._tiles = null;
         }
 
@@ -75,17 +75,17 @@ namespace CYTEBEX.ValnoRio
 
         public static void UpdateLayers(float newScrollPos)
         {
-            mm_scrollableLayer._globalScrollPos = newScrollPos;
+            _globalScrollPos = newScrollPos;
             // UpdateLayers can run before a layer's Start; such a layer has no tiles to place yet.
-            for (int i = 0; i < mm_scrollableLayer._items.Count; i++)
+            for (int i = 0; i < _items.Count; i++)
             {
-                mm_scrollableLayer._items[i].UpdateLayerPos();
+                _items[i].UpdateLayerPos();
             }
         }
 
         public void UpdateLayerPos()
         {
-            this._currentPos = mm_scrollableLayer._globalScrollPos * this._scrollKoef;
+            this._currentPos = _globalScrollPos * this._scrollKoef;
             if (this._tiles == null) return;
             for (int i = 0; i < this._tiles.Length; i++)
             {
@@ -93,15 +93,15 @@ namespace CYTEBEX.ValnoRio
                 // Each tile's slot wraps into the range 0 to tileCount; with 4 tiles it sits
                 // between -2 and 2 screen widths.
                 float x = this._currentPos + i;
-                float num3 = Mathf.Floor(x / ((float)this.tileCount));
-                x -= num3 * this.tileCount;
+                float wraps = Mathf.Floor(x / this.tileCount);
+                x -= wraps * this.tileCount;
                 Vector3 localPosition = tile.transform.localPosition;
-                float num5 = localPosition.x;
+                float previousX = localPosition.x;
                 localPosition.x = (x - 2f) * this.screenWidth;
                 tile.transform.localPosition = localPosition;
                 // A jump of more than two screen widths means the tile wrapped around to the other
                 // end, so it gets new content.
-                if (Mathf.Abs((float)(num5 - localPosition.x)) > (this.screenWidth * 2f))
+                if (Mathf.Abs(previousX - localPosition.x) > (this.screenWidth * 2f))
                 {
                     tile.Shuffle();
                 }

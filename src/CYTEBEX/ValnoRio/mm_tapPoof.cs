@@ -4,11 +4,11 @@ namespace CYTEBEX.ValnoRio {
 	public class mm_tapPoof : MonoBehaviour {
 
 		public float fadeTime = 1;
-		private float initFadet;
+		private float initialFadeTime;
 		private Vector3 initScale;
 
 		void Start () {
-			initFadet = fadeTime;
+			initialFadeTime = fadeTime;
 			initScale = transform.localScale;
 			transform.rotation = Quaternion.Euler(0,0,Random.Range(0,360));
 		}
@@ -20,8 +20,8 @@ namespace CYTEBEX.ValnoRio {
 				// Alpha and scale shrink linearly to zero over fadeTime, so with 0.25 of 1 left
 				// both are at 25%. The fade freezes while paused, and fadeTime must not start at
 				// zero.
-				renderer.material.color = new Color(1, 1, 1, fadeTime/initFadet);
-				transform.localScale = initScale*(fadeTime/initFadet);
+				renderer.material.color = new Color(1, 1, 1, fadeTime/initialFadeTime);
+				transform.localScale = initScale*(fadeTime/initialFadeTime);
 				if (fadeTime <= 0)
 				{
 					Destroy(gameObject);

@@ -15,12 +15,12 @@ namespace CYTEBEX.ValnoRio {
         [SerializeField]
         private Sprite frame_bad;
         private int _animalID;
-        private UnityEngine.Vector3 _initialScale;
+        private Vector3 _initialScale;
         private float _normTimer;
         private float _randomMovingTimer;
         private bool _randomMoving = true;
         private SpriteRenderer _renderer;
-        private UnityEngine.Vector3 _targetPos = UnityEngine.Vector3.zero;
+        private Vector3 _targetPos = Vector3.zero;
         public mm_photoAnimal animal;
         public static mm_viewFinder inst;
         [SerializeField]
@@ -102,7 +102,7 @@ namespace CYTEBEX.ValnoRio {
                     if (this._randomMovingTimer <= 0f) {
                         // A new random target is picked every 0.5 s inside a screen-sized box
                         // centred on zero, at z = 50.
-                        this._targetPos = new UnityEngine.Vector3((float) UnityEngine.Random.Range(-Screen.width / 2, Screen.width / 2), (float) UnityEngine.Random.Range(-Screen.height / 2, Screen.height / 2), 50f);
+                        this._targetPos = new Vector3(UnityEngine.Random.Range(-Screen.width / 2, Screen.width / 2), UnityEngine.Random.Range(-Screen.height / 2, Screen.height / 2), 50f);
                         this._randomMovingTimer = 0.5f;
                     }
                 }
@@ -110,10 +110,10 @@ namespace CYTEBEX.ValnoRio {
                 // Chasing is 16 times faster than wandering (factor 4 against 0.25), and z is kept
                 // unchanged in both cases.
                 if (this.animal) {
-                    base.transform.position = Vector3.Lerp(base.transform.position, new UnityEngine.Vector3(this._targetPos.x, this._targetPos.y, base.transform.position.z), (Project.Gameplay.Context.Time.DeltaTime * this.moveSpeed) * 4f);
+                    base.transform.position = Vector3.Lerp(base.transform.position, new Vector3(this._targetPos.x, this._targetPos.y, base.transform.position.z), (Project.Gameplay.Context.Time.DeltaTime * this.moveSpeed) * 4f);
                 }
                 else {
-                    base.transform.position = Vector3.Lerp(base.transform.position, new UnityEngine.Vector3(this._targetPos.x, this._targetPos.y, base.transform.position.z), (Project.Gameplay.Context.Time.DeltaTime * this.moveSpeed) * 0.25f);
+                    base.transform.position = Vector3.Lerp(base.transform.position, new Vector3(this._targetPos.x, this._targetPos.y, base.transform.position.z), (Project.Gameplay.Context.Time.DeltaTime * this.moveSpeed) * 0.25f);
                 }
             }
         }
