@@ -1,5 +1,3 @@
-global using GameDifficulty = Project.DifficultyMode;
-
 namespace Project
 {
 	/// <summary>

@@ -61,15 +61,15 @@ namespace Project
 		/// <summary>
 		/// Returns null for any value other than Easy, Normal or Hard.
 		/// </summary>
-		public DifficultyParameters GetParameters(GameDifficulty difficulty)
+		public DifficultyParameters GetParameters(DifficultyMode difficulty)
 		{
 			switch(difficulty)
 			{
-				case GameDifficulty.Easy:
+				case DifficultyMode.Easy:
 					return easy;
-				case GameDifficulty.Normal:
+				case DifficultyMode.Normal:
 					return normal;
-				case GameDifficulty.Hard:
+				case DifficultyMode.Hard:
 					return hard;
 			}
 			return null;
