@@ -46,9 +46,9 @@ namespace Project
 			// always applies.
 			if (Mathf.Abs(widgetPosition.x) < range)
 			{
-				var angle = Mathf.Abs(widgetPosition.x) / range;
-				scale += (scaleTo - scaleFrom) * (1f - angle);
-				offset += (offsetTo - offsetFrom) * (1f - angle);
+				var distance = Mathf.Abs(widgetPosition.x) / range;
+				scale += (scaleTo - scaleFrom) * (1f - distance);
+				offset += (offsetTo - offsetFrom) * (1f - distance);
 			}
 
 			// Only y is replaced; x and z are kept.

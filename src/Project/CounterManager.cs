@@ -17,7 +17,7 @@ namespace Project
 		
 		public ICounter GetCounter(string name)
 		{
-			ICounter counter = null;
+			ICounter counter;
 			// An unknown name makes a new counter at zero, so this never returns null.
 			if (!_counters.TryGetValue(name, out counter))
 			{

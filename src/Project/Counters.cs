@@ -32,7 +32,7 @@ namespace Project
 			get
 			{
 				// Counters never written read as zero.
-				var value = 0;
+				int value;
 				if (_values.TryGetValue(counterId, out value))
 				{
 					return value;

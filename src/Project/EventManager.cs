@@ -11,7 +11,7 @@ namespace Project
 		private static Dictionary<string,IEvent> _events = new Dictionary<string, IEvent>();
 		public static IEvent CreateEvent(string name)
 		{
-			IEvent result=null;
+			IEvent result;
 			if(!_events.TryGetValue(name,out result))
 			{
 				_events.Add(name,result);

@@ -16,7 +16,7 @@ namespace Project
 		int GetTotalStarsCount();
 		
 		// Максимально необходимое количество звёзд для открытия сцен игры
-		int GetMaxRequaredStarsCount();
+		int GetMaxRequiredStarsCount();
 
 		/// Количество необходимых звёзд для открытия игры
 		int GetRequiredStars(Game game);

@@ -54,7 +54,7 @@ namespace Project
 			return PlayerRank.current.GetNextRankCompletion(Progress.TotalStars);
 		}
 		
-		public int GetCompletedAchivementsCount () {
+		public int GetCompletedAchievementsCount () {
 			return Progress.GetCompletedAchievements().Length;
 		}
 	}

@@ -175,7 +175,7 @@ namespace Project
 		}
 
 		public bool AchievementIsCompleted (string achievementId) {
-			bool state = false;
+			bool state;
 			if (!string.IsNullOrEmpty(achievementId) && _achievements.TryGetValue(achievementId, out state)) {
 				return state;
 			}

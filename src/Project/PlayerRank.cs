@@ -39,11 +39,11 @@ namespace Project
 			for (int i=0; i < ranks.Length; i++) {
 				if (amount < ranks[i].amount) {
 					if (i == 0) {
-						return (float)amount / (float)(ranks[i].amount);
+						return (float)amount / ranks[i].amount;
 					}
 					else {
 						// E.g. ranks at 10 and 30 with 20 stars gives (20-10)/(30-10) = 0.5.
-						return (float)(amount-ranks[i-1].amount) / (float)(ranks[i].amount-ranks[i-1].amount);
+						return (float)(amount-ranks[i-1].amount) / (ranks[i].amount-ranks[i-1].amount);
 					}
 				}
 			}

@@ -16,8 +16,7 @@ namespace Project
 		/// </summary>
 		public override AudioClip GetSound()
 		{
-			var clip = Resources.Load<AudioClip>(_resourceName);
-			return clip;
+			return Resources.Load<AudioClip>(_resourceName);
 		}
 	}
 }

@@ -50,10 +50,8 @@ namespace Project.Adv
 		{
 			if (_services.Count == 0) return;
 		
-			IAdvService service = null;
-
 			// Always uses the first registered service, whether available or not.
-			service = _services[0];
+			IAdvService service = _services[0];
 
 			if (service != null)
 			{		
@@ -100,7 +98,7 @@ namespace Project.Adv
 			if (weightedServices.Count > 0)
 			{
 				//Из диапозона выводимого ряда рандомно выбираем одного
-				float service = Random.Range(0f, maxWeight);
+				float roll = Random.Range(0f, maxWeight);
 				// Weights 7 and 5: a roll in [0, 12] at 7 or below gives the first, above 7 the
 				// second.
 				float includeMax = 0;
@@ -109,10 +107,10 @@ namespace Project.Adv
 				foreach (var currService in weightedServices)
 				{
 					includeMax += currService.GetWeight(); //накапливаем границу выпадания в массиве
-					Debug.Log("AD SERVICE Полный вывод:" + currService.GetType().FullName + "   Значение: " + service + "  Граница: " + includeMax);
-					if (service <= includeMax)
+					Debug.Log("AD SERVICE Полный вывод:" + currService.GetType().FullName + "   Значение: " + roll + "  Граница: " + includeMax);
+					if (roll <= includeMax)
 					{
-						Debug.Log("AD SERVICE " + currService.GetType().FullName + "   Значение: " + service + "  Граница: " + includeMax);
+						Debug.Log("AD SERVICE " + currService.GetType().FullName + "   Значение: " + roll + "  Граница: " + includeMax);
 						return currService;//Выводим его
 					}
 				}

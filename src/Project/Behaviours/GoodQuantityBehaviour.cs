@@ -39,7 +39,7 @@ public class GoodQuantityBehaviour : MonoBehaviour, IEventListener<GoodEvent> {
 	}
 	#endregion
 	
-	#region Uniy event functions 
+	#region Unity event functions 
 	void Start () {
 		check();
 	}

@@ -42,7 +42,7 @@ namespace Project.Behaviours
 			if(_maskInstance == null)
 			{
 				//создаем экземпляр маски
-				_maskInstance = Instantiate(maskPrefab) as GameObject;
+				_maskInstance = Instantiate(maskPrefab);
 			}
 		}
 

@@ -34,7 +34,7 @@ namespace Project.Bonuses
         /// </summary>
         public BonusState GetState(string bonusId)
         {
-            BonusState state = null;
+            BonusState state;
             if (!_states.TryGetValue(bonusId, out state))
             {
                 state = new BonusState();

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Facebook;
 using Project.Social;
 
@@ -34,10 +33,10 @@ namespace Project.Buttons
             };
             FB.AppRequest(
                 SocialSettings.current.inviteContent.text,
-                (string[])null,
-                (List<object>)null,
-                (string[])null,
-                (int?)null,
+                null,
+                null,
+                null,
+                null,
                 string.Empty,
                 string.Empty,
                 callback);

@@ -19,7 +19,7 @@ namespace Project.Buttons
 		/// </summary>
 		protected override void DoOnClick()
 		{
-			Debug.Log("GAmeSop is available " + GameShop.IsAvailable());
+			Debug.Log("GameShop is available " + GameShop.IsAvailable());
 			if(GameShop.IsAvailable())
 			{
 				App.Navigate(navigateTo);

@@ -63,9 +63,9 @@ namespace Project.Controllers
 			{
 				return;
 			}
-			var c = StoreService.GetBalance(useItem.itemId);
-			bonusView.Amount = c;
-			if (c > 0) {
+			var balance = StoreService.GetBalance(useItem.itemId);
+			bonusView.Amount = balance;
+			if (balance > 0) {
 				bonusView.Text = enoughText + " " + useItem.title + " (+" + timeBonus.ToString () + " " + timeUnits + ")?";
 			} else {
 				// With no items and no mini shop there is nothing to offer, so the control closes
@@ -115,8 +115,8 @@ namespace Project.Controllers
 		{
 			// The balance is read again at click time, since it may have changed since the view
 			// was drawn.
-			var c = StoreService.GetBalance(useItem.itemId);
-			if (c > 0)
+			var balance = StoreService.GetBalance(useItem.itemId);
+			if (balance > 0)
 			{
 				// Time is added before the item is taken; the cost is one item per use.
 				Gameplay.Context.Time.AddLimit(timeBonus);

@@ -247,7 +247,7 @@ namespace Project.Core {
 			// Each service prefab is cloned under its own name, without the "(Clone)" suffix
 			// Instantiate adds. The services start first, so the run is logged to them.
 			foreach( var rs in AppSettings.current.runServices ) {
-				var svc = Instantiate(rs) as GameObject;
+				var svc = Instantiate(rs);
 				svc.name = rs.name;
 			}
 
@@ -459,9 +459,8 @@ namespace Project.Core {
 					return;
 				}
 
-				var resultJson = response.text;
 				IObjectSerializer serializer = new Object2JsonSerializer();
-				serializer.PopulateObject(ExternalSettings.current, resultJson);
+				serializer.PopulateObject(ExternalSettings.current, response.text);
 				Adv.AdvSettings.current.showEveryNthRequest = ExternalSettings.current.showEveryNthRequest;
 			});
 		}

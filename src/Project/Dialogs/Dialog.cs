@@ -43,7 +43,7 @@ namespace Project.Dialogs
 				yield break;
 			}
 
-			var dialogInstance = GameObject.Instantiate(prefab) as GameObject;
+			var dialogInstance = GameObject.Instantiate(prefab);
 			var dc = DialogController.GetController(dialogInstance);
 
 			if (context == null)
@@ -74,7 +74,7 @@ namespace Project.Dialogs
 				yield break;
 			}
 
-			var dialogInstance = GameObject.Instantiate(info.prefab) as GameObject;
+			var dialogInstance = GameObject.Instantiate(info.prefab);
 			var dc = DialogController.GetController(dialogInstance);
 			
 			if (context == null)

@@ -19,10 +19,10 @@ namespace Project.Dialogs
 		{
 			if(target!=null)
 			{
-				UpdateMaskPanelTransparency ();
+				UpdateTarget ();
 			}
 		}
-		void UpdateMaskPanelTransparency()
+		void UpdateTarget()
 		{
 			if(target==null)
 			{

@@ -18,11 +18,11 @@ namespace Project.Dialogs
 		public override void InitDialog (GameObject content)
 		{
 			base.InitDialog (content);
-			var desc=GameView.GetView(content);
-			if(desc!=null)
+			var view=GameView.GetView(content);
+			if(view!=null)
 			{
-				desc.Game=Game;
-				desc.UpdateView();
+				view.Game=Game;
+				view.UpdateView();
 			}
 		}
 	}

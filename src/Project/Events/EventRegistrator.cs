@@ -65,7 +65,7 @@ namespace Project.Events
 			}
 			
 			// call events triggers
-			EventActionList list = null;
+			EventActionList list;
 			if (getActionList (eventId, false, out list)) {
 				foreach (var trigger in list) {
 					trigger.ExecuteEventTrigger (eventId, time, amount);
@@ -88,7 +88,7 @@ namespace Project.Events
 				return;
 			}
 			
-			EventActionList list=null;
+			EventActionList list;
 			// forceCreate guarantees list is non-null here.
 			getActionList(eventId,true,out list);
 			list.Add(trigger);
@@ -101,7 +101,7 @@ namespace Project.Events
 				_globalTriggers.Remove(trigger);
 				return;
 			}
-			EventActionList list=null;
+			EventActionList list;
 			if(getActionList(eventId,false,out list))
 			{
 				list.Remove(trigger);

@@ -7,6 +7,6 @@ namespace Project.HUD
 	/// </summary>
 	public static class Hashes
 	{
-		public static readonly int changedBool = Animator.StringToHash("Changed");
+		public static readonly int changedTrigger = Animator.StringToHash("Changed");
 	}
 }

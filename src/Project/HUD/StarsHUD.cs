@@ -64,8 +64,8 @@ namespace Project.HUD
         private void UpdateLabel()
         {
             // The total is the store balance plus progress stars, out of all obtainable stars.
-            var label = StoreService.GetBalance(item.itemId) + App.Player.Progress.Stars;
-            var text = label + "/" + App.GameManager.GetTotalStarsCount().ToString();
+            var stars = StoreService.GetBalance(item.itemId) + App.Player.Progress.Stars;
+            var text = stars + "/" + App.GameManager.GetTotalStarsCount().ToString();
 
             UIHelper.SetText(gameObject, text);
         }
@@ -74,7 +74,7 @@ namespace Project.HUD
         {
             if (_anim != null)
             {
-                _anim.SetTrigger(Hashes.changedBool);
+                _anim.SetTrigger(Hashes.changedTrigger);
             }
 
             if (changedClip != null)

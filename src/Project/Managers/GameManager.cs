@@ -91,7 +91,7 @@ namespace Project.Managers
 			return _games;
 		}
 		
-		public int GetMaxRequaredStarsCount()
+		public int GetMaxRequiredStarsCount()
 		{
 			return _totalStarsRequired;
 		}

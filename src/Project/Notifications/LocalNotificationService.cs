@@ -179,7 +179,7 @@ namespace Project.Notifications
 		}
 
 		public void CancelNotification (LocalNotification notification) {
-			int id = 0;
+			int id;
 			if (_items.TryGetValue(notification, out id)) {
 				AndroidLocalNotificationCenter.CancelNotification(id);
 				_items.Remove(notification);

@@ -7,11 +7,11 @@ namespace Project.Views
         [SerializeField] private GameObject viewPrefab;
         [SerializeField] private GameObject container;
 
-        private UICenterOnChild _cOnC;
+        private UICenterOnChild _centerOnChild;
 
         private void Awake()
         {
-            _cOnC = GetComponentInChildren<UICenterOnChild>();
+            _centerOnChild = GetComponentInChildren<UICenterOnChild>();
         }
 
         public void ShowItems(Game[] items)
@@ -62,7 +62,7 @@ namespace Project.Views
                 return;
             }
 
-            if (_cOnC == null)
+            if (_centerOnChild == null)
             {
                 return;
             }
@@ -82,7 +82,7 @@ namespace Project.Views
 
             if (target != null)
             {
-                _cOnC.CenterOn(target);
+                _centerOnChild.CenterOn(target);
             }
         }
 

@@ -86,12 +86,12 @@ namespace Project.Views
 				GameObject itemObj = NGUITools.AddChild(grid.gameObject, shopItemViewPrefab);
 				NGUITools.BringForward(itemObj);
 
-				ShopItemView siw = itemObj.GetComponent<ShopItemView>();
-				if (siw != null)
+				ShopItemView itemView = itemObj.GetComponent<ShopItemView>();
+				if (itemView != null)
 				{
-					siw.Item = item;
-					siw.OnButtonClick += OnItemClick;
-					siw.UpdateView();
+					itemView.Item = item;
+					itemView.OnButtonClick += OnItemClick;
+					itemView.UpdateView();
 				}
 			}
 
@@ -111,9 +111,9 @@ namespace Project.Views
 			Transform toItem = null;
 			foreach (Transform t in grid.transform)
 			{
-				var siv = t.gameObject.GetComponent<ShopItemView>();
+				var itemView = t.gameObject.GetComponent<ShopItemView>();
 				// If several items are recommended, the last one in grid order is centered.
-				if (siv != null && siv.Item is ShopItem && ((ShopItem)siv.Item).recommended)
+				if (itemView != null && itemView.Item is ShopItem && ((ShopItem)itemView.Item).recommended)
 				{
 					toItem = t;
 				}

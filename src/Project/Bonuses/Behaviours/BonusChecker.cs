@@ -106,9 +106,9 @@ namespace Project.Bonuses.Behaviours
             {
                 balance = bonus.maximumAmount;
             }
-            int goodsLeftFrodUser = bonus.maximumAmount - balance;
+            int goodsLeftForUser = bonus.maximumAmount - balance;
             TimeSpan timeLeftFromBonus = TimerManager.Global.GetTime(bonus.id);
-            TimeSpan timeLeftForBonus = TimeSpan.FromSeconds(goodsLeftFrodUser * bonus.GetPeriod().TotalSeconds);
+            TimeSpan timeLeftForBonus = TimeSpan.FromSeconds(goodsLeftForUser * bonus.GetPeriod().TotalSeconds);
             timeLeftForBonus -= timeLeftFromBonus;
             _notification.ScheduleFromDelay(timeLeftForBonus.TotalSeconds);
         }

@@ -10,9 +10,7 @@ namespace Project.Social.Buttons
 		private void OnClick()
 		{
 			// Searches this object and its ancestors. With no action found, the click is ignored.
-			Component comp = gameObject.GetComponentInParent(typeof(ISocialAction));
-
-			var socialAction = comp as ISocialAction;
+			var socialAction = gameObject.GetComponentInParent(typeof(ISocialAction)) as ISocialAction;
 			if (socialAction != null)
 			{
 				socialAction.ExecuteSocialAction(GetProvider());
