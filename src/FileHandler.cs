@@ -25,10 +25,10 @@ public static class FileHandler
     /// <param name="timeList"></param>
     public static void WriteDataToFile(string path, List<int> lineList, List<float> timeList)
     {
-        string direc = Application.persistentDataPath + directory;
-        if (!Directory.Exists(direc))
+        string folder = Application.persistentDataPath + directory;
+        if (!Directory.Exists(folder))
         {
-            Directory.CreateDirectory(direc);
+            Directory.CreateDirectory(folder);
         }
 
         List<string> stringList = new List<string>();
@@ -39,9 +39,9 @@ public static class FileHandler
             stringList.Add(string.Format(System.Globalization.CultureInfo.InvariantCulture, "l {0} t {1}", lineList[i], timeList[i]));
         }
 
-        File.WriteAllLines(direc + path, stringList.ToArray());
+        File.WriteAllLines(folder + path, stringList.ToArray());
         // The modification time is set to midnight of the current day.
-        File.SetLastWriteTime(direc + path, System.DateTime.Today);
+        File.SetLastWriteTime(folder + path, System.DateTime.Today);
     }
 
     /// <summary>
@@ -51,15 +51,15 @@ public static class FileHandler
     /// <param name="linesList"></param>
     /// <param name="timeList"></param>
     /// <returns></returns>
-    public static bool CoppyDataToList(string path, List<int> linesList, List<float> timeList)
+    public static bool CopyDataToList(string path, List<int> linesList, List<float> timeList)
     {
-        string direc = Application.persistentDataPath + directory;
-        if (!File.Exists(direc + path))
+        string folder = Application.persistentDataPath + directory;
+        if (!File.Exists(folder + path))
         {
             Debug.LogWarning(string.Format("File {0} don't exist", path));
             return false;
         }
-        string[] arrLine = File.ReadAllLines(direc + path);
+        string[] arrLine = File.ReadAllLines(folder + path);
         foreach (var line in arrLine)
         {
             for (int i = 0; i < line.Length; i++)
@@ -75,7 +75,7 @@ public static class FileHandler
                         {
                             break;
                         }
-                        if (line[j] != (char)' ')
+                        if (line[j] != ' ')
                         {
                             lineStr += line[j];
                         }
@@ -90,7 +90,7 @@ public static class FileHandler
                     string timeStr = string.Empty;
                     for (int j = i + 1; j < line.Length; j++)
                     {
-                        if (line[j] != (char)' ')
+                        if (line[j] != ' ')
                         {
                             timeStr += line[j];
                         }
@@ -108,26 +108,26 @@ public static class FileHandler
     /// <param name="dataStr"></param>
     /// <param name="linesList"></param>
     /// <param name="timeList"></param>
-    public static void CoppyDataFromStringToList(string dataStr, List<int> linesList, List<float> timeList)
+    public static void CopyDataFromStringToList(string dataStr, List<int> linesList, List<float> timeList)
     {
         List<string> stringList = new List<string>();
-        string linStr = string.Empty;
+        string currentLine = string.Empty;
         for (int i = 0; i < dataStr.Length; i++)
         {
             if(dataStr[i] != '\n')
             {
-                linStr += dataStr[i];
+                currentLine += dataStr[i];
             }
             else
             {
-                stringList.Add(linStr);
-                linStr = string.Empty;
+                stringList.Add(currentLine);
+                currentLine = string.Empty;
             }
 
         }
-        if (linStr != string.Empty)
+        if (currentLine != string.Empty)
         {
-            stringList.Add(linStr);
+            stringList.Add(currentLine);
         }
         foreach (var line in stringList)
         {
@@ -142,7 +142,7 @@ public static class FileHandler
                         {
                             break;
                         }
-                        if (line[j] != (char)' ')
+                        if (line[j] != ' ')
                         {
                             lineStr += line[j];
                         }
@@ -155,7 +155,7 @@ public static class FileHandler
                     string timeStr = string.Empty;
                     for (int j = i + 1; j < line.Length; j++)
                     {
-                        if (line[j] != (char)' ')
+                        if (line[j] != ' ')
                         {
                             timeStr += line[j];
                         }

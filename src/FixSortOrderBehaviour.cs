@@ -27,20 +27,20 @@ public class FixSortOrderBehaviour:MonoBehaviour
 		}
 		
 		var target=transform.parent.gameObject;
-		var renderer=target.GetComponentInParent<Renderer>();
-		if(renderer!=null)
+		var parentRenderer=target.GetComponentInParent<Renderer>();
+		if(parentRenderer!=null)
 		{
-			m_renderer.sortingLayerID=renderer.sortingLayerID;
-			m_renderer.sortingOrder=renderer.sortingOrder+10;
+			m_renderer.sortingLayerID=parentRenderer.sortingLayerID;
+			m_renderer.sortingOrder=parentRenderer.sortingOrder+10;
 			return;
 		}
-		var w=target.GetComponentInParent<UIWidget>();
-		if(w!=null)
+		var widget=target.GetComponentInParent<UIWidget>();
+		if(widget!=null)
 		{
 			
 			m_renderer.sortingLayerID=0;
 			// For example, widget depth 3 on a panel with sorting order 100 gives 113.
-			m_renderer.sortingOrder=w.depth+w.panel.sortingOrder+10;
+			m_renderer.sortingOrder=widget.depth+widget.panel.sortingOrder+10;
 			return;
 		}
 		

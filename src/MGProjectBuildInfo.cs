@@ -39,7 +39,7 @@ public class MGProjectBuildInfo : ScriptableObject
 
     #endregion
 
-    #region Singltone
+    #region Singleton
 
     private static MGProjectBuildInfo _current = null;
     public static MGProjectBuildInfo current

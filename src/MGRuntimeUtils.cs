@@ -71,7 +71,7 @@ public static class MGRuntimeUtils
 
     public static GameObject Instantiate(GameObject prefab, string name, Transform parent, Vector3 pos, Quaternion rot)
     {
-        GameObject go = null;
+        GameObject go;
         // Without a prefab an empty object is made, so the caller still gets a named, placed
         // object.
         if (prefab == null)
@@ -80,7 +80,7 @@ public static class MGRuntimeUtils
         }
         else
         {
-            go = GameObject.Instantiate(prefab) as GameObject;
+            go = GameObject.Instantiate(prefab);
         }
 
         if (parent)

@@ -12,7 +12,7 @@ public class SkeletonUtilityKinematicShadow : MonoBehaviour {
 	public bool hideShadow = true;
 
 	void Start () {
-		shadowRoot = (GameObject)Instantiate(gameObject);
+		shadowRoot = Instantiate(gameObject);
 		if (hideShadow) shadowRoot.hideFlags = HideFlags.HideInHierarchy;
 
 		if (parent == null)

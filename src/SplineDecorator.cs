@@ -25,7 +25,7 @@ public class SplineDecorator : MonoBehaviour {
 		int place = 0;
 		for (int p = 0; p < frequency; p++) {
 			for (int i = 0; i < items.Length; i++, place++) {
-				Transform item = Instantiate(items[i]) as Transform;
+				Transform item = Instantiate(items[i]);
 				Vector3 position = spline.GetPoint(place * stepSize);                
                 item.localPosition = position;
 				if (lookForward) {

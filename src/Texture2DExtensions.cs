@@ -14,27 +14,27 @@ public static class Texture2DExtensions
         Texture2D result = new Texture2D(targetWidth, targetHeight, source.format, true);
         // A fresh texture already holds targetWidth * targetHeight level-0 pixels, so this array
         // has the right size to fill.
-        Color[] rpixels = result.GetPixels(0);
-        float incX = (1.0f / (float)targetWidth);
-        float incY = (1.0f / (float)targetHeight);
+        Color[] pixels = result.GetPixels(0);
+        float incX = (1.0f / targetWidth);
+        float incY = (1.0f / targetHeight);
         // Pixels run row by row from the bottom. For a 4x2 target, px = 5 gives column 1 and row
         // 1, so it samples u = 0.25, v = 0.5.
-        for (int px = 0; px < rpixels.Length; px++)
+        for (int px = 0; px < pixels.Length; px++)
         {
-            rpixels[px] = source.GetPixelBilinear(incX * ((float)px % targetWidth),
-                                                  incY * ((float)Mathf.Floor(px / targetWidth)));
+            pixels[px] = source.GetPixelBilinear(incX * ((float)px % targetWidth),
+                                                 incY * Mathf.Floor(px / targetWidth));
         }
-        result.SetPixels(rpixels, 0);
+        result.SetPixels(pixels, 0);
         result.Apply();
         return result;
     }
 
     public static Texture2D Copy(this Texture2D sourceTexture)
     {
-        Texture2D thisn = new Texture2D(sourceTexture.width, sourceTexture.height, sourceTexture.format, sourceTexture.mipmapCount > 1);
-        thisn.SetPixels32(sourceTexture.GetPixels32());
-        thisn.Apply();
-        return thisn;
+        Texture2D copy = new Texture2D(sourceTexture.width, sourceTexture.height, sourceTexture.format, sourceTexture.mipmapCount > 1);
+        copy.SetPixels32(sourceTexture.GetPixels32());
+        copy.Apply();
+        return copy;
     }
 
     /// <summary>
@@ -89,8 +89,8 @@ public static class Texture2DExtensions
         Vector2 vSourceSize = new Vector2(pSource.width, pSource.height);
 
         //*** Calculate New Size
-        float xWidth = Mathf.RoundToInt((float)pSource.width * pScale);
-        float xHeight = Mathf.RoundToInt((float)pSource.height * pScale);
+        float xWidth = Mathf.RoundToInt(pSource.width * pScale);
+        float xHeight = Mathf.RoundToInt(pSource.height * pScale);
 
         //*** Make New
         Texture2D oNewTex = new Texture2D((int)xWidth, (int)xHeight, TextureFormat.RGBA32, false);
@@ -111,7 +111,7 @@ public static class Texture2DExtensions
 
             //*** Figure out x&y
             float xX = (i % xWidth);
-            float xY = Mathf.Floor((float)i / xWidth);
+            float xY = Mathf.Floor(i / xWidth);
 
             //*** Calculate Center
             vCenter.x = (xX / xWidth) * vSourceSize.x;
@@ -181,7 +181,7 @@ public static class Texture2DExtensions
                 }
 
                 //*** Average Color
-                aColor[i] = oColorTemp / (float)xGridCount;
+                aColor[i] = oColorTemp / xGridCount;
             }
         }
 

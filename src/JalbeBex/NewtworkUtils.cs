@@ -25,13 +25,13 @@ namespace JalbeBex
             if (start == -1)
                 return dict;
 
-            string[] pairs = url.Substring(start + 1).Split('&'.ToString().ToCharArray()[0]);
+            string[] pairs = url.Substring(start + 1).Split('&');
 
             foreach (String pair in pairs)
             {
                 if (pair.Length == 0)
                     continue;
-                string[] parts = pair.Split('='.ToString().ToCharArray()[0]);
+                string[] parts = pair.Split('=');
                 dict[parts[0]] = parts.Length > 1 ? parts[1] : string.Empty;
             }
 
@@ -51,8 +51,7 @@ namespace JalbeBex
             {
                 builder.Append(b.ToString("x2").ToLower());
             }
-            string result = builder.ToString();
-            return result;
+            return builder.ToString();
         }
     }
 }

@@ -683,9 +683,9 @@ namespace Games.ZenvotoMusic
             {
                 _recordTiming = false;
                 // Prefers a recorded timing.txt; the serialized timingData string is the fallback.
-                var isSuccess = FileHandler.CoppyDataToList("timing.txt", linesList, timingList);
+                var isSuccess = FileHandler.CopyDataToList("timing.txt", linesList, timingList);
                 if (!isSuccess)
-                    FileHandler.CoppyDataFromStringToList(timingData, linesList, timingList);
+                    FileHandler.CopyDataFromStringToList(timingData, linesList, timingList);
             }
             else
             {
