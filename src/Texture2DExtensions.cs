@@ -173,7 +173,7 @@ public static class Texture2DExtensions
                 {
                     for (int ix = xXFrom; ix < xXTo; ix++)
                     {
-                        oColorTemp += aSourceColor[(int)(((float)iy * vSourceSize.x) + ix)];
+                        oColorTemp += aSourceColor[(int)((iy * vSourceSize.x) + ix)];
 
                         //*** Sum
                         xGridCount++;
