@@ -88,7 +88,7 @@ namespace Games.ZenvotoDumplings.UI
 			// Removal here keeps the same prefab from being spawned twice until it is unlocked.
 			availableCollectableObjects.RemoveAt(randomIndex);
 
-			Managers.CollectableObjectsManager.Controllers.CollectableObjectsController collectableObjectController = Core.BRITETIX_Helper.Instantiate(collectableObject.prefab, GetTransform(), new Vector3()).gameObject.AddComponent <Managers.CollectableObjectsManager.Controllers.CollectableObjectsController>().SetSid(collectableObject.sid);
+			Managers.CollectableObjectsManager.Controllers.CollectableObjectsController collectableObjectController = Core.BRITETIX_Helper.Instantiate(collectableObject.prefab, GetTransform(), Vector3.zero).gameObject.AddComponent <Managers.CollectableObjectsManager.Controllers.CollectableObjectsController>().SetSid(collectableObject.sid);
 			createdCollectableObjectsControllers.Add(collectableObjectController);
 
 			return collectableObjectController;

@@ -43,7 +43,7 @@ namespace Games.ZenvotoDumplings.UI
 				cell2Sid = sid;
 			}
 
-			return Core.BRITETIX_Helper.Instantiate(collectableObjectsSettings.GetObjectGlowPrefab(sid), cell, new Vector3());
+			return Core.BRITETIX_Helper.Instantiate(collectableObjectsSettings.GetObjectGlowPrefab(sid), cell, Vector3.zero);
 		}
 
 

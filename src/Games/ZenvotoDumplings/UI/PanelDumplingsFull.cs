@@ -24,7 +24,7 @@ namespace Games.ZenvotoDumplings.UI
 
 		public Transform CreateCollectableObjectGlow(int sid)
 		{
-			return Core.BRITETIX_Helper.Instantiate(collectableObjectsSettings.GetObjectGlowPrefab(sid), GetTransform(), new Vector3());
+			return Core.BRITETIX_Helper.Instantiate(collectableObjectsSettings.GetObjectGlowPrefab(sid), GetTransform(), Vector3.zero);
 		}
 
 	}
