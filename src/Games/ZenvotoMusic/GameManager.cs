@@ -743,15 +743,15 @@ namespace Games.ZenvotoMusic
                             _instObject = note[numberLine];
                         }
 
-                        var o = InstObject(_instObject);
-                        if (o.GetComponent<NoteController>().GetObjType() == ObjType.ALARM)
+                        var spawned = InstObject(_instObject);
+                        if (spawned.GetComponent<NoteController>().GetObjType() == ObjType.ALARM)
                         {
-                            HelperEffects.GetEffect(HelperEffects.EffectType.CLOCK_GLOW, o.transform, new Vector3(28, 27), 70f).SetOrderInLayer(2);
+                            HelperEffects.GetEffect(HelperEffects.EffectType.CLOCK_GLOW, spawned.transform, new Vector3(28, 27), 70f).SetOrderInLayer(2);
                         }
 
-                        else if (o.GetComponent<NoteController>().GetObjType() == ObjType.GOLD_NOTE)
+                        else if (spawned.GetComponent<NoteController>().GetObjType() == ObjType.GOLD_NOTE)
                         {
-                            HelperEffects.GetEffect(HelperEffects.EffectType.GOLDEN_GLOW, o.transform, new Vector3(30, 0, 0), 70f).SetOrderInLayer(2);
+                            HelperEffects.GetEffect(HelperEffects.EffectType.GOLDEN_GLOW, spawned.transform, new Vector3(30, 0, 0), 70f).SetOrderInLayer(2);
                         }
                         
                         timingIndex++;
@@ -768,11 +768,11 @@ namespace Games.ZenvotoMusic
                         // Alarms on the two middle lanes (indices 1 and 2) get their own scale
                         // speed.
                         if (numberLine == 1 || numberLine == 2)
-                            if (o.GetComponent<NoteController>().GetObjType().Equals(ObjType.ALARM))
-                                o.GetComponent<NoteController>().SetScaleSpeed(1.15f);
+                            if (spawned.GetComponent<NoteController>().GetObjType().Equals(ObjType.ALARM))
+                                spawned.GetComponent<NoteController>().SetScaleSpeed(1.15f);
 
-                        o.transform.localPosition =spawns[numberLine].localPosition ;
-                        o.GetComponent<NoteController>().SetTarget(targets[numberLine].localPosition);
+                        spawned.transform.localPosition =spawns[numberLine].localPosition ;
+                        spawned.GetComponent<NoteController>().SetTarget(targets[numberLine].localPosition);
                        
                         
                         instTime = Time.time;
