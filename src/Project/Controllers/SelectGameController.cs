@@ -60,8 +60,8 @@ namespace Project.Controllers
 				{
 					if (App.Player.Progress.GameIsOpened(game.id))
 					{
-						var r = App.Player.Progress.GetGameResult(game.id);
-						if (r.stars < 5)
+						var result = App.Player.Progress.GetGameResult(game.id);
+						if (result.stars < 5)
 						{
 							focusTo = game;
 							break;
